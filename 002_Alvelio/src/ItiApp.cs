@@ -15,7 +15,6 @@ using Alvelio.PropSheet;
 using Alvelio.Properties;
 using Alvelio.MainClasses;
 using Alvelio.Objects;
-using TwainLib;
 
 namespace Alvelio
 {

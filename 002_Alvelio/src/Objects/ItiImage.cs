@@ -7,7 +7,6 @@ using System.Drawing.Imaging;
 using System.Runtime.Serialization;
 using System.Security;
 
-using SolmeTix.Svg.Core.Utils;
 using Alvelio.Extension;
 
 namespace Alvelio.Objects

@@ -1,5 +1,4 @@
 using System.Drawing;
-using Extension; 
 
 
 namespace Alvelio.Objects

@@ -5,7 +5,6 @@ using System.Drawing;
 using Alvelio.Objects;
 using Alvelio.MainClasses;
 using Alvelio.Properties;
-using FarPoint.Excel;
 
 namespace Alvelio.PropSheet
 {

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Printing;
-using ARPLYLIB;
-using ARPLYLIB.XCVR;
 
 using Alvelio.Objects;
 using Alvelio.MainClasses;

@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 
-using FarPoint.Excel;
 
 using Alvelio.Objects;
 using Alvelio.Properties;

@@ -1,10 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using Alvelio.Win32;
 using Alvelio.Objects;
-using Alvelio.Common;
-using Alvelio.Globalization;
-using Alvelio.Parser;
 using System.Collections.Generic;
 namespace Alvelio.PropSheet
 {

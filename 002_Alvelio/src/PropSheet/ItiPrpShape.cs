@@ -6,12 +6,10 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
-using Alvelio.Common;
 
 using FarPoint.Win.Spread;
 using FarPoint.Win.Spread.CellType;
 using FarPoint.Win.Spread.Model;
-using Alvelio.FpSpreadForm;
 
 using Alvelio.Objects;
 using Alvelio.MainClasses;

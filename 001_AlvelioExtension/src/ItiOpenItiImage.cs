@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
+using Alvelio.PropSheet.Background;
 
 namespace Alvelio.Extension
 {

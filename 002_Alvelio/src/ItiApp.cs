@@ -141,7 +141,7 @@ namespace Alvelio
         private static String PrepareLogPath()
         {
             LogPath = Application.ExecutablePath;
-            int nLastPathIndex = LogPath.LastIndexOf('\\');
+            int nLastPathIndex = LogPath.LastIndexOf(Path.DirectorySeparatorChar);
             if (nLastPathIndex >= 0 && nLastPathIndex < LogPath.Length - 1)
                 LogPath = LogPath.Substring(0, nLastPathIndex + 1);
 
@@ -163,9 +163,13 @@ namespace Alvelio
 
             // 書き込み権の付加
             DirectoryInfo DI = new DirectoryInfo(WorkPath);
+            try
+            {
             DirectorySecurity DS = DI.GetAccessControl();
             DS.AddAccessRule(new FileSystemAccessRule(Environment.UserDomainName + "\\" + Environment.UserName, FileSystemRights.FullControl, AccessControlType.Allow));
             DI.SetAccessControl(DS);
+            }
+            catch (PlatformNotSupportedException) { }
         }
         public static MainFrame MainFrame
         {
@@ -551,7 +555,7 @@ namespace Alvelio
             return temp2;
         }
 
-        private static void SheetFormula_CellChanged(Object sender, SheetViewEventArgs e)
+        internal static void SheetFormula_CellChanged(Object sender, SheetViewEventArgs e)
         {
             if (e.Row < 0 || e.Column < 0)
                 return;

@@ -348,7 +348,7 @@ namespace Alvelio.Objects
 			}
 			catch (Exception ex)
 			{
-				ItiApp.WriteEVNETECLogFile(ex.ToString());
+				ItiApp.WriteBJYLogFile(ex.ToString());
 				return _Position;
 			}
 		}
@@ -867,7 +867,7 @@ namespace Alvelio.Objects
 			}
 			catch (Exception ex)
 			{
-				ItiApp.WriteEVNETECLogFile(ex.ToString());
+				ItiApp.WriteBJYLogFile(ex.ToString());
 			}
 			return gpShape;
 		}
@@ -1230,7 +1230,7 @@ namespace Alvelio.Objects
 				}
 				catch (Exception ex)
 				{
-					ItiApp.WriteEVNETECLogFile(ex.ToString());
+					ItiApp.WriteBJYLogFile(ex.ToString());
 					return false;
 				}
 			}

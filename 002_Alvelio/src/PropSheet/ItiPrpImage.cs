@@ -529,7 +529,7 @@ namespace Alvelio.PropSheet {
             }
             catch (Exception se)
             {
-               ItiApp.WriteEVNETECLogFile(se.Message);
+               ItiApp.WriteBJYLogFile(se.Message);
             }
 		}
 		#endregion
@@ -1481,7 +1481,7 @@ namespace Alvelio.PropSheet {
 				ItiApp.MainFrame.GetPictureBox().Invalidate();
 			}
 			catch( Exception exc ) {
-				ItiApp.WriteEVNETECLogFile( exc.ToString() );
+				ItiApp.WriteBJYLogFile( exc.ToString() );
 			}
 		}
    }

@@ -281,7 +281,7 @@ namespace Alvelio.PropSheet
                     listFaboriteWords.Items.Add(m_strSettleText);
                 }
             }
-            catch(Exception ex) { ItiApp.WriteEVNETECLogFile(ex.ToString()); }
+            catch(Exception ex) { ItiApp.WriteBJYLogFile(ex.ToString()); }
         }
 
 		private void buttonCommonDelete_Click(object sender, EventArgs e)
@@ -314,7 +314,7 @@ namespace Alvelio.PropSheet
 
                 UpdateControls();
             }
-            catch (Exception ex) { ItiApp.WriteEVNETECLogFile(ex.ToString()); }
+            catch (Exception ex) { ItiApp.WriteBJYLogFile(ex.ToString()); }
         }
 
 		private void btnClearHistory_Click(object sender, EventArgs e)
@@ -569,7 +569,7 @@ namespace Alvelio.PropSheet
                         sheet.SetFormula(nOldIndex - 1, 500, "");
                         sheet.SetValue(nOldIndex - 1, 500, "0");
                     }
-                    catch (Exception ex) { ItiApp.WriteEVNETECLogFile(ex.ToString()); }
+                    catch (Exception ex) { ItiApp.WriteBJYLogFile(ex.ToString()); }
 
 					itiRect.m_nIndex = nNewIdx;
 					if (itiRect.TextMode == ItiRectTextMode.Formula)
@@ -599,7 +599,7 @@ namespace Alvelio.PropSheet
 					itiRect.Invalidate();
 				}
 
-				catch (Exception ex) { ItiApp.WriteEVNETECLogFile(ex.ToString()); }
+				catch (Exception ex) { ItiApp.WriteBJYLogFile(ex.ToString()); }
 
 				// The label shows the new number with the "n" prefix used in formulas.
 				lblFieldNumber.Text = "選択中のフィールド：n" + nNewIdx;
@@ -939,7 +939,7 @@ namespace Alvelio.PropSheet
                 this.txtFormula.SelectionStart = this.txtFormula.TextLength;
                 this.txtFormula.Focus();
             }
-            catch (Exception ex) { ItiApp.WriteEVNETECLogFile(ex.ToString()); }
+            catch (Exception ex) { ItiApp.WriteBJYLogFile(ex.ToString()); }
 
 		}
 

@@ -167,8 +167,8 @@ internal partial class ItiPrpRect : Form
 				{
 					string strTemp = ItiApp.GetEnumFontFamilies();
 					int nIndex = 0;
-					// Each line of the enumeration is "name:charset", split at the last colon so a
-					// name that holds a colon stays whole. A last line with no CRLF is taken up to
+					// Each line of the enumeration is "name,charset", split at the last comma so a
+					// name that holds a comma stays whole. A last line with no CRLF is taken up to
 					// the end of the string.
 					while (strTemp.Length > 0)
 					{
@@ -178,7 +178,7 @@ internal partial class ItiPrpRect : Form
 						string strLine = strTemp.Substring(0, nIndex);
 						if (strLine.Length > 0)
 						{
-							int nIndexTemp = strLine.LastIndexOf(":");
+							int nIndexTemp = strLine.LastIndexOf(",");
 							if (nIndexTemp >= 0)
 							{
 								try

@@ -243,7 +243,7 @@ namespace Alvelio.PropSheet
                         }
                         catch (Exception err)
                         {
-                            ItiApp.WriteEVNETECLogFile(err.ToString());
+                            ItiApp.WriteBJYLogFile(err.ToString());
                         }
                         // These run even when the insert throws, so the pick is used once and
                         // picking is switched back on.
@@ -466,7 +466,7 @@ namespace Alvelio.PropSheet
                 }
                 catch (Exception err)
                 {
-                    ItiApp.WriteEVNETECLogFile(err.ToString());
+                    ItiApp.WriteBJYLogFile(err.ToString());
                 }
             }
             else if (m_itiListRect != null && m_itiListRect.Count > 0)

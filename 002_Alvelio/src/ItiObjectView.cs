@@ -14,7 +14,7 @@ namespace Alvelio
 	/// 帳票のキャンバス：背景とオブジェクトを描き、マウスとキーで編集する。
 	/// 文書の座標は背景画像のピクセル（DisplaySystemPixelUnit）で、画面では m_fZoom 倍する。
 	/// </summary>
-	internal class ItiObjectView
+	internal partial class ItiObjectView
 	{
 		/// <summary>フォントサイズの候補</summary>
 		public static int[] m_nlistFontSize = new int[] { 6, 7, 8, 9, 10, 11, 12, 14, 16, 18, 20, 22, 24, 26, 28, 36, 48, 72 };
@@ -115,26 +115,27 @@ namespace Alvelio
 		/// </summary>
 		public void Paint(object sender, Graphics graphics, bool bPrint, bool bPDF, PointF ptMargin, PointF ptCoordinate)
 		{
+			if (bPrint)
+			{
+				PaintPrint(sender, graphics, bPDF, ptMargin, ptCoordinate);
+				return;
+			}
 			GraphicsContainer container = graphics.BeginContainer();
 			graphics.PageUnit = GraphicsUnit.Pixel;
-			float fZoom = bPrint ? 1f : m_itiDoc.m_fZoom;
-			graphics.ScaleTransform(fZoom, fZoom);
-			if (m_itiDoc.m_bmpBackImage != null && (!bPrint || m_itiDoc.m_bPrintBackImage))
+			graphics.ScaleTransform(m_itiDoc.m_fZoom, m_itiDoc.m_fZoom);
+			if (m_itiDoc.m_bmpBackImage != null)
 				graphics.DrawImage(m_itiDoc.m_bmpBackImage, new RectangleF(0, 0, m_itiDoc.m_bmpBackImage.Width, m_itiDoc.m_bmpBackImage.Height));
 			foreach (ItiDrawObject itiObject in m_itiDoc.m_listObjects)
 			{
 				GraphicsContainer containerObject = graphics.BeginContainer();
-				itiObject.Draw(sender, graphics, bPrint, bPDF);
+				itiObject.Draw(sender, graphics, false, false);
 				graphics.EndContainer(containerObject);
 			}
 			graphics.EndContainer(container);
-			if (!bPrint)
-			{
-				foreach (ItiDrawObject itiObject in m_listSelectedObj)
-					itiObject.DrawOutline(sender, graphics);
-			}
+			foreach (ItiDrawObject itiObject in m_listSelectedObj)
+				itiObject.DrawOutline(sender, graphics);
 		}
-	
+
 		public void OnMouseDown(PictureBox pictureBox, MouseEventArgs e) { }
 		public void OnMouseMove(PictureBox pictureBox, MouseEventArgs e) { }
 		public void OnMouseUp(PictureBox pictureBox, MouseEventArgs e) { }

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Alvelio.Extension;
 using Alvelio.MainClasses;
+using Alvelio.Objects;
 using Alvelio.PropSheet.Background;
 
 namespace Alvelio
@@ -67,6 +68,14 @@ namespace Alvelio
 			m_itiDoc.m_bIsModified = true;
 			pictureBox.Invalidate();
 			UpdateToolStrip();
+		}
+
+		/// <summary>
+		/// 画像オブジェクトを作る：ItiOpenItiImage で画像、切り抜く形、透過色を選ぶ。取り消したら null。
+		/// </summary>
+		public ItiImage NewImageObject()
+		{
+			return null;
 		}
 
 		private void menuInsertRecognize_Click(object sender, EventArgs e)

@@ -7,7 +7,7 @@ namespace Alvelio.Tests
 	{
 		static TestSetup()
 		{
-			ItiApp.WorkPath = Path.Combine(Path.GetTempPath(), "alvelio-tests") + Path.DirectorySeparatorChar;
+			ItiApp.WorkPath = Path.Combine(Path.GetTempPath(), "alvelio-tests-" + System.Diagnostics.Process.GetCurrentProcess().Id) + Path.DirectorySeparatorChar;
 			Directory.CreateDirectory(ItiApp.WorkPath);
 			ItiApp.LogPath = ItiApp.WorkPath;
 		}

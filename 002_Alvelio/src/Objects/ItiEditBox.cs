@@ -24,6 +24,12 @@ namespace Alvelio.Objects
 
 		public void AddText(string strText) { SelectedText = strText; }
 
+		/// <summary>テキスト枠の上に開いて、その文字を編集する</summary>
+		public void BeginEdit(ItiRect itiRect) { m_itiRect = itiRect; }
+
+		/// <summary>編集を終えて、文字をテキスト枠に書き戻す</summary>
+		public void EndEdit() { }
+
 		public float GetFirstFontSize() { return Font.Size; }
 		public FontStyle GetFirstFontStyle() { return Font.Style; }
 		public string GetFirstFontName() { return Font.Name; }

@@ -79,14 +79,19 @@ namespace Alvelio.Extension
         }
 
         /// <summary>
-        /// Writes the bitmap in the format its file name's extension names.
+        /// Writes the bitmap in the format its file name's extension names. It is written
+        /// through a FileStream so the path is mapped as for File.* (MONO_IOMAP); libgdiplus
+        /// would take a path literally.
         /// </summary>
         public static void Encode(Bitmap bmp, string strPath)
         {
             ImageFormat format = GetImageFormat(strPath);
             if (format == null)
                 throw new NotSupportedException("対応していない画像形式です。 : " + strPath);
-            bmp.Save(strPath, format);
+            using (FileStream stream = File.Create(strPath))
+            {
+                bmp.Save(stream, format);
+            }
         }
 
         private static ImageFormat GetImageFormat(string strPath)

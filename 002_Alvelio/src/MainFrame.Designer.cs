@@ -470,7 +470,7 @@ namespace Alvelio
 			this.menuInsertShape_check3.Click += new System.EventHandler(this.menuInsertTool_Click);
 			this.menuInsertShape.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this.menuInsertShape_line, this.menuInsertShape_rectangle, this.menuInsertShape_ellipse, this.menuInsertShape_roundedrectangle, this.menuInsertShape_star, this.menuInsertShape_diamond, this.menuInsertShape_heart, this.menuInsertShape_check1, this.menuInsertShape_check2, this.menuInsertShape_check3 });
 			this.toolStripFileNew.Name = "toolStripFileNew";
-			this.toolStripFileNew.Text = "新規作成";
+			this.toolStripFileNew.Text = "新規";
 			this.toolStripFileNew.Image = global::Alvelio.Properties.Resources.document.ToBitmap();
 			this.toolStripFileNew.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
 			this.toolStripFileNew.Click += new System.EventHandler(this.menuFileNew_Click);
@@ -480,21 +480,21 @@ namespace Alvelio
 			this.toolStripFileOpen.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
 			this.toolStripFileOpen.Click += new System.EventHandler(this.menuFileOpen_Click);
 			this.toolStripFileSave.Name = "toolStripFileSave";
-			this.toolStripFileSave.Text = "上書き保存";
+			this.toolStripFileSave.Text = "保存";
 			this.toolStripFileSave.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
 			this.toolStripFileSave.Click += new System.EventHandler(this.menuFileSave_Click);
 			this.toolStripOpenTable.Name = "toolStripOpenTable";
-			this.toolStripOpenTable.Text = "表を開く";
+			this.toolStripOpenTable.Text = "表";
 			this.toolStripOpenTable.Image = global::Alvelio.Properties.Resources.sid.ToBitmap();
 			this.toolStripOpenTable.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
 			this.toolStripOpenTable.Click += new System.EventHandler(this.menuFileOpenTable_Click);
 			this.toolStripBackgroundFromFile.Name = "toolStripBackgroundFromFile";
-			this.toolStripBackgroundFromFile.Text = "背景をファイルから開く";
+			this.toolStripBackgroundFromFile.Text = "背景";
 			this.toolStripBackgroundFromFile.Image = global::Alvelio.Properties.Resources.toolStripBackgroundFromFile_Image;
 			this.toolStripBackgroundFromFile.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
 			this.toolStripBackgroundFromFile.Click += new System.EventHandler(this.menuFileBackgroundFromFile_Click);
 			this.toolStripBackgroundFromScanner.Name = "toolStripBackgroundFromScanner";
-			this.toolStripBackgroundFromScanner.Text = "背景をスキャナから読み込む";
+			this.toolStripBackgroundFromScanner.Text = "スキャン";
 			this.toolStripBackgroundFromScanner.Image = global::Alvelio.Properties.Resources.toolStripBackgroundFromScanner_Image;
 			this.toolStripBackgroundFromScanner.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
 			this.toolStripBackgroundFromScanner.Click += new System.EventHandler(this.menuFileBackgroundFromScanner_Click);
@@ -503,7 +503,7 @@ namespace Alvelio
 			this.toolStripPrint.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
 			this.toolStripPrint.Click += new System.EventHandler(this.menuFilePrint_Click);
 			this.toolStripUndo.Name = "toolStripUndo";
-			this.toolStripUndo.Text = "元に戻す";
+			this.toolStripUndo.Text = "戻す";
 			this.toolStripUndo.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
 			this.toolStripUndo.Click += new System.EventHandler(this.menuEditUndo_Click);
 			this.toolStripRedo.Name = "toolStripRedo";
@@ -520,7 +520,7 @@ namespace Alvelio
 			this.toolStripSelect.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
 			this.toolStripSelect.Click += new System.EventHandler(this.menuInsertTool_Click);
 			this.toolStripRect.Name = "toolStripRect";
-			this.toolStripRect.Text = "テキスト枠";
+			this.toolStripRect.Text = "文字枠";
 			this.toolStripRect.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
 			this.toolStripRect.Click += new System.EventHandler(this.menuInsertTool_Click);
 			this.toolStripImage.Name = "toolStripImage";
@@ -536,11 +536,11 @@ namespace Alvelio
 			this.toolStripTableLink.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
 			this.toolStripTableLink.Click += new System.EventHandler(this.menuInsertTool_Click);
 			this.toolStripRectSet.Name = "toolStripRectSet";
-			this.toolStripRectSet.Text = "連続テキスト枠";
+			this.toolStripRectSet.Text = "連続枠";
 			this.toolStripRectSet.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
 			this.toolStripRectSet.Click += new System.EventHandler(this.menuInsertTool_Click);
 			this.toolStripRecogRegion.Name = "toolStripRecogRegion";
-			this.toolStripRecogRegion.Text = "認識範囲";
+			this.toolStripRecogRegion.Text = "認識";
 			this.toolStripRecogRegion.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
 			this.toolStripRecogRegion.Click += new System.EventHandler(this.menuInsertTool_Click);
 			this.toolStripZoomIn.Name = "toolStripZoomIn";
@@ -624,7 +624,7 @@ namespace Alvelio
 			//
 			// MainFrame
 			//
-			this.ClientSize = new System.Drawing.Size(1000, 700);
+			this.ClientSize = new System.Drawing.Size(1200, 800);
 			this.Controls.Add(this.splitContainer);
 			this.Controls.Add(this.statusStrip);
 			this.Controls.Add(this.toolStrip);

@@ -37,6 +37,7 @@ namespace Alvelio
 		{
 			InitializeComponent();
 			Text = Application.ProductName;
+			statusLabelMessage.Text = Resources.StatusNormalSTR;
 
 			fpSpreadForFormula = new FpSpread();
 			fpSheetForFormula = new SheetView();

@@ -63,10 +63,12 @@ public class PdfImageExtractor
 		int nPos = strBmpPath.LastIndexOf(".");
 		if (nPos != -1) strBmpPath = strBmpPath.Remove(nPos);
 		strBmpPath += ".bmp";
+		// Written through a FileStream: libgdiplus would take the path literally.
 		using (Bitmap bmp = new Bitmap(strPrefix + ".png"))
+		using (FileStream stream = File.Create(strBmpPath))
 		{
 			bmp.SetResolution(nDpi, nDpi);
-			bmp.Save(strBmpPath, ImageFormat.Bmp);
+			bmp.Save(stream, ImageFormat.Bmp);
 		}
 		File.Delete(strPrefix + ".png");
 	}

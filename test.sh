@@ -4,4 +4,4 @@ cd "$(dirname "$0")" || exit 1
 . scripts/env.sh
 dotnet build tests/Alvelio.Tests/Alvelio.Tests.csproj -nologo -v q -clp:NoSummary || exit 1
 RUNNER=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
-mono "$RUNNER" tests/Alvelio.Tests/bin/Debug/Alvelio.Tests.dll -noshadow -parallel none "$@"
+timeout 1500 mono "$RUNNER" tests/Alvelio.Tests/bin/Debug/Alvelio.Tests.dll -noshadow -parallel none "$@"

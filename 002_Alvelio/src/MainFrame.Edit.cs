@@ -68,6 +68,14 @@ namespace Alvelio
 			pictureBox.Cursor = tool == ItiDrawTool.Select ? Cursors.Default : Cursors.Cross;
 		}
 
+		/// <summary>計算式に入れるテキスト枠をキャンバスで選んだ：開いているテキスト枠のプロパティ画面が式に入れる</summary>
+		public void NotifyPickedObject()
+		{
+			ReloadProperty = true;
+			if (m_frmProperty != null)
+				m_frmProperty.Invalidate(true);
+		}
+
 		#endregion
 
 		#region 元に戻す・やり直し
@@ -183,9 +191,25 @@ namespace Alvelio
 			pictureBox.Invalidate();
 		}
 
+		/// <summary>グリッドの間隔（文書の単位で表示する）、色、オブジェクトの前か後ろか</summary>
 		private void menuViewGridSetting_Click(object sender, EventArgs e)
 		{
-			new SettingGrid().ShowDialog(this);
+			bool bConsiderBackImage = m_itiDoc.m_bmpBackImage != null;
+			SettingGrid dlg = new SettingGrid();
+			PointF ptGrid = ItiDocument.GetValueInCurrentUnit(new PointF(m_itiDoc.m_ptGridSize.Width, m_itiDoc.m_ptGridSize.Height), bConsiderBackImage);
+			dlg.textBoxXD.Text = Math.Round(ptGrid.X, 3).ToString();
+			dlg.textBoxYD.Text = Math.Round(ptGrid.Y, 3).ToString();
+			dlg.radioButtonGridToFront.Checked = m_itiDoc.m_bIsGridOnTopOfObject;
+			dlg.radioButtonGridToBack.Checked = !m_itiDoc.m_bIsGridOnTopOfObject;
+			dlg.lalSelectColor.BackColor = m_itiDoc.m_colorGrid;
+			if (dlg.ShowDialog(this) == DialogResult.OK)
+			{
+				ptGrid = ItiDocument.GetValueInUnitCurrent(new PointF(Convert.ToSingle(dlg.textBoxXD.Text), Convert.ToSingle(dlg.textBoxYD.Text)), bConsiderBackImage);
+				m_itiDoc.m_ptGridSize = new SizeF(ptGrid.X, ptGrid.Y);
+				m_itiDoc.m_bIsGridOnTopOfObject = dlg.radioButtonGridToFront.Checked;
+				m_itiDoc.m_colorGrid = dlg.lalSelectColor.BackColor;
+				m_itiDoc.m_bIsModified = true;
+			}
 			pictureBox.Invalidate();
 			UpdateToolStrip();
 		}

@@ -13,7 +13,7 @@ namespace Alvelio.MainClasses {
     /// </summary>
     internal static void ClearClipboard() {
       //清空剪贴板
-      DataObject dataObj = (DataObject)Clipboard.GetDataObject();
+      DataObject dataObj = (DataObject)Clipboard.GetDataObject() ?? new DataObject();
       if (dataObj.GetDataPresent(typeof(ItiRect)) || dataObj.GetDataPresent(typeof(List<ItiDrawObject>))) {
         Clipboard.Clear();
       }
@@ -26,7 +26,7 @@ namespace Alvelio.MainClasses {
     /// clipboard is copied into it, so setting one kind keeps the others.
     /// </summary>
     internal static void SetData(List<ItiDrawObject> list) {
-      DataObject dataObj = (DataObject)Clipboard.GetDataObject();
+      DataObject dataObj = (DataObject)Clipboard.GetDataObject() ?? new DataObject();
       DataObject objTmp = new DataObject();
       if (dataObj.ContainsText(TextDataFormat.UnicodeText) || dataObj.ContainsText(TextDataFormat.Text)) {
         String strOld = dataObj.GetText();
@@ -55,7 +55,7 @@ namespace Alvelio.MainClasses {
     #region internal function 设置剪切板中的格式的数据
     internal static void SetData(ItiRect itiRect) {
 
-      DataObject dataObj = (DataObject)Clipboard.GetDataObject();
+      DataObject dataObj = (DataObject)Clipboard.GetDataObject() ?? new DataObject();
       DataObject objTmp = new DataObject();
       if (dataObj.ContainsText(TextDataFormat.UnicodeText) || dataObj.ContainsText(TextDataFormat.Text)) {
         String strOld = dataObj.GetText();
@@ -84,7 +84,7 @@ namespace Alvelio.MainClasses {
     /// The new text replaces any old text, while shapes and format are carried over.
     /// </summary>
     internal static void SetData(String strClipTxt) {
-      DataObject dataObj = (DataObject)Clipboard.GetDataObject();
+      DataObject dataObj = (DataObject)Clipboard.GetDataObject() ?? new DataObject();
       DataObject objTmp = new DataObject();
       objTmp.SetText(strClipTxt);
       if (dataObj.GetDataPresent(typeof(List<ItiDrawObject>))) {
@@ -108,12 +108,12 @@ namespace Alvelio.MainClasses {
 
     #region internal function 判断剪切板中是否包含自己定义的数据类型
     internal static bool ContainsObjects() {
-      DataObject dataObj = (DataObject)Clipboard.GetDataObject();
+      DataObject dataObj = (DataObject)Clipboard.GetDataObject() ?? new DataObject();
       return dataObj.GetDataPresent(typeof(List<ItiDrawObject>));
     }
 
     internal static bool ContainsFormat() {
-      DataObject dataObj = (DataObject)Clipboard.GetDataObject();
+      DataObject dataObj = (DataObject)Clipboard.GetDataObject() ?? new DataObject();
       return dataObj.GetDataPresent(typeof(ItiRect));
     }
     #endregion
@@ -123,7 +123,7 @@ namespace Alvelio.MainClasses {
     /// Returns null when no shapes are present.
     /// </summary>
     internal static List<ItiDrawObject> GetObjects() {
-      DataObject dataObj = (DataObject)Clipboard.GetDataObject();
+      DataObject dataObj = (DataObject)Clipboard.GetDataObject() ?? new DataObject();
       if (dataObj.GetDataPresent(typeof(List<ItiDrawObject>))) {
         List<ItiDrawObject> list = dataObj.GetData(typeof(List<ItiDrawObject>)) as List<ItiDrawObject>;
         return list;
@@ -135,7 +135,7 @@ namespace Alvelio.MainClasses {
     /// Returns null when no format is present.
     /// </summary>
     internal static ItiRect GetFormat() {
-      DataObject dataObj = (DataObject)Clipboard.GetDataObject();
+      DataObject dataObj = (DataObject)Clipboard.GetDataObject() ?? new DataObject();
       if (dataObj.GetDataPresent(typeof(ItiRect))) {
         ItiRect itiObj = dataObj.GetData(typeof(ItiRect)) as ItiRect;
         return itiObj;

@@ -1564,6 +1564,12 @@ namespace Alvelio.Objects
 			_centre = new PointF(rtOldPos.Left, rtOldPos.Top);
 			_sizeShape = rtOldPos.Size;
 			_fAngle = fOldAngle;
+			// The box is put back too: a line from its saved end points, other shapes from the
+			// restored centre, size and angle.
+			if (m_shape == ItiKindShape.line)
+				_Position = rtOldRegion;
+			else
+				ResetRegion();
 			rtOldPos = new Rectangle(0, 0, 0, 0);
 			EndResize();
 		}

@@ -1150,7 +1150,9 @@ namespace Alvelio.PropSheet
                     // A grouped member changes its group's bounds, so the group Region is
                     // recomputed from all its members.
                     group = obj2.m_itiGroupParent as ItiGroup;
+                    group.m_bChildResize = true;
                     group.Region = ItiApp.MainFrame.m_itiObjView.CalcGroupRegion(group.m_listGroupObject);
+                    group.m_bChildResize = false;
                 }
             }
 

@@ -859,15 +859,8 @@ namespace Alvelio
 				MessageBox.Show(Resources.ErrorOverloadObject, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
 				return;
 			}
-			// クリップボードの物をそのまま使わないよう、シリアライズして複製する
-			List<ItiDrawObject> listCopy;
-			using (MemoryStream stream = new MemoryStream())
-			{
-				BinaryFormatter formatter = new BinaryFormatter();
-				formatter.Serialize(stream, listClip);
-				stream.Position = 0;
-				listCopy = (List<ItiDrawObject>)formatter.Deserialize(stream);
-			}
+			// クリップボードの物をそのまま使わないよう複製する
+			List<ItiDrawObject> listCopy = CloneObjects(listClip);
 			ItiUndoRedoAction.Add(m_itiDoc.m_listObjects);
 			ClearSelectObjectList(null);
 			foreach (ItiDrawObject itiObject in listCopy)
@@ -899,6 +892,21 @@ namespace Alvelio
 				Select(itiObject);
 			Modified(true);
 			pictureBox.Invalidate();
+		}
+
+		/// <summary>
+		/// オブジェクトをシリアライズして複製する。Mono のクリップボードは物を複製しないので、
+		/// コピーした時の状態を置き、貼り付けるたびに別の物にするために使う。
+		/// </summary>
+		internal static List<ItiDrawObject> CloneObjects(List<ItiDrawObject> listObject)
+		{
+			using (MemoryStream stream = new MemoryStream())
+			{
+				BinaryFormatter formatter = new BinaryFormatter();
+				formatter.Serialize(stream, listObject);
+				stream.Position = 0;
+				return (List<ItiDrawObject>)formatter.Deserialize(stream);
+			}
 		}
 
 		/// <summary>貼り付けた物を元の物からずらす量（文書の座標）</summary>

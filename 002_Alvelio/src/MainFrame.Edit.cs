@@ -117,7 +117,7 @@ namespace Alvelio
 		private void menuEditCopy_Click(object sender, EventArgs e)
 		{
 			if (m_itiObjView.m_listSelectedObj.Count > 0)
-				ItiClipboard.SetData(m_itiObjView.m_listSelectedObj);
+				ItiClipboard.SetData(ItiObjectView.CloneObjects(m_itiObjView.m_listSelectedObj));
 			UpdateToolStrip();
 		}
 
@@ -137,7 +137,7 @@ namespace Alvelio
 			foreach (ItiDrawObject itiObject in m_itiObjView.m_listSelectedObj)
 				if (itiObject is ItiRect)
 				{
-					ItiClipboard.SetData((ItiRect)itiObject);
+					ItiClipboard.SetData((ItiRect)ItiObjectView.CloneObjects(new List<ItiDrawObject>(new ItiDrawObject[] { itiObject }))[0]);
 					break;
 				}
 		}

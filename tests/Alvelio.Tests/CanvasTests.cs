@@ -282,7 +282,9 @@ namespace Alvelio.Tests
 			{
 				ItiRect itiRect = (ItiRect)Create(view, pb, ItiDrawTool.Rect, 10, 10, 60, 30);
 				itiRect.Text = "abc";
-				ItiClipboard.SetData(view.m_listSelectedObj);
+				frame.GetType().GetMethod("menuEditCopy_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frame, new object[] { null, EventArgs.Empty });
+				// The clipboard keeps the state at the time of the copy.
+				itiRect.Text = "changed";
 				view.Paste(pb);
 				view.Paste(pb);
 
@@ -293,6 +295,16 @@ namespace Alvelio.Tests
 				Assert.Equal(itiRect.Region.Size, itiCopy.Region.Size);
 				Assert.Equal(new int[] { 1, 2, 3 }, Array.ConvertAll(frame.m_itiDoc.m_listObjects.ToArray(), o => ((ItiRect)o).m_nIndex));
 				Assert.Equal(new ItiDrawObject[] { itiCopy }, view.m_listSelectedObj);
+
+				// The format of the original goes onto the clicked copy.
+				itiRect.fontSize = 20;
+				itiRect.AlignTextHorizon = ItiTextAlignment.Center;
+				Drag(view, pb, 12, 12, 12, 12);
+				frame.GetType().GetMethod("menuEditCopyFormat_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frame, new object[] { null, EventArgs.Empty });
+				Drag(view, pb, 68, 38, 68, 38);
+				view.PasteFormat(pb);
+				Assert.Equal(20f, itiCopy.fontSize);
+				Assert.Equal(ItiTextAlignment.Center, itiCopy.AlignTextHorizon);
 			});
 		}
 
@@ -302,9 +314,12 @@ namespace Alvelio.Tests
 			WithCanvas(delegate(MainFrame frame, ItiObjectView view, PictureBox pb)
 			{
 				ItiRect itiHello = (ItiRect)Create(view, pb, ItiDrawTool.Rect, 10, 10, 60, 30);
-				itiHello.Text = itiHello.TextFormat = "Hello";
+				itiHello.Text = "Hello";
+				itiHello.TextFormat = itiHello.UnifiedTextFormat("Hello");
 				ItiRect itiOther = (ItiRect)Create(view, pb, ItiDrawTool.Rect, 10, 50, 60, 70);
-				itiOther.Text = itiOther.TextFormat = "Other";
+				itiOther.Text = "Other";
+				itiOther.TextFormat = itiOther.UnifiedTextFormat("Other");
+				string strOtherFormat = itiOther.TextFormat;
 
 				ReplaceString dlg = new ReplaceString();
 				Func<string, object> field = name => typeof(ReplaceString).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg);
@@ -316,7 +331,7 @@ namespace Alvelio.Tests
 				dlg.Dispose();
 
 				Assert.Contains("World", itiHello.TextFormat);
-				Assert.Equal("Other", itiOther.TextFormat);
+				Assert.Equal(strOtherFormat, itiOther.TextFormat);
 			});
 		}
 

@@ -206,7 +206,6 @@ namespace Alvelio.PropSheet
             this.numericSizeOfEndArrow.Name = "numericSizeOfEndArrow";
             this.numericSizeOfEndArrow.Size = new System.Drawing.Size(40, 20);
             this.numericSizeOfEndArrow.TabIndex = 7;
-            this.numericSizeOfEndArrow.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.numericSizeOfEndArrow.ValueChanged += new System.EventHandler(this.numericSizeOfEndArrow_ValueChanged);
             this.numericSizeOfEndArrow.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericNumberOfBorn_KeyUp);
             this.numericSizeOfEndArrow.LostFocus += new System.EventHandler(this.numericSizeOfEndArrow_LostFocus);
@@ -223,7 +222,6 @@ namespace Alvelio.PropSheet
             this.numericSizeOfBeginArrow.Name = "numericSizeOfBeginArrow";
             this.numericSizeOfBeginArrow.Size = new System.Drawing.Size(40, 20);
             this.numericSizeOfBeginArrow.TabIndex = 5;
-            this.numericSizeOfBeginArrow.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.numericSizeOfBeginArrow.ValueChanged += new System.EventHandler(this.numericSizeOfBeginArrow_ValueChanged);
             this.numericSizeOfBeginArrow.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericNumberOfBorn_KeyUp);
             this.numericSizeOfBeginArrow.LostFocus += new System.EventHandler(this.numericSizeOfEndArrow_LostFocus);
@@ -403,7 +401,6 @@ namespace Alvelio.PropSheet
             this.numericDistance.Name = "numericDistance";
             this.numericDistance.Size = new System.Drawing.Size(40, 20);
             this.numericDistance.TabIndex = 9;
-            this.numericDistance.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.numericDistance.Value = new decimal(new int[] {
             1,
             0,
@@ -429,7 +426,6 @@ namespace Alvelio.PropSheet
             this.numericLengthOfBreakLine.Name = "numericLengthOfBreakLine";
             this.numericLengthOfBreakLine.Size = new System.Drawing.Size(40, 20);
             this.numericLengthOfBreakLine.TabIndex = 7;
-            this.numericLengthOfBreakLine.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.numericLengthOfBreakLine.Value = new decimal(new int[] {
             1,
             0,
@@ -484,7 +480,6 @@ namespace Alvelio.PropSheet
             this.numericSizeOfPen.Name = "numericSizeOfPen";
             this.numericSizeOfPen.Size = new System.Drawing.Size(40, 20);
             this.numericSizeOfPen.TabIndex = 4;
-            this.numericSizeOfPen.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.numericSizeOfPen.Value = new decimal(new int[] {
             10,
             0,
@@ -651,7 +646,6 @@ namespace Alvelio.PropSheet
             this.numRoundRectSize.Name = "numRoundRectSize";
             this.numRoundRectSize.Size = new System.Drawing.Size(40, 20);
             this.numRoundRectSize.TabIndex = 4;
-            this.numRoundRectSize.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.numRoundRectSize.Value = new decimal(new int[] {
             1,
             0,
@@ -677,7 +671,6 @@ namespace Alvelio.PropSheet
             this.numericAngle.Name = "numericAngle";
             this.numericAngle.Size = new System.Drawing.Size(40, 20);
             this.numericAngle.TabIndex = 6;
-            this.numericAngle.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.numericAngle.ValueChanged += new System.EventHandler(this.numericAngle_ValueChanged);
             this.numericAngle.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericNumberOfBorn_KeyUp);
             this.numericAngle.LostFocus += new System.EventHandler(this.numericSizeOfEndArrow_LostFocus);
@@ -698,7 +691,6 @@ namespace Alvelio.PropSheet
             this.numericNumberOfBorn.Name = "numericNumberOfBorn";
             this.numericNumberOfBorn.Size = new System.Drawing.Size(40, 20);
             this.numericNumberOfBorn.TabIndex = 2;
-            this.numericNumberOfBorn.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.numericNumberOfBorn.Value = new decimal(new int[] {
             5,
             0,

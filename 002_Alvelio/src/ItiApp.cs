@@ -154,8 +154,8 @@ namespace Alvelio
         private static void PrepaireWorkPath()
         {
             WorkPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            WorkPath += @"\SilverStar_Japan_&_VALRIREX";
-            WorkPath += Resources.PathWork;
+            WorkPath += @"\SilverStar_Japan_&_VALRIREX".Replace('\\', Path.DirectorySeparatorChar);
+            WorkPath += Resources.PathWork.Replace('\\', Path.DirectorySeparatorChar);
 
             // 存在しない場合
             if (Directory.Exists(WorkPath) == false)

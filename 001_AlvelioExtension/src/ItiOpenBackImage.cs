@@ -242,24 +242,15 @@ namespace Alvelio.Extension
             try
             {
                 // A leftover bitmap is removed first so that a failed extraction throws on
-                // OpenRead instead of showing a stale page.
+                // reading instead of showing a stale page.
                 if (File.Exists(strBMPpath)) File.Delete(strBMPpath);
                 pdf_extractor.FirstPage = (int)numSelectpage.Value;
                 pdf_extractor.Extract();
-                byte[] bufCurrentBMP = null;
-                using (FileStream fst = File.OpenRead(strBMPpath))
-                {
-                    bufCurrentBMP = new byte[fst.Length];
-                    fst.Read(bufCurrentBMP, 0, bufCurrentBMP.Length);
-                }
-                // The bytes are already in memory, so the temporary file can go at once.
+                // ImageCodec takes the dpi from the BMP header (a Bitmap made from the bytes
+                // reports 0 dpi under libgdiplus, and the Image getter divides by it) and keeps
+                // no hold on the file, so the temporary file can go at once.
+                pxPreview.Image = ImageCodec.Decode(strBMPpath);
                 File.Delete(strBMPpath);
-                if (bufCurrentBMP != null)
-                {
-                    // The MemoryStream stays open because a GDI+ Bitmap needs its source stream
-                    // for as long as it lives.
-                    pxPreview.Image = new Bitmap(new MemoryStream(bufCurrentBMP));
-                }
             }
             catch (Exception)
             {

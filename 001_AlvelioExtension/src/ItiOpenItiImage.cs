@@ -17,6 +17,27 @@ namespace Alvelio.Extension
         {
             get { return _bmpImage; }
         }
+        //新しい画像オブジェクトに渡す切り抜く形（図形コード）、星の角数、透過色、縦横比
+        public int ClipShape
+        {
+            get { return m_shapClip; }
+        }
+        public int NumStar
+        {
+            get { return m_nNumStar; }
+        }
+        public bool Transparent
+        {
+            get { return chkTransparent.Checked; }
+        }
+        public Color TransparentColor
+        {
+            get { return labelTransColor.BackColor; }
+        }
+        public bool FixRate
+        {
+            get { return m_bFixRate; }
+        }
         public string InitialDirectory { set; get; }
         public ItiOpenItiImage()
         {

@@ -26,6 +26,20 @@
 
 extern char **environ;
 
+/* The caller joins paths with '\\' (ItiApp.WorkPath); Mono maps them for its own file calls
+ * (MONO_IOMAP), so the same is done here: every '\\' becomes '/'. The result is malloc'ed. */
+static char *ToUnixPath(const char *path)
+{
+	char *psz, *c;
+
+	if (path == NULL || (psz = strdup(path)) == NULL)
+		return NULL;
+	for (c = psz; *c; c++)
+		if (*c == '\\')
+			*c = '/';
+	return psz;
+}
+
 static char *ReadWholeFile(const char *path)
 {
 	FILE *fp;
@@ -200,7 +214,7 @@ static int AddFilters(char *pszFilter, char **argv, int nArg, int nMaxArg)
 	return nAdded;
 }
 
-int GetFileOpenNameWithPreview(const char *strOutXML, const char *strInputXML)
+int GetFileOpenNameWithPreview(const char *strOutXMLArg, const char *strInputXMLArg)
 {
 	char *pszXml, *pszFilter, *pszDefaultPath, *pszDpi, *pszChosen = NULL, *pszImage = NULL;
 	char *pszFilename = NULL, *pszPng = NULL;
@@ -208,10 +222,13 @@ int GetFileOpenNameWithPreview(const char *strOutXML, const char *strInputXML)
 	int nArg = 0, nFilters, nDpi, nStatus, nRet = 0, i;
 	size_t nLen;
 	FILE *fp;
+	char *strOutXML = ToUnixPath(strOutXMLArg), *strInputXML = ToUnixPath(strInputXMLArg);
 
 	pszXml = ReadWholeFile(strOutXML);
 	if (pszXml == NULL || strInputXML == NULL) {
 		free(pszXml);
+		free(strOutXML);
+		free(strInputXML);
 		return 0;
 	}
 	pszFilter = GetElementText(pszXml, "Filter");
@@ -287,6 +304,8 @@ int GetFileOpenNameWithPreview(const char *strOutXML, const char *strInputXML)
 	if (fclose(fp) == 0)
 		nRet = 1;
 done:
+	free(strOutXML);
+	free(strInputXML);
 	free(pszFilter);
 	free(pszDefaultPath);
 	free(pszDpi);

@@ -20,6 +20,30 @@
 #include <stdlib.h>
 #include <string.h>
 
+/* The caller joins paths with '\\' (ItiApp.WorkPath); Mono maps them for its own file calls
+ * (MONO_IOMAP), so the same is done here: every '\\' becomes '/'. The result is malloc'ed. */
+static char *ToUnixPath(const char *path)
+{
+	char *psz, *c;
+
+	if (path == NULL || (psz = strdup(path)) == NULL)
+		return NULL;
+	for (c = psz; *c; c++)
+		if (*c == '\\')
+			*c = '/';
+	return psz;
+}
+
+/* fopen of a caller's path, mapped as above. */
+static FILE *OpenPath(const char *path, const char *mode)
+{
+	char *psz = ToUnixPath(path);
+	FILE *fp = psz != NULL ? fopen(psz, mode) : NULL;
+
+	free(psz);
+	return fp;
+}
+
 /* Reads a whole file; returns NULL when it cannot be read. */
 static char *ReadWholeFile(const char *path, long *pnLen)
 {
@@ -27,7 +51,7 @@ static char *ReadWholeFile(const char *path, long *pnLen)
 	char *buf;
 	long n;
 
-	if (path == NULL || (fp = fopen(path, "rb")) == NULL)
+	if ((fp = OpenPath(path, "rb")) == NULL)
 		return NULL;
 	if (fseek(fp, 0, SEEK_END) != 0 || (n = ftell(fp)) < 0 || fseek(fp, 0, SEEK_SET) != 0) {
 		fclose(fp);
@@ -50,7 +74,7 @@ static int WriteWholeFile(const char *path, const char *buf, long n)
 	FILE *fp;
 	int ok;
 
-	if (path == NULL || (fp = fopen(path, "wb")) == NULL)
+	if ((fp = OpenPath(path, "wb")) == NULL)
 		return 0;
 	ok = (long)fwrite(buf, 1, n, fp) == n;
 	if (fclose(fp) != 0)

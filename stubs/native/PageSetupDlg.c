@@ -26,6 +26,23 @@ static int CompareFamily(const void *a, const void *b)
 	return strcmp(((const FAMILYENTRY *)a)->pszName, ((const FAMILYENTRY *)b)->pszName);
 }
 
+/* The caller joins paths with '\\' (ItiApp.WorkPath); Mono maps them for its own file calls
+ * (MONO_IOMAP), so the same is done here: every '\\' becomes '/'. */
+static FILE *OpenPath(const char *path, const char *mode)
+{
+	char *psz = strdup(path), *c;
+	FILE *fp;
+
+	if (psz == NULL)
+		return NULL;
+	for (c = psz; *c; c++)
+		if (*c == '\\')
+			*c = '/';
+	fp = fopen(psz, mode);
+	free(psz);
+	return fp;
+}
+
 /* Returns the number of families written, or 0 when fontconfig or the file fails. */
 int EnumeriateFontFamilies(const char *szTargetPath)
 {
@@ -74,7 +91,7 @@ int EnumeriateFontFamilies(const char *szTargetPath)
 		aEntry[nUnique++] = aEntry[i];
 	}
 
-	fp = fopen(szTargetPath, "wb");
+	fp = OpenPath(szTargetPath, "wb");
 	if (fp == NULL) {
 		nUnique = 0;
 	}

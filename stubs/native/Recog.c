@@ -37,6 +37,30 @@ typedef struct {
 	unsigned char *pGray;	/* nWidth * nHeight, top-down */
 } GRAYIMAGE;
 
+/* The caller joins paths with '\\' (ItiApp.WorkPath); Mono maps them for its own file calls
+ * (MONO_IOMAP), so the same is done here: every '\\' becomes '/'. The result is malloc'ed. */
+static char *ToUnixPath(const char *path)
+{
+	char *psz, *c;
+
+	if (path == NULL || (psz = strdup(path)) == NULL)
+		return NULL;
+	for (c = psz; *c; c++)
+		if (*c == '\\')
+			*c = '/';
+	return psz;
+}
+
+/* fopen of a caller's path, mapped as above. */
+static FILE *OpenPath(const char *path, const char *mode)
+{
+	char *psz = ToUnixPath(path);
+	FILE *fp = psz != NULL ? fopen(psz, mode) : NULL;
+
+	free(psz);
+	return fp;
+}
+
 static unsigned int GetLE(const unsigned char *p, int nBytes)
 {
 	unsigned int v = 0;
@@ -58,7 +82,7 @@ static int LoadBmpGray(const char *path, GRAYIMAGE *pImg)
 	const unsigned char *pPalette;
 
 	memset(pImg, 0, sizeof(*pImg));
-	if (path == NULL || (fp = fopen(path, "rb")) == NULL)
+	if ((fp = OpenPath(path, "rb")) == NULL)
 		return 0;
 	if (fseek(fp, 0, SEEK_END) == 0 && (n = ftell(fp)) > 54 && fseek(fp, 0, SEEK_SET) == 0) {
 		buf = (unsigned char *)malloc(n);
@@ -276,7 +300,7 @@ int RecognizeRectangleOfImageFile(const char *strImageFileName, const char *rt, 
 	nRight = ptrRegion.Width > img.nWidth ? img.nWidth : ptrRegion.Width;
 	nBottom = ptrRegion.Height > img.nHeight ? img.nHeight : ptrRegion.Height;
 	if (nRight - nLeft < MIN_BOX_SIZE + 2 || nBottom - nTop < MIN_BOX_SIZE + 2 || rt == NULL ||
-		(fpOut = fopen(rt, "ab")) == NULL) {
+		(fpOut = OpenPath(rt, "ab")) == NULL) {
 		free(img.pGray);
 		return 0;
 	}

@@ -179,7 +179,7 @@ namespace Alvelio.PropSheet {
                 // C:\w\a.tmp becomes C:\w\RandomImageObj.bmp.
                 if (filePath != strPreviousImagePath) {
 					string sTempPath;
-					sTempPath = filePath.Substring(0, filePath.LastIndexOf("\\")+1);
+					sTempPath = filePath.Substring(0, filePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar)+1);
 					sTempPath += "RandomImageObj.bmp";
 					if (System.IO.File.Exists(sTempPath)) {
 						System.IO.File.Delete(sTempPath);
@@ -190,9 +190,9 @@ namespace Alvelio.PropSheet {
 					filePath = sTempPath;
 				}
 
-				// Keeps the folder with its trailing backslash as the next starting folder. A path
-				// without a backslash yields an empty folder.
-				ItiRegistry.AutoValue.PreviousImageObjectPath = strPreviousImagePath.Substring(0,strPreviousImagePath.LastIndexOf("\\")+1);
+				// Keeps the folder with its trailing separator as the next starting folder. A path
+				// without a separator yields an empty folder.
+				ItiRegistry.AutoValue.PreviousImageObjectPath = strPreviousImagePath.Substring(0,strPreviousImagePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar)+1);
 			
 				Bitmap bmp = null;
 				// For a PDF, the decoded image is stamped with the DPI returned by the dialog.

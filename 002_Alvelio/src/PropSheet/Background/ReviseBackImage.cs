@@ -468,25 +468,35 @@ namespace Alvelio.PropSheet.Background
         /// </summary>
         private void radioButtonSmall_CheckedChanged(object sender, EventArgs e)
         {
-            if (radioButtonSmall.Checked)
+            try
             {
-                m_nEraserCursor = 8;        // ズーム考慮
-                cursorEraser = new Cursor(Application.StartupPath + "\\Resources\\CursorEraseSmall.cur");
+                if (radioButtonSmall.Checked)
+                {
+                    m_nEraserCursor = 8;        // ズーム考慮
+                    cursorEraser = new Cursor(Application.StartupPath + "\\Resources\\CursorEraseSmall.cur");
+                }
+                if (radioButtonMiddle.Checked)
+                {
+                    m_nEraserCursor = 12;       // ズーム考慮
+                    cursorEraser = new Cursor(Application.StartupPath + "\\Resources\\CursorEraseMedl.cur");
+                }
+                if (radioButtonLarge.Checked)
+                {
+                    m_nEraserCursor = 16;       // ズーム考慮
+                    cursorEraser = new Cursor(Application.StartupPath + "\\Resources\\CursorEraseBig.cur");
+                }
+                if (radioButtonLargest.Checked)
+                {
+                    m_nEraserCursor = 20;       // ズーム考慮
+                    cursorEraser = new Cursor(Application.StartupPath + "\\Resources\\CursorEraseTot.cur");
+                }
             }
-            if (radioButtonMiddle.Checked)
+            catch (Exception ex)
             {
-                m_nEraserCursor = 12;       // ズーム考慮
-                cursorEraser = new Cursor(Application.StartupPath + "\\Resources\\CursorEraseMedl.cur");
-            }
-            if (radioButtonLarge.Checked)
-            {
-                m_nEraserCursor = 16;       // ズーム考慮
-                cursorEraser = new Cursor(Application.StartupPath + "\\Resources\\CursorEraseBig.cur");
-            }
-            if (radioButtonLargest.Checked)
-            {
-                m_nEraserCursor = 20;       // ズーム考慮
-                cursorEraser = new Cursor(Application.StartupPath + "\\Resources\\CursorEraseTot.cur");
+                // As for the pick cursor in the constructor, a cursor file that cannot be loaded
+                // gives the default cursor; the eraser size is already set.
+                cursorEraser = Cursors.Default;
+                ItiApp.WriteBJYLogFile(ex.ToString());
             }
 
             if (radioButtonEraser.Checked)

@@ -465,6 +465,7 @@ namespace Alvelio.PropSheet.Background
         private void RevisionAngleOfBackImage_Load(object sender, System.EventArgs e)
         {
             pictureBoxRotating.Image = new Bitmap(m_bmpRotate);
+            ((Bitmap)pictureBoxRotating.Image).SetResolution(m_bmpRotate.HorizontalResolution, m_bmpRotate.VerticalResolution);
             buttonLeftHandle.Location = new Point(panelForScroll.Location.X - buttonLeftHandle.Width,
                                             panelForScroll.Location.Y + panelForScroll.Height / 2 - buttonLeftHandle.Height / 2);
             buttonRightHandle.Location = new Point(panelForScroll.Location.X + panelForScroll.Width,

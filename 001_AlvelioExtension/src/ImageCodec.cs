@@ -75,6 +75,18 @@ namespace Alvelio.Extension
                 }
                 bmp.SetResolution(fDpiX, fDpiY);
             }
+            // libgdiplus draws a 24-bit or indexed bitmap at 1:1 onto a double-buffered control as
+            // nothing (the canvas stays blank at zoom 100%), and GDI+ cannot draw into an indexed
+            // one (eraser), so such images are handed back as 32-bit ARGB.
+            if (Image.GetPixelFormatSize(bmp.PixelFormat) != 32)
+            {
+                Bitmap bmpArgb = new Bitmap(bmp.Width, bmp.Height, PixelFormat.Format32bppArgb);
+                bmpArgb.SetResolution(bmp.HorizontalResolution, bmp.VerticalResolution);
+                using (Graphics graphics = Graphics.FromImage(bmpArgb))
+                    graphics.DrawImage(bmp, 0, 0, bmp.Width, bmp.Height);
+                bmp.Dispose();
+                bmp = bmpArgb;
+            }
             return bmp;
         }
 

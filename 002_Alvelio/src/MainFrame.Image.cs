@@ -21,7 +21,12 @@ namespace Alvelio
 			}
 			if (bmpImage == null)
 				return;
-			// 新しい背景：傾き補正は 0 に戻す
+			SetBackImage(bmpImage);
+		}
+
+		/// <summary>文書の背景を入れ替える（新しい背景：傾き補正は 0 に戻す）</summary>
+		public void SetBackImage(Bitmap bmpImage)
+		{
 			if (m_itiDoc.m_bmpBackImage != null)
 				m_itiDoc.m_bmpBackImage.Dispose();
 			m_itiDoc.m_bmpBackImage = bmpImage;

@@ -91,6 +91,7 @@ namespace Alvelio
             // ロゴ
             threadLogo = new Thread(new ThreadStart(ThreadProc));
             threadLogo.Start();
+            LogoDlg.WaitShown();
 
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);

@@ -4,7 +4,6 @@ namespace Alvelio
 	{
 		private System.ComponentModel.IContainer components = null;
 		private System.Windows.Forms.PictureBox pictureLogo;
-		private System.Windows.Forms.Label labelProduct;
 		private System.Windows.Forms.Timer timerClose;
 
 		protected override void Dispose(bool disposing)
@@ -18,17 +17,8 @@ namespace Alvelio
 		{
 			this.components = new System.ComponentModel.Container();
 			this.pictureLogo = new System.Windows.Forms.PictureBox();
-			this.labelProduct = new System.Windows.Forms.Label();
 			this.timerClose = new System.Windows.Forms.Timer(this.components);
 			this.SuspendLayout();
-			//
-			// labelProduct
-			//
-			this.labelProduct.AutoSize = true;
-			this.labelProduct.BackColor = System.Drawing.Color.White;
-			this.labelProduct.Font = new System.Drawing.Font(System.Drawing.FontFamily.GenericSansSerif, 24F, System.Drawing.FontStyle.Bold);
-			this.labelProduct.Location = new System.Drawing.Point(24, 24);
-			this.labelProduct.Name = "labelProduct";
 			//
 			// pictureLogo
 			//
@@ -44,7 +34,6 @@ namespace Alvelio
 			//
 			// LogoDlg
 			//
-			this.Controls.Add(this.labelProduct);
 			this.Controls.Add(this.pictureLogo);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
 			this.Name = "LogoDlg";

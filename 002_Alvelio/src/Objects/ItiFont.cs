@@ -11,12 +11,18 @@ namespace Alvelio.Objects
 		public float lfHeight;
 		public FontStyle lfStyle;
 
+		/// <summary>
+		/// 書体名、サイズ（ポイント）、スタイルでフォントを作る。作れない名前やスタイルは例外になる。
+		/// </summary>
 		public static ItiFont CreateItiFont(string strName, float fSize, FontStyle style)
 		{
 			ItiFont itiFont = new ItiFont();
-			itiFont.lfFaceName = strName;
-			itiFont.lfHeight = fSize;
-			itiFont.lfStyle = style;
+			using (Font font = new Font(strName, fSize, style, GraphicsUnit.Point))
+			{
+				itiFont.lfFaceName = font.FontFamily.Name;
+				itiFont.lfHeight = font.SizeInPoints;
+				itiFont.lfStyle = font.Style;
+			}
 			return itiFont;
 		}
 	}

@@ -1,0 +1,301 @@
+using System;
+using System.Drawing;
+using System.Globalization;
+using Alvelio.Objects;
+using Xunit;
+
+namespace Alvelio.Tests
+{
+	/// <summary>Text rects (ItiRect): drawing, number format, formula, date, in-place editing, font list.</summary>
+	public class TextRectTests
+	{
+		private static ItiDocument MakeDocument()
+		{
+			ItiDocument doc = new ItiDocument();
+			doc.m_bmpBackImage = new Bitmap(300, 200);
+			doc.m_bmpBackImage.SetResolution(144, 144);
+			return doc;
+		}
+
+		private static MainFrame ShowFrame()
+		{
+			MainFrame frame = new MainFrame();
+			frame.Show();
+			frame.m_itiDoc.m_bmpBackImage = new Bitmap(300, 200);
+			frame.ResizeBackScreen(frame, EventArgs.Empty);
+			return frame;
+		}
+
+		/// <summary>Draws the rect on a white page and returns the bounds of the dark pixels (empty if none).</summary>
+		private static Rectangle DrawAndFindInk(ItiRect rect, bool bPrint)
+		{
+			using (Bitmap bmp = new Bitmap(300, 200))
+			{
+				using (Graphics g = Graphics.FromImage(bmp))
+				{
+					g.Clear(Color.White);
+					rect.Draw(null, g, bPrint, bPrint);
+				}
+				int nLeft = int.MaxValue, nTop = int.MaxValue, nRight = -1, nBottom = -1;
+				for (int y = 0; y < bmp.Height; y++)
+					for (int x = 0; x < bmp.Width; x++)
+						if (bmp.GetPixel(x, y).GetBrightness() < 0.4f)
+						{
+							nLeft = Math.Min(nLeft, x); nTop = Math.Min(nTop, y);
+							nRight = Math.Max(nRight, x); nBottom = Math.Max(nBottom, y);
+						}
+				return nRight < 0 ? Rectangle.Empty : Rectangle.FromLTRB(nLeft, nTop, nRight + 1, nBottom + 1);
+			}
+		}
+
+		[Fact]
+		public void TextIsDrawnInsideTheRectOnlyAndFollowsAlignmentAutoSizeAndNotPrinted()
+		{
+			TestSetup.Init();
+			ItiRect rect = new ItiRect(MakeDocument());
+			rect.Region = new RectangleF(40, 30, 160, 80);
+			rect.fontSize = 12;
+			rect.AddText("Text 文字");
+
+			Rectangle rtInk = DrawAndFindInk(rect, false);
+			Assert.False(rtInk.IsEmpty);
+			Assert.True(Rectangle.Round(rect.Region).Contains(rtInk), rtInk.ToString());
+			Assert.True(rtInk.Left < 60);
+
+			rect.AlignTextHorizon = ItiTextAlignment.Far;
+			rect.AlignTextVertical = ItiTextAlignment.Far;
+			Rectangle rtFar = DrawAndFindInk(rect, false);
+			Assert.True(rtFar.Right > 190 && rtFar.Left > 60 && rtFar.Bottom > 100, rtFar.ToString());
+
+			// too long for one line: without wrapping it is cut at the edge, with auto size it shrinks to fit
+			rect.TextFormat = rect.UnifiedTextFormat("ABCDEFGHIJKLMNOPQRSTUVWX");
+			rect.NoWrap = true;
+			Rectangle rtCut = DrawAndFindInk(rect, false);
+			rect.FontAutoSize = true;
+			Rectangle rtFit = DrawAndFindInk(rect, false);
+			Assert.True(rtFit.Height < rtCut.Height * 0.8, rtCut + " " + rtFit);
+			Assert.True(rtFit.Right <= rect.Region.Right);
+
+			// vertical writing puts the characters one under another
+			rect.FontAutoSize = false;
+			rect.Vertical = true;
+			rect.TextFormat = rect.UnifiedTextFormat("縦書");
+			Rectangle rtVertical = DrawAndFindInk(rect, false);
+			Assert.True(rtVertical.Height > rtVertical.Width * 1.5, rtVertical.ToString());
+
+			rect.m_bNotPrinted = true;
+			Assert.True(DrawAndFindInk(rect, true).IsEmpty);
+			Assert.False(DrawAndFindInk(rect, false).IsEmpty);
+		}
+
+		[Fact]
+		public void NumberFormatAppliesCommaCurrencyDecimalsRoundingAndHidesZero()
+		{
+			TestSetup.Init();
+			ItiRect rect = new ItiRect(MakeDocument());
+			rect.m_bUseComma = true;
+			rect.m_enumCurrencyIdx = ItiCurrencySign.Yen;
+			rect.m_enumNumPoint = ItiNumPoint.Two;
+			rect.m_enumRound = ItiRoundMethod.Round;
+			rect.AddText("1234.5");
+			Assert.Equal("1234.5", rect.m_strNumerical);
+			Assert.Equal("¥1,234.50", rect.Text);
+
+			rect.m_enumNumPoint = ItiNumPoint.Zero;
+			rect.MakeFormatNumber();
+			Assert.Equal("¥1,235", rect.Text);
+			rect.m_enumRound = ItiRoundMethod.Down;
+			rect.m_enumCurrencyIdx = ItiCurrencySign.Dollar;
+			rect.MakeFormatNumber();
+			Assert.Equal("$1,234", rect.Text);
+			rect.m_bUseComma = false;
+			rect.m_enumRound = ItiRoundMethod.Up;
+			rect.m_strNumerical = "-1234.1";
+			rect.MakeFormatNumber();
+			Assert.Equal("-$1235", rect.Text);
+
+			rect.m_bHideZero = true;
+			rect.m_strNumerical = "0.4";
+			rect.m_enumRound = ItiRoundMethod.Round;
+			rect.MakeFormatNumber();
+			Assert.Equal("", rect.Text);
+
+			string strValue = "¥1,234.50";
+			Assert.True(ItiRect.RemoveFormatNumber(ref strValue));
+			Assert.Equal("1234.50", strValue);
+			strValue = "abc";
+			Assert.False(ItiRect.RemoveFormatNumber(ref strValue));
+
+			// text that is not a number keeps its text
+			rect.TextFormat = "";
+			rect.AddText("abc");
+			Assert.Equal("", rect.m_strNumerical);
+			rect.MakeFormatNumber();
+			Assert.Equal("abc", rect.Text);
+		}
+
+		[Fact]
+		public void FormulaRectShowsTheSumThroughTheFormulaSheetAndFollowsChanges()
+		{
+			TestSetup.Init();
+			MainFrame frame = ShowFrame();
+			try
+			{
+				ItiRect[] rects = new ItiRect[3];
+				for (int i = 0; i < 3; i++)
+				{
+					rects[i] = new ItiRect(frame.m_itiDoc);
+					rects[i].Region = new RectangleF(10, 10 + 50 * i, 100, 40);
+					frame.m_itiDoc.m_listObjects.Add(rects[i]);
+					Assert.Equal(i + 1, rects[i].m_nIndex);
+				}
+				ItiEditBox editBox = frame.GetItiEditBox();
+				editBox.BeginEdit(rects[0]);
+				editBox.AddText("2");
+				editBox.EndEdit();
+				rects[1].AddText("3");
+
+				rects[2].Formula = "n1+n2";
+				Assert.Equal(ItiRectTextMode.Formula, rects[2].TextMode);
+				Assert.Equal("5", rects[2].Text);
+
+				editBox.BeginEdit(rects[0]);
+				editBox.SelectAll();
+				editBox.AddText("10");
+				editBox.Visible = false;
+				Assert.Equal("10", rects[0].Text);
+				Assert.Equal("13", rects[2].Text);
+
+				// a formula that cannot be read is refused and the old one stays
+				Exception ex = Assert.ThrowsAny<Exception>(delegate { rects[2].Formula = "n1+*"; });
+				Assert.NotNull(ex.InnerException);
+				Assert.Equal("n1+n2", rects[2].Formula);
+
+				// a date replaces the formula
+				rects[2].DateTimeFormat = "yyyy";
+				Assert.Equal("", rects[2].Formula);
+				Assert.Equal(ItiRectTextMode.Date, rects[2].TextMode);
+			}
+			finally
+			{
+				frame.m_itiDoc.m_bIsModified = false;
+				frame.Close();
+				frame.Dispose();
+			}
+		}
+
+		[Fact]
+		public void DateRectShowsTodayInTheChosenFormat()
+		{
+			TestSetup.Init();
+			ItiRect.LoadDateTimeFormatList();
+			Assert.Contains("yyyy年M月d日", ItiRect.ListDateTimeFormat);
+			ItiRect rect = new ItiRect(MakeDocument());
+			rect.DateTimeFormat = "yyyy年M月d日";
+			DateTime today = DateTime.Now;
+			Assert.Equal(today.Year + "年" + today.Month + "月" + today.Day + "日", rect.Text);
+
+			// the special year is the year of the Japanese era
+			CultureInfo culture = new CultureInfo("ja-JP");
+			culture.DateTimeFormat.Calendar = new JapaneseCalendar();
+			rect.DateTimeFormat = ItiRect.SpecialYear.Substring(2);
+			Assert.Equal(today.ToString("yy", culture), rect.Text);
+		}
+
+		[Fact]
+		public void InPlaceEditorLoadsTheFormatAndWritesTextAndStylesBack()
+		{
+			TestSetup.Init();
+			MainFrame frame = ShowFrame();
+			try
+			{
+				ItiRect rect = new ItiRect(frame.m_itiDoc);
+				rect.Region = new RectangleF(10, 10, 200, 60);
+				rect.fontSize = 14;
+				rect.AddText("abcdef");
+				frame.m_itiDoc.m_listObjects.Add(rect);
+
+				ItiEditBox editBox = frame.GetItiEditBox();
+				editBox.BeginEdit(rect);
+				Assert.True(editBox.Visible);
+				Assert.Same(rect, editBox.m_itiRect);
+				Assert.Equal("abcdef", editBox.Text);
+				Assert.Equal(14f, editBox.GetFirstFontSize());
+
+				editBox.Select(0, 3);
+				editBox.SetSelectionFontStyle(FontStyle.Bold, true);
+				editBox.SetSelectionFontSize(20);
+				editBox.SetSelectionFontColor(Color.Red);
+				Assert.Equal(20f, editBox.GetSelectionFontSize());
+				editBox.Select(2, 2);
+				Assert.Equal(0f, editBox.GetSelectionFontSize());
+				Assert.Equal(-1, editBox.IsSameFontFormat()[3]);
+				editBox.AlignTextHorizon = ItiTextAlignment.Center;
+				editBox.EndEdit();
+
+				Assert.False(editBox.Visible);
+				Assert.Null(editBox.m_itiRect);
+				Assert.Equal("abcdef", rect.Text);
+				Assert.Equal(ItiTextAlignment.Center, rect.AlignTextHorizon);
+				Assert.Equal(20f, rect.GetFirstFontSize());
+				Assert.Equal(FontStyle.Bold, rect.GetFirstFontStyle());
+				Assert.Equal(Color.Red.ToArgb(), rect.GetFirstFontColor().ToArgb());
+				int[] anSame = rect.IsSameFontFormat();
+				Assert.Equal(-1, anSame[1]);
+				Assert.Equal(-1, anSame[3]);
+				Assert.True(frame.m_itiDoc.m_bIsModified);
+
+				// a whole-rect size change keeps the text
+				rect.fontSize = 9;
+				rect.UpdateUserText(rect.GetFirstFontSize(), rect.GetFirstFontStyle(), rect.GetFirstFontName(), rect.GetFirstFontColor());
+				Assert.Equal(new int[] { 1, 1, 1, 1, 0, 0, 0, 0 }, rect.IsSameFontFormat());
+				Assert.Equal("abcdef", rect.Text);
+			}
+			finally
+			{
+				frame.m_itiDoc.m_bIsModified = false;
+				frame.Close();
+				frame.Dispose();
+			}
+		}
+
+		[Fact]
+		public void OldDocumentRecordGivesARectWithItsTextAndFormat()
+		{
+			TestSetup.Init();
+			ItiRect rect = new ItiRect(MakeDocument());
+			string strRecord = "<m_curPos>10,20,120,40</m_curPos>\r\r\n<m_nIndex>7</m_nIndex>\r\r\n<lfFaceName>DejaVu Serif</lfFaceName>\r\r\n"
+				+ "<lfHeight>16</lfHeight>\r\r\n<lfWeight>700</lfWeight>\r\r\n<nHor>1</nHor>\r\r\n<bUseComma>1</bUseComma>\r\r\n"
+				+ "<bCurrencyAttach>1</bCurrencyAttach>\r\r\n<nCurecyIndex>0</nCurecyIndex>\r\r\n<cDigit>0</cDigit>\r\r\n<m_strText>98765</m_strText>\r\r\n";
+			Assert.True(rect.ParsingItiXML(strRecord));
+			Assert.Equal(new RectangleF(10, 20, 120, 40), rect.Region);
+			Assert.Equal(7, rect.m_nIndex);
+			Assert.Equal("¥98,765", rect.Text);
+			Assert.Equal("DejaVu Serif", rect.GetFirstFontName());
+			Assert.Equal(16f, rect.GetFirstFontSize());
+			Assert.Equal(FontStyle.Bold, rect.GetFirstFontStyle());
+			Assert.Equal(ItiTextAlignment.Center, rect.AlignTextHorizon);
+
+			Assert.False(new ItiRect(null).ParsingItiXML("<m_strText>no position</m_strText>\r\r\n"));
+		}
+
+		[Fact]
+		public void FontListIsFilledFromTheInstalledFontFamilies()
+		{
+			TestSetup.Init();
+			string strList = ItiApp.GetEnumFontFamilies();
+			string[] astrLines = strList.Split(new string[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+			Assert.NotEmpty(astrLines);
+			Assert.Contains("DejaVu Sans,0", astrLines);
+			Assert.Contains("Noto Sans CJK JP,128", astrLines);
+
+			using (new PropSheet.ItiPrpRect())
+			{
+				Assert.Contains("Noto Sans CJK JP", ItiApp.m_listFontNames);
+				Assert.Equal(ItiApp.m_listFontNames.Count, ItiApp.m_listCharset.Count);
+				Assert.Equal(128, ItiApp.GetFontCharset("Noto Sans CJK JP"));
+			}
+			Assert.Equal("Noto Sans CJK JP", ItiFont.CreateItiFont("Noto Sans CJK JP", 8, FontStyle.Bold).lfFaceName);
+		}
+	}
+}

@@ -56,6 +56,9 @@ namespace Alvelio.Tests
 			rect.Region = new RectangleF(40, 30, 160, 80);
 			rect.fontSize = 12;
 			rect.AddText("Text 文字");
+			// not the saved defaults
+			rect.AlignTextHorizon = rect.AlignTextVertical = ItiTextAlignment.Near;
+			rect.Vertical = rect.NoWrap = rect.FontAutoSize = rect.m_bNotPrinted = false;
 
 			Rectangle rtInk = DrawAndFindInk(rect, false);
 			Assert.False(rtInk.IsEmpty);

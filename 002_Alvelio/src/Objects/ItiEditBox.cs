@@ -100,6 +100,16 @@ namespace Alvelio.Objects
 			BringToFront();
 			Select(TextLength, 0);
 			Focus();
+			// 続けて開くプロパティ画面に入力を取られないように、開いた後でメインウィンドウとこの箱に戻す
+			BeginInvoke(new MethodInvoker(delegate
+			{
+				if (m_itiRect == null)
+					return;
+				Form form = FindForm();
+				if (form != null)
+					form.Activate();
+				Focus();
+			}));
 		}
 
 		/// <summary>編集を終えて、文字をテキスト枠に書き戻す</summary>

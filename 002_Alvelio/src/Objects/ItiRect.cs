@@ -1105,8 +1105,9 @@ namespace Alvelio.Objects
 			Dictionary<string, Font> mapFonts = new Dictionary<string, Font>();
 			try
 			{
-				foreach (ItiGlyph glyph in listGlyphs)
+				for (int g = 0; g < listGlyphs.Count; g++)
 				{
+					ItiGlyph glyph = listGlyphs[g];
 					// 空白は下線と取り消し線がなければ描かない
 					if (glyph.m_strChar == "\n" || (glyph.m_strChar.Trim() == "" && (glyph.m_run.m_style & (FontStyle.Underline | FontStyle.Strikeout)) == 0))
 						continue;
@@ -1128,9 +1129,21 @@ namespace Alvelio.Objects
 							graphics.RotateTransform(90);
 							graphics.DrawString(glyph.m_strChar, font, brush, -glyph.m_fWidth / 2, -glyph.m_fHeight / 2, TypographicFormat);
 							graphics.Restore(stateRotate);
+							continue;
 						}
-						else
-							graphics.DrawString(glyph.m_strChar, font, brush, glyph.m_fX, glyph.m_fY, TypographicFormat);
+						// 横書きで間を空けずに続く同じ書式の文字はまとめて描く（書体にない文字を別の書体で描くとき
+						// ベースラインが揃う）
+						StringBuilder sbChars = new StringBuilder(glyph.m_strChar);
+						while (!m_bVertical && g + 1 < listGlyphs.Count)
+						{
+							ItiGlyph glyphPrev = listGlyphs[g], glyphNext = listGlyphs[g + 1];
+							if (glyphNext.m_strChar == "\n" || glyphNext.m_run != glyph.m_run || glyphNext.m_fY != glyph.m_fY
+								|| Math.Abs(glyphNext.m_fX - glyphPrev.m_fX - glyphPrev.m_fWidth) > 0.01f)
+								break;
+							sbChars.Append(glyphNext.m_strChar);
+							g++;
+						}
+						graphics.DrawString(sbChars.ToString(), font, brush, glyph.m_fX, glyph.m_fY, TypographicFormat);
 					}
 				}
 			}

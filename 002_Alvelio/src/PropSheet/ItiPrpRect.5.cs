@@ -442,28 +442,35 @@ namespace Alvelio.PropSheet
         {
             // Only commits made by the user set this flag; the matching SelectedIndexChanged
             // handler consumes it, so list reloads done while filling the panel do not write back
-            // to the objects.
+            // to the objects. Mono raises SelectedIndexChanged before this event, so the commit
+            // calls the handler itself; whichever comes second finds the flag consumed.
             bIsUserMouseClick = true;
+            comboBoxFontSize_SelectedIndexChanged(sender, e);
         }
 
         private void comboBoxFontName_SelectionChangeCommitted(object sender, EventArgs e)
         {
             bIsUserMouseClick = true;
+            comboBoxFontName_SelectedIndexChanged(sender, e);
         }
 
         private void comboBoxAlignHor_SelectionChangeCommitted(object sender, EventArgs e)
         {
             bIsUserMouseClick = true;
+            comboBoxAlignHor_SelectedIndexChanged(sender, e);
         }
 
         private void comboBoxAlignVer_SelectionChangeCommitted(object sender, EventArgs e)
         {
             bIsUserMouseClick = true;
+            comboBoxAlignVer_SelectedIndexChanged(sender, e);
         }
 
         private void comboBoxField_SelectionChangeCommitted(object sender, EventArgs e)
         {
             bIsUserMouseClick = true;
+            if (sender == comboBoxField)
+                comboBoxField_SelectedIndexChanged(sender, e);
         }
 
         private void comboBoxFontName_SelectedIndexChanged(object sender, EventArgs e)

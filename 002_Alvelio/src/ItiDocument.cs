@@ -810,7 +810,7 @@ namespace Alvelio
 			{
 				// The XML name is the file name up to its first dot: form.v2.tp3 becomes form.xml
 				// in WorkPath.
-				int nPathNameCharIndex = strFilePathName.LastIndexOf('\\');
+				int nPathNameCharIndex = strFilePathName.LastIndexOf(Path.DirectorySeparatorChar);
 				string strFileName = strFilePathName.Substring(
 					nPathNameCharIndex + 1, strFilePathName.Length - nPathNameCharIndex - 1);
 				nPathNameCharIndex = strFileName.IndexOf(".");

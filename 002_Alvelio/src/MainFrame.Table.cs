@@ -28,6 +28,8 @@ namespace Alvelio
 				m_itiDoc.m_itiTable.m_sheet.Dispose();
 				m_itiDoc.m_itiTable.m_sheet = null;
 			}
+			// 見出しつきの表の文書では、コマンドラインの印刷と同じく新しい表の 1 行目も見出しにする
+			bool bHeader = m_itiDoc.m_itiTable.m_bSetHeader;
 			bool bOpened = false;
 			if (strExtension == ".csv")
 				bOpened = m_itiDoc.m_itiTable.MakeDataTable(strFileName, 0, true);
@@ -41,7 +43,14 @@ namespace Alvelio
 				UpdateToolStrip();
 				return false;
 			}
-			fpSpread.Sheets.Add(m_itiDoc.m_itiTable.m_sheet);
+			if (strExtension != ".sid")
+			{
+				m_itiDoc.m_itiTable.m_bSetHeader = false;
+				if (bHeader)
+					m_itiDoc.m_itiTable.SetHeader(true);
+			}
+			if (fpSpread.Sheets.Count < 1)
+				fpSpread.Sheets.Add(m_itiDoc.m_itiTable.m_sheet);
 			m_itiDoc.m_bIsModified = true;
 			ShowTablePane();
 			ShowRow(fpSpread.Sheets[0].ActiveRowIndex);
@@ -53,6 +62,35 @@ namespace Alvelio
 		{
 			if (fpSpread.ActiveSheet != null)
 				ShowRow(fpSpread.ActiveSheet.ActiveRowIndex);
+		}
+
+		/// <summary>
+		/// 表のセルを書き換えたか印刷のチェックを変えたとき：テキスト枠と表リンクの表示を表に合わせる。
+		/// チェックが変わると表リンクに出る行が変わるので並べ直す。
+		/// </summary>
+		private void fpSpread_Change(object sender, ChangeEventArgs e)
+		{
+			foreach (ItiDrawObject itiObject in m_itiDoc.m_listObjects)
+			{
+				RefreshRow(itiObject, e.Column == 0);
+				if (itiObject is ItiGroup)
+					foreach (ItiDrawObject itiMember in ((ItiGroup)itiObject).m_listGroupObject)
+						RefreshRow(itiMember, e.Column == 0);
+			}
+			m_itiDoc.m_bIsModified = true;
+			UpdateToolStrip();
+			pictureBox.Invalidate();
+		}
+
+		private static void RefreshRow(ItiDrawObject itiObject, bool bCheckChanged)
+		{
+			ItiTableLink itiLink = itiObject as ItiTableLink;
+			if (itiLink != null && bCheckChanged)
+				itiLink.BeginRow = itiLink.BeginRow;
+			else if (itiLink != null)
+				itiLink.Refresh();
+			else if (itiObject is ItiRect)
+				((ItiRect)itiObject).Refresh();
 		}
 
 		/// <summary>フィールドのテキスト枠と表リンクに表の nRow 行目を表示する</summary>

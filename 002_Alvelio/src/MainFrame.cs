@@ -49,6 +49,7 @@ namespace Alvelio
 			fpSpread.SetEditAction(Keys.Enter, new ItiSpreadCellAction());
 			fpSpread.SetEditAction(Keys.Control | Keys.Enter, new ItiSpreadCellEditingStopAction());
 			fpSpread.ActiveCellChanged += new EventHandler(fpSpread_ActiveCellChanged);
+			fpSpread.Change += new ChangeEventHandler(fpSpread_Change);
 			fpSpread.Sheets.Clear();
 
 			m_itiDoc = new ItiDocument();

@@ -1,8 +1,8 @@
 // Stand-in for FarPoint Spread for Windows Forms (GrapeCity's spreadsheet control), which cannot
 // be had here. A small working replacement written from Alvelio's calls: the control draws its
 // active sheet as a grid, a click makes a cell active and toggles a check cell, a double-click or
-// typing edits the cell in its cell type's editor, and keys bound with SetEditAction reach an
-// Action while a cell is edited.
+// typing edits the cell in its cell type's editor, keys bound with SetEditAction reach an Action
+// while a cell is edited, and Change tells of the user's changes.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -21,6 +21,21 @@ namespace FarPoint.Win.Spread
 	public abstract class Action
 	{
 		public abstract void PerformAction(object sender);
+	}
+
+	public delegate void ChangeEventHandler(object sender, ChangeEventArgs e);
+
+	/// <summary>The cell whose value the user changed.</summary>
+	public class ChangeEventArgs : EventArgs
+	{
+		public ChangeEventArgs(int row, int column)
+		{
+			Row = row;
+			Column = column;
+		}
+
+		public int Row { get; private set; }
+		public int Column { get; private set; }
 	}
 
 	/// <summary>The view of a spread handed to actions.</summary>
@@ -98,6 +113,9 @@ namespace FarPoint.Win.Spread
 
 		/// <summary>Raised when the active cell of the active sheet moves to another cell.</summary>
 		public event EventHandler ActiveCellChanged;
+
+		/// <summary>Raised when the user changes a cell: an edit ends or a check cell is clicked.</summary>
+		public event ChangeEventHandler Change;
 
 		/// <summary>Binds a key to an action while a cell is edited.</summary>
 		public void SetEditAction(Keys keyData, Action action)
@@ -264,6 +282,7 @@ namespace FarPoint.Win.Spread
 			{
 				object value = sheet.GetValue(nRow, nColumn);
 				sheet.SetValue(nRow, nColumn, !(value is bool && (bool)value));
+				OnChange(nRow, nColumn);
 			}
 		}
 
@@ -355,7 +374,16 @@ namespace FarPoint.Win.Spread
 			CloseEditor();
 			SheetView sheet = ActiveSheet;
 			if (sheet != null)
+			{
 				sheet.SetText(m_nEditRow, m_nEditColumn, strText);
+				OnChange(m_nEditRow, m_nEditColumn);
+			}
+		}
+
+		private void OnChange(int row, int column)
+		{
+			if (Change != null)
+				Change(this, new ChangeEventArgs(row, column));
 		}
 
 		private void CancelCellEditing()

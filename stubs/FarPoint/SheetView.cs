@@ -1,6 +1,7 @@
 // Stand-in for FarPoint Spread for Windows Forms, which cannot be had here: the sheet model.
 // Only the members that Alvelio calls, written from its callers: cells with values, text,
-// cell types and formulas, A1 labels, the active cell, selections and the CellChanged event.
+// cell types and formulas, A1 labels, the active cell, selections, rows added and removed, and the
+// CellChanged event.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -42,6 +43,8 @@ namespace FarPoint.Win.Spread
 		private readonly Dictionary<int, int> m_columnWidths = new Dictionary<int, int>();
 		[NonSerialized] private FpSpread m_spread;
 		[NonSerialized] private List<Rectangle> m_selections;
+		/// <summary>True while no formula was ever set, so that filling a big table recalculates nothing; false again after loading.</summary>
+		[NonSerialized] private bool m_bNoFormula = true;
 		[field: NonSerialized] public event SheetViewEventHandler CellChanged;
 
 		public bool ShowRowSelector { get; set; }
@@ -140,6 +143,22 @@ namespace FarPoint.Win.Spread
 			Changed(row, column);
 		}
 
+		/// <summary>Inserts count empty rows before row.</summary>
+		public void AddRows(int row, int count)
+		{
+			m_cells.ShiftRows(row, count);
+			m_nRowCount += count;
+			Repaint();
+		}
+
+		/// <summary>Removes count rows from row on; the rows below move up.</summary>
+		public void RemoveRows(int row, int count)
+		{
+			m_cells.ShiftRows(row + count, -count);
+			m_nRowCount = Math.Max(0, m_nRowCount - count);
+			Repaint();
+		}
+
 		public string GetText(int row, int column)
 		{
 			object value = GetValue(row, column);
@@ -167,6 +186,7 @@ namespace FarPoint.Win.Spread
 				return;
 			}
 			data.Formula = formula;
+			m_bNoFormula = false;
 			data.Value = Formula.Evaluate(formula, GetValue);
 			Changed(row, column);
 		}
@@ -240,11 +260,12 @@ namespace FarPoint.Win.Spread
 		{
 			if (CellChanged != null)
 				CellChanged(this, new SheetViewEventArgs(row, column, 1, 1));
-			foreach (long key in m_cells.Recalculate(row, column))
-			{
-				if (CellChanged != null)
-					CellChanged(this, new SheetViewEventArgs(CellStore.RowOf(key), CellStore.ColumnOf(key), 1, 1));
-			}
+			if (!m_bNoFormula)
+				foreach (long key in m_cells.Recalculate(row, column))
+				{
+					if (CellChanged != null)
+						CellChanged(this, new SheetViewEventArgs(CellStore.RowOf(key), CellStore.ColumnOf(key), 1, 1));
+				}
 			Repaint();
 		}
 
@@ -314,14 +335,14 @@ namespace FarPoint.Win.Spread
 		public Cell Get(int row, int column) { return new Cell(m_sheet, m_bHeader, row, column); }
 		public Cell this[int row, int column] { get { return Get(row, column); } }
 
-		/// <summary>A cell by its A1 label, such as "B3" or "SG12"; an invalid label throws.</summary>
+		/// <summary>A cell by its A1 label, such as "B3" or "SG12"; null when the text is no such label.</summary>
 		public Cell this[string label]
 		{
 			get
 			{
 				int nRow, nColumn;
 				if (!CellStore.ParseLabel(label, out nRow, out nColumn))
-					throw new ArgumentException("Invalid cell label: " + label);
+					return null;
 				return Get(nRow, nColumn);
 			}
 		}

@@ -15,10 +15,27 @@
  * ALVELIO_SCANNER_IMAGE (a BMP, as a scanner driver delivers; the print-adjust recognition reads
  * it as BMP) to the requested file. SelectScanner has no scanner list to show.
  * SaveAsOldTableFile is declared but never called, so it is not provided.
+ *
+ * The program builds its paths the Windows way (ItiApp.WorkPath joins with '\\'); Mono maps them
+ * for managed code (MONO_IOMAP), so this stand-in reads every '\\' in a path it is given as '/'.
  */
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+
+/* Opens a path given by the program, reading each '\\' in it as '/'. */
+static FILE *OpenPath(const char *path, const char *mode)
+{
+	char szPath[4096];
+	size_t i;
+
+	if (path == NULL || strlen(path) >= sizeof(szPath))
+		return NULL;
+	for (i = 0; path[i] != '\0'; i++)
+		szPath[i] = path[i] == '\\' ? '/' : path[i];
+	szPath[i] = '\0';
+	return fopen(szPath, mode);
+}
 
 /* Reads a whole file; returns NULL when it cannot be read. */
 static char *ReadWholeFile(const char *path, long *pnLen)
@@ -27,7 +44,7 @@ static char *ReadWholeFile(const char *path, long *pnLen)
 	char *buf;
 	long n;
 
-	if (path == NULL || (fp = fopen(path, "rb")) == NULL)
+	if ((fp = OpenPath(path, "rb")) == NULL)
 		return NULL;
 	if (fseek(fp, 0, SEEK_END) != 0 || (n = ftell(fp)) < 0 || fseek(fp, 0, SEEK_SET) != 0) {
 		fclose(fp);
@@ -50,7 +67,7 @@ static int WriteWholeFile(const char *path, const char *buf, long n)
 	FILE *fp;
 	int ok;
 
-	if (path == NULL || (fp = fopen(path, "wb")) == NULL)
+	if ((fp = OpenPath(path, "wb")) == NULL)
 		return 0;
 	ok = (long)fwrite(buf, 1, n, fp) == n;
 	if (fclose(fp) != 0)

@@ -42,6 +42,21 @@ namespace FarPoint.Win.Spread.Model
 
 		public void Clear() { m_cells.Clear(); }
 
+		/// <summary>Moves the rows from row on by delta rows; with a negative delta the -delta rows above row are dropped.</summary>
+		public void ShiftRows(int row, int delta)
+		{
+			List<KeyValuePair<long, CellData>> listCells = new List<KeyValuePair<long, CellData>>(m_cells);
+			m_cells.Clear();
+			foreach (KeyValuePair<long, CellData> pair in listCells)
+			{
+				int nRow = RowOf(pair.Key);
+				if (nRow >= row)
+					m_cells[Key(nRow + delta, ColumnOf(pair.Key))] = pair.Value;
+				else if (nRow < row + delta)
+					m_cells[pair.Key] = pair.Value;
+			}
+		}
+
 		/// <summary>Drops the cells outside the given size.</summary>
 		public void Trim(int rowCount, int columnCount)
 		{

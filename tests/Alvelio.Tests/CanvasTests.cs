@@ -281,10 +281,10 @@ namespace Alvelio.Tests
 			WithCanvas(delegate(MainFrame frame, ItiObjectView view, PictureBox pb)
 			{
 				ItiRect itiRect = (ItiRect)Create(view, pb, ItiDrawTool.Rect, 10, 10, 60, 30);
-				itiRect.Text = "abc";
+				itiRect.TextFormat = itiRect.UnifiedTextFormat("abc");
 				frame.GetType().GetMethod("menuEditCopy_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frame, new object[] { null, EventArgs.Empty });
 				// The clipboard keeps the state at the time of the copy.
-				itiRect.Text = "changed";
+				itiRect.TextFormat = itiRect.UnifiedTextFormat("changed");
 				view.Paste(pb);
 				view.Paste(pb);
 
@@ -314,10 +314,8 @@ namespace Alvelio.Tests
 			WithCanvas(delegate(MainFrame frame, ItiObjectView view, PictureBox pb)
 			{
 				ItiRect itiHello = (ItiRect)Create(view, pb, ItiDrawTool.Rect, 10, 10, 60, 30);
-				itiHello.Text = "Hello";
 				itiHello.TextFormat = itiHello.UnifiedTextFormat("Hello");
 				ItiRect itiOther = (ItiRect)Create(view, pb, ItiDrawTool.Rect, 10, 50, 60, 70);
-				itiOther.Text = "Other";
 				itiOther.TextFormat = itiOther.UnifiedTextFormat("Other");
 				string strOtherFormat = itiOther.TextFormat;
 
@@ -330,7 +328,7 @@ namespace Alvelio.Tests
 				typeof(ReplaceString).GetMethod("butRplaceAll_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dlg, new object[] { null, EventArgs.Empty });
 				dlg.Dispose();
 
-				Assert.Contains("World", itiHello.TextFormat);
+				Assert.Equal("World", itiHello.Text);
 				Assert.Equal(strOtherFormat, itiOther.TextFormat);
 			});
 		}

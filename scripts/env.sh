@@ -11,6 +11,7 @@ if [ -n "$MISSING" ]; then
 	$SUDO apt-get update -q >/dev/null && DEBIAN_FRONTEND=noninteractive $SUDO apt-get install -y -q $MISSING >/dev/null || exit 1
 fi
 export MONO_IOMAP=all
+export FONTCONFIG_FILE="$(pwd)/scripts/fonts.conf"
 if [ -z "$DISPLAY" ]; then
 	export DISPLAY=:99
 	xdpyinfo -display :99 >/dev/null 2>&1 || { Xvfb :99 -screen 0 1280x1024x24 >/dev/null 2>&1 & sleep 2; }

@@ -83,6 +83,7 @@ namespace Alvelio
             ItiRect.LoadDateTimeFormatList();
 
             // コマンドライン
+            command_args = Environment.GetCommandLineArgs();
             if(ProcessArguments() == false)
                 return;
 
@@ -384,9 +385,8 @@ namespace Alvelio
             }
         }
 
-        private static bool ProcessArguments()
+        internal static bool ProcessArguments()
         {
-            command_args = Environment.GetCommandLineArgs();
 
             
 

@@ -262,6 +262,9 @@ namespace Alvelio
 				ItiRegistry.AutoValue.ApplyHorzMove = m_ptPrivCoordinate.Y;
 				ItiRegistry.AutoValue.ApplyPrint = true;
 
+				if (m_bmpBackImage != null && m_szfBackImageDPI.Width > 0 && m_szfBackImageDPI.Height > 0)
+					m_bmpBackImage.SetResolution(m_szfBackImageDPI.Width, m_szfBackImageDPI.Height);
+
 				if (ItiApp.MainFrame != null && ItiApp.MainFrame.printDocument != null)
 				{
 					ItiApp.MainFrame.printDocument.DefaultPageSettings.Landscape = !m_bPrintPortrait;
@@ -365,6 +368,9 @@ namespace Alvelio
 			Bitmap bmpSrc = new Bitmap(size.Width, size.Height);
 			bmpSrc.SetResolution(ItiApp.MainFrame.m_itiDoc.m_bmpBackImage.HorizontalResolution,
 				ItiApp.MainFrame.m_itiDoc.m_bmpBackImage.VerticalResolution);
+			// libgdiplus は画像ファイルにもシリアル化した画像にも解像度を残さない（96 dpi か 0 で読まれる）ので、
+			// 背景の解像度は m_szfBackImageDPI に保存して、読み直した背景に戻す
+			m_szfBackImageDPI = new SizeF(bmpSrc.HorizontalResolution, bmpSrc.VerticalResolution);
 			Graphics graphics = Graphics.FromImage(bmpSrc);
 			graphics.FillRectangle(new System.Drawing.SolidBrush(Color.White), 0, 0, size.Width, size.Height);
 			graphics.TranslateTransform(size.Width / 2, size.Height / 2, System.Drawing.Drawing2D.MatrixOrder.Append);
@@ -397,6 +403,7 @@ namespace Alvelio
 			m_bmpBackImage =
 				Extension.ImageCodec.Decode(strTemFileName);
 			File.Delete(strTemFileName);
+			m_bmpBackImage.SetResolution(m_szfBackImageDPI.Width, m_szfBackImageDPI.Height);
 		}
 		[OnSerialized]
 		private void OnSerialized(StreamingContext context)
@@ -2652,6 +2659,9 @@ namespace Alvelio
 		[NonSerialized]
 		public string m_strFileName;
 		public int nBackImageSaveType;
+		/// <summary>背景の解像度（保存するときに入れ、読み込んだ背景に戻す）</summary>
+		[OptionalField]
+		public SizeF m_szfBackImageDPI;
 
 		[NonSerialized]
 		public bool m_bIsUsedBoth = false;

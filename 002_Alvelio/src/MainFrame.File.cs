@@ -18,10 +18,10 @@ namespace Alvelio
 
 		#region 文書
 
-		/// <summary>変更された文書を保存するか尋ねる。続けてよければ true。</summary>
+		/// <summary>変更された文書を保存するか尋ねる（NotifyFileSave）。続けてよければ true。背景のない文書は保存できないので尋ねない。</summary>
 		private bool ConfirmSave()
 		{
-			if (!m_itiDoc.m_bIsModified)
+			if (!m_itiDoc.m_bIsModified || m_itiDoc.m_bmpBackImage == null)
 				return true;
 			switch (MessageBox.Show(string.Format(Resources.NotifyFileSave, Path.GetFileName(m_itiDoc.m_strFileName)),
 				Application.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
@@ -35,9 +35,11 @@ namespace Alvelio
 			}
 		}
 
+		/// <summary>変更された文書があれば、終了してよいか尋ねる（DecideAppExit）</summary>
 		private void MainFrame_FormClosing(object sender, FormClosingEventArgs e)
 		{
-			if (!ConfirmSave())
+			if (m_itiDoc.m_bIsModified && m_itiDoc.m_bmpBackImage != null &&
+				MessageBox.Show(Resources.DecideAppExit, Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes)
 				e.Cancel = true;
 		}
 
@@ -75,9 +77,12 @@ namespace Alvelio
 				OpenDocument(dlg.FileName);
 		}
 
-		/// <summary>.tp4 を読み込むか、.tp3/.tp2 を変換して読み込む</summary>
+		/// <summary>
+		/// .tp4 を読み込むか、.tp3/.tp2 を変換して読み込む。読めなければメッセージを出して、元の文書に戻す。
+		/// </summary>
 		public bool OpenDocument(string strFileName)
 		{
+			ItiDocument itiDocOld = m_itiDoc;
 			try
 			{
 				fpSpread.Sheets.Clear();
@@ -85,7 +90,7 @@ namespace Alvelio
 				{
 					using (FileStream fileStream = new FileStream(strFileName, FileMode.Open, FileAccess.Read))
 					{
-						// OnDeserialized がメインウィンドウの文書と表を入れ替える
+						// OnDeserialized が表を表の画面に入れ、メインウィンドウの文書にする
 						ItiDocument itiDoc = (ItiDocument)new BinaryFormatter().Deserialize(fileStream);
 						SetDocument(itiDoc);
 					}
@@ -96,6 +101,7 @@ namespace Alvelio
 					SetDocument(itiDoc);
 					if (!itiDoc.OpenJalrelin3File(strFileName))
 					{
+						RestoreDocument(itiDocOld);
 						MessageBox.Show(Resources.FileOpenError0, Application.ProductName);
 						return false;
 					}
@@ -106,17 +112,32 @@ namespace Alvelio
 					}
 				}
 				m_itiDoc.m_strFileName = strFileName;
+				if (fpSpread.Sheets.Count > 0)
+					ShowRow(fpSpread.Sheets[0].ActiveRowIndex);
+				else
+					menuWindowForm_Click(this, EventArgs.Empty);
+				FormulaRefresh();
+				RefreshObjects(true);
 				m_itiDoc.m_bIsModified = false;
 				ResizeBackScreen(this, EventArgs.Empty);
-				RefreshObjects(true);
 				return true;
 			}
 			catch (Exception ex)
 			{
 				ItiApp.WriteBJYLogFile(ex.ToString());
+				RestoreDocument(itiDocOld);
 				MessageBox.Show(Resources.FileOpenError0 + "\n" + ex.Message, Application.ProductName);
 				return false;
 			}
+		}
+
+		/// <summary>読み込めなかったとき、元の文書と表に戻す</summary>
+		private void RestoreDocument(ItiDocument itiDoc)
+		{
+			SetDocument(itiDoc);
+			fpSpread.Sheets.Clear();
+			if (itiDoc.m_itiTable.m_sheet != null)
+				fpSpread.Sheets.Add(itiDoc.m_itiTable.m_sheet);
 		}
 
 		private void menuFileSave_Click(object sender, EventArgs e)
@@ -170,8 +191,17 @@ namespace Alvelio
 
 		#region 印刷
 
+		/// <summary>印刷の設定を文書の用紙と向きにする</summary>
+		private void SetPageSettingsOfDocument()
+		{
+			printDocument.DefaultPageSettings.Landscape = !m_itiDoc.m_bPrintPortrait;
+			if (m_itiDoc.m_PaperSize != null)
+				printDocument.DefaultPageSettings.PaperSize = m_itiDoc.m_PaperSize;
+		}
+
 		private void menuFilePageSetup_Click(object sender, EventArgs e)
 		{
+			SetPageSettingsOfDocument();
 			PageSetupDialog dlg = new PageSetupDialog();
 			dlg.Document = printDocument;
 			if (dlg.ShowDialog(this) != DialogResult.OK)
@@ -203,22 +233,30 @@ namespace Alvelio
 				return;
 			int nRowsPerPage = 0, nPages = 0;
 			m_itiDoc.GetPrintInfo(ref printDocument, ref nRowsPerPage, ref nPages);
-			printDocument.DefaultPageSettings.Landscape = !m_itiDoc.m_bPrintPortrait;
-			if (m_itiDoc.m_PaperSize != null)
-				printDocument.DefaultPageSettings.PaperSize = m_itiDoc.m_PaperSize;
+			SetPageSettingsOfDocument();
 			PrintDialog dlg = new PrintDialog();
 			dlg.Document = printDocument;
 			dlg.AllowSomePages = true;
 			dlg.UseEXDialog = true;
 			if (dlg.ShowDialog(this) != DialogResult.OK)
 				return;
+			if (m_itiDoc.m_strPrinterName != printDocument.PrinterSettings.PrinterName)
+			{
+				m_itiDoc.m_strPrinterName = printDocument.PrinterSettings.PrinterName;
+				m_itiDoc.m_bIsModified = true;
+			}
 			Print();
+			UpdateToolStrip();
 		}
 
-		/// <summary>印刷する：表があればチェックした行ごとに 1 ページ、終わったら表示を今の行に戻す</summary>
+		/// <summary>
+		/// 印刷する。表があれば GetRowIdxOfPage が決める行ごとにページを進める（ページ指定のときはその範囲）。
+		/// 終わったら表示を今の行に戻す。
+		/// </summary>
 		public void Print()
 		{
-			m_nNowPage = 0;
+			m_nNowPage = printDocument.PrinterSettings.PrintRange == PrintRange.SomePages ?
+				Math.Max(0, printDocument.PrinterSettings.FromPage - 1) : 0;
 			m_nCurRowIdx = fpSpread.Sheets.Count > 0 ? fpSpread.Sheets[0].ActiveRowIndex : 0;
 			try
 			{
@@ -241,15 +279,15 @@ namespace Alvelio
 			try
 			{
 				e.HasMorePages = false;
-				if (m_itiDoc.m_itiTable.m_sheet != null && fpSpread.Sheets.Count > 0 &&
+				if (!ItiObjectView.m_bNowAdjustOffsetPrint && m_itiDoc.m_itiTable.m_sheet != null && fpSpread.Sheets.Count > 0 &&
 					printDocument.PrinterSettings.PrintRange != PrintRange.CurrentPage)
 				{
 					int nRow = m_itiDoc.GetRowIdxOfPage(m_nNowPage);
 					if (nRow >= 0)
 					{
-						fpSpread.Sheets[0].SetActiveCell(nRow, 0, true);
-						ShowRow(nRow);
-						e.HasMorePages = m_itiDoc.GetRowIdxOfPage(m_nNowPage + 1) >= 0;
+						ShowRowOfPage(nRow);
+						e.HasMorePages = m_itiDoc.GetRowIdxOfPage(m_nNowPage + 1) >= 0 &&
+							(printDocument.PrinterSettings.PrintRange != PrintRange.SomePages || m_nNowPage + 1 < printDocument.PrinterSettings.ToPage);
 					}
 				}
 				m_nNowPage++;
@@ -258,9 +296,46 @@ namespace Alvelio
 			catch (Exception ex) { ItiApp.WriteBJYLogFile(ex.ToString()); }
 		}
 
+		/// <summary>
+		/// 印刷するページに表の nRow 行目を出す（ItiApp.PrintPageOfCommandLine と同じ決まり）：表リンクは冊子印刷でなければ
+		/// その行から、テキスト枠は表リンクがないか冊子印刷のときにその行を表示する。
+		/// </summary>
+		private void ShowRowOfPage(int nRow)
+		{
+			bool bPrintLink = m_itiDoc.m_listObjects.Exists(delegate(ItiDrawObject o) { return o is ItiTableLink; });
+			foreach (ItiDrawObject itiObject in m_itiDoc.m_listObjects)
+			{
+				ShowRowOfPage(itiObject, nRow, bPrintLink);
+				if (itiObject is ItiGroup)
+					foreach (ItiDrawObject itiMember in ((ItiGroup)itiObject).m_listGroupObject)
+						ShowRowOfPage(itiMember, nRow, bPrintLink);
+			}
+		}
+
+		private void ShowRowOfPage(ItiDrawObject itiObject, int nRow, bool bPrintLink)
+		{
+			if (itiObject is ItiTableLink)
+			{
+				if (!m_itiDoc.m_bIsBookPrintMode)
+					((ItiTableLink)itiObject).BeginRow = nRow;
+			}
+			else if (itiObject is ItiRect && (!bPrintLink || m_itiDoc.m_bIsBookPrintMode))
+			{
+				((ItiRect)itiObject).TableRowIndex = nRow;
+				((ItiRect)itiObject).Refresh();
+			}
+		}
+
 		private void menuFilePrintAdjust_Click(object sender, EventArgs e)
 		{
+			SetPageSettingsOfDocument();
 			ItiDocument.AdjustOffsetAuto(printDocument);
+			// AdjustOffsetAutoSecond が印刷位置（m_ptCoordinate）を決めたとき
+			if (m_itiDoc.m_bUpdate)
+			{
+				m_itiDoc.m_bUpdate = false;
+				m_itiDoc.m_bIsModified = true;
+			}
 			UpdateToolStrip();
 		}
 

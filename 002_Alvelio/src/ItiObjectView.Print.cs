@@ -26,10 +26,16 @@ namespace Alvelio
 
 			if (m_bNowAdjustOffsetPrint)
 			{
-				// テスト枠 AdjustOffsetRect は 1/72 インチ単位。線は 1 ポイント。
+				// テスト枠 AdjustOffsetRect は 1/72 インチ単位。AdjustOffsetAutoSecond は枠の内側を読むので、
+				// 1 ポイントの線を枠の外側に塗る（Mono の印刷ではペンの太さが解像度で変わるので、ペンは使わない）。
 				graphics.Transform = new Matrix(fDpiX / 72f, 0, 0, fDpiY / 72f, ptOrigin.X, ptOrigin.Y);
-				using (Pen pen = new Pen(Color.Black, 1f))
-					graphics.DrawRectangle(pen, ItiDocument.AdjustOffsetRect);
+				RectangleF rtTest = ItiDocument.AdjustOffsetRect;
+				using (GraphicsPath path = new GraphicsPath())
+				{
+					path.AddRectangle(RectangleF.Inflate(rtTest, 1f, 1f));
+					path.AddRectangle(rtTest);
+					graphics.FillPath(Brushes.Black, path);
+				}
 				graphics.EndContainer(container);
 				return;
 			}
@@ -67,6 +73,8 @@ namespace Alvelio
 			foreach (ItiDrawObject itiObject in m_itiDoc.m_listObjects)
 			{
 				GraphicsContainer containerObject = graphics.BeginContainer();
+				// 入れ物の中の単位は既定（プリンタでは 1/100 インチ）に戻るので、単位を決めないオブジェクト（ItiTableLink）のために戻す
+				graphics.PageUnit = GraphicsUnit.Pixel;
 				itiObject.Draw(sender, graphics, true, bPDF);
 				graphics.EndContainer(containerObject);
 			}

@@ -250,8 +250,8 @@ namespace Alvelio
 		}
 
 		/// <summary>
-		/// 印刷する。表があれば GetRowIdxOfPage が決める行ごとにページを進める（ページ指定のときはその範囲）。
-		/// 終わったら表示を今の行に戻す。
+		/// 印刷する。表があれば GetRowIdxOfPage が決める行ごとに、GetPrintInfo が決めたページ数（ページ指定のときはその範囲）まで
+		/// ページを進める。終わったら表示を今の行に戻す。
 		/// </summary>
 		public void Print()
 		{
@@ -286,8 +286,7 @@ namespace Alvelio
 					if (nRow >= 0)
 					{
 						ShowRowOfPage(nRow);
-						e.HasMorePages = m_itiDoc.GetRowIdxOfPage(m_nNowPage + 1) >= 0 &&
-							(printDocument.PrinterSettings.PrintRange != PrintRange.SomePages || m_nNowPage + 1 < printDocument.PrinterSettings.ToPage);
+						e.HasMorePages = m_itiDoc.GetRowIdxOfPage(m_nNowPage + 1) >= 0 && m_nNowPage + 1 < printDocument.PrinterSettings.ToPage;
 					}
 				}
 				m_nNowPage++;

@@ -223,7 +223,8 @@ namespace Alvelio.Tests
 				recorder.m_itiRect = rect;
 				frame.printDocument.PrintController = recorder;
 				int nRowsPerPage = 0, nPages = 0;
-				itiDoc.GetPrintInfo(ref frame.printDocument, ref nRowsPerPage, ref nPages);
+				PrintDocument printDocument = frame.printDocument;
+				itiDoc.GetPrintInfo(ref printDocument, ref nRowsPerPage, ref nPages);
 				Assert.Equal(3, nPages);
 
 				frame.Print();

@@ -77,6 +77,9 @@ namespace Alvelio
 		{
 			LogoDlg.CloseLogo();
 			Activate();
+			// 帳票ファイルだけを渡されて起動したときは、それを開く
+			if (ItiApp.FileName != "")
+				OpenDocument(ItiApp.FileName);
 		}
 
 		#region 表示

@@ -104,7 +104,7 @@ namespace Alvelio.Tests
 				ItiDocument itiDoc = frame.m_itiDoc;
 				ItiRect rect = new ItiRect(itiDoc);
 				rect.Region = new RectangleF(20, 30, 100, 40);
-				rect.Text = "abc";
+				rect.TextFormat = rect.UnifiedTextFormat("abc");
 				rect.m_nIndex = 1;
 				itiDoc.m_listObjects.Add(rect);
 				AddShape(itiDoc, new RectangleF(200, 50, 60, 30));
@@ -214,7 +214,6 @@ namespace Alvelio.Tests
 				ItiDocument itiDoc = frame.m_itiDoc;
 				ItiRect rect = new ItiRect(itiDoc);
 				rect.Region = new RectangleF(400, 400, 100, 30);
-				rect.TextMode = ItiRectTextMode.Field;
 				rect.TableFieldIndex = 1;
 				itiDoc.m_listObjects.Add(rect);
 				AddShape(itiDoc, new RectangleF(100, 200, 50, 50));

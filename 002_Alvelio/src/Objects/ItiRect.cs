@@ -1079,12 +1079,12 @@ namespace Alvelio.Objects
 				graphics.FillRectangle(Brushes.White, _Position);
 			}
 
-			DrawText(graphics, nDepth);
+			DrawText(graphics, nDepth, bprint);
 			graphics.EndContainer(container);
 		}
 
 		/// <summary>文字を一文字ずつ置いた位置に描く</summary>
-		private void DrawText(Graphics graphics, int nDepth)
+		private void DrawText(Graphics graphics, int nDepth, bool bPrint)
 		{
 			List<ItiTextRun> listRuns = TextRuns;
 			bool bEmpty = true;
@@ -1127,7 +1127,7 @@ namespace Alvelio.Objects
 							GraphicsState stateRotate = graphics.Save();
 							graphics.TranslateTransform(glyph.m_fX + glyph.m_fWidth / 2, glyph.m_fY + glyph.m_fHeight / 2);
 							graphics.RotateTransform(90);
-							graphics.DrawString(glyph.m_strChar, font, brush, -glyph.m_fWidth / 2, -glyph.m_fHeight / 2, TypographicFormat);
+							DrawChars(graphics, glyph.m_strChar, font, brush, -glyph.m_fWidth / 2, -glyph.m_fHeight / 2, bPrint);
 							graphics.Restore(stateRotate);
 							continue;
 						}
@@ -1143,7 +1143,7 @@ namespace Alvelio.Objects
 							sbChars.Append(glyphNext.m_strChar);
 							g++;
 						}
-						graphics.DrawString(sbChars.ToString(), font, brush, glyph.m_fX, glyph.m_fY, TypographicFormat);
+						DrawChars(graphics, sbChars.ToString(), font, brush, glyph.m_fX, glyph.m_fY, bPrint);
 					}
 				}
 			}
@@ -1151,6 +1151,24 @@ namespace Alvelio.Objects
 			{
 				foreach (Font font in mapFonts.Values)
 					font.Dispose();
+			}
+		}
+
+		/// <summary>
+		/// 文字を描く。印刷では文字の輪郭を塗る（Mono の印刷は座標変換の下の DrawString を正しい位置と大きさに
+		/// 描けない）。
+		/// </summary>
+		private static void DrawChars(Graphics graphics, string strChars, Font font, Brush brush, float fX, float fY, bool bPrint)
+		{
+			if (!bPrint)
+			{
+				graphics.DrawString(strChars, font, brush, fX, fY, TypographicFormat);
+				return;
+			}
+			using (GraphicsPath path = new GraphicsPath())
+			{
+				path.AddString(strChars, font.FontFamily, (int)font.Style, font.Size, new PointF(fX, fY), TypographicFormat);
+				graphics.FillPath(brush, path);
 			}
 		}
 

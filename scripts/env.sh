@@ -1,6 +1,6 @@
 #!/bin/sh
 # Sourced by test.sh and start.sh: the Debian packages, a display and the CUPS PDF printer.
-PACKAGES="mono-complete xvfb cups printer-driver-cups-pdf poppler-utils zenity fontconfig fonts-noto-cjk x11-utils gcc libfontconfig-dev"
+PACKAGES="mono-complete xvfb cups printer-driver-cups-pdf poppler-utils zenity fontconfig fonts-noto-cjk fonts-ipafont-gothic x11-utils gcc libfontconfig-dev"
 MISSING=""
 for p in $PACKAGES; do
 	dpkg -s "$p" >/dev/null 2>&1 || MISSING="$MISSING $p"

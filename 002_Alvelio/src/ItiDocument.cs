@@ -1106,7 +1106,7 @@ namespace Alvelio
 										strValue.IndexOf("</" + strFixWordStart + ">");
 									strFixWord = strValue.Substring(
 										nBeginIndex, nEndIndex - nBeginIndex);
-									if (ItiRegistry.AutoValue.WordListFavouriteA.IndexOf(strFixWord) != -1)
+									if (ItiRegistry.AutoValue.WordListFavouriteA.IndexOf(strFixWord) == -1)
 										ItiRegistry.AutoValue.WordListFavouriteA.Add(strFixWord);
 									strValue = strValue.Remove(0,
 										nEndIndex + strFixWordStart.Length + 3);
@@ -1123,7 +1123,7 @@ namespace Alvelio
 										strValue.IndexOf("</" + strRecentWordStart + ">");
 									strFixWord = strValue.Substring(
 										nBeginIndex, nEndIndex - nBeginIndex);
-									if (ItiRegistry.AutoValue.WordListRecent.IndexOf(strFixWord) != -1)
+									if (ItiRegistry.AutoValue.WordListRecent.IndexOf(strFixWord) == -1)
 										ItiRegistry.AutoValue.WordListRecent.Add(strFixWord);
 									strValue = strValue.Remove(0,
 										nEndIndex + strRecentWordStart.Length + 3);

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
@@ -170,8 +171,10 @@ namespace Alvelio.Tests
 				MakeBackground().Save(strBack, System.Drawing.Imaging.ImageFormat.Bmp);
 				string strImage = Path.Combine(ItiApp.WorkPath, "imported-image.bmp");
 				new Bitmap(4, 4).Save(strImage, System.Drawing.Imaging.ImageFormat.Bmp);
+				string strWord = "御中" + System.DateTime.Now.Ticks;
 				string[] arrayRecord = new string[] {
 					"<m_bImagePrint>1</m_bImagePrint>",
+					"<m_aryStrFixWord><FixWord>" + strWord + "</FixWord></m_aryStrFixWord>",
 					"<nPrintDirect>0</nPrintDirect>",
 					"<m_pBkImage>", "<ImageFileName>" + strBack + "</ImageFileName>", "</m_pBkImage>",
 					"<m_objects>",
@@ -196,6 +199,7 @@ namespace Alvelio.Tests
 				ItiImage image = Assert.IsType<ItiImage>(itiDoc.m_listObjects[1]);
 				Assert.Equal(new RectangleF(100, 120, 50, 60), image.Region);
 				Assert.NotNull(image.Image);
+				Assert.Contains(strWord, ItiRegistry.AutoValue.WordListFavouriteA.Cast<string>());
 			}
 			finally
 			{

@@ -4,7 +4,6 @@
 // typing edits the cell in its cell type's editor, keys bound with SetEditAction reach an Action
 // while a cell is edited, and Change tells of the user's changes.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
@@ -50,7 +49,7 @@ namespace FarPoint.Win.Spread
 		public void StopCellEditing() { m_spread.StopCellEditing(); }
 	}
 
-	public class SheetViewCollection : IEnumerable
+	public class SheetViewCollection
 	{
 		private readonly FpSpread m_spread;
 		private readonly List<SheetView> m_list = new List<SheetView>();
@@ -81,13 +80,12 @@ namespace FarPoint.Win.Spread
 			m_list.Clear();
 			m_spread.SheetsChanged();
 		}
-
-		public IEnumerator GetEnumerator() { return m_list.GetEnumerator(); }
 	}
 
 	public class FpSpread : ScrollableControl
 	{
 		private const int RowHeaderWidth = 40;
+		private const int ColumnWidth = 64;
 		private readonly SheetViewCollection m_sheets;
 		private readonly Dictionary<Keys, Action> m_editActions = new Dictionary<Keys, Action>();
 		private readonly GeneralCellType m_defaultCellType = new GeneralCellType();
@@ -123,19 +121,6 @@ namespace FarPoint.Win.Spread
 			m_editActions[keyData] = action;
 		}
 
-		/// <summary>True while a cell is edited; setting it starts or stops editing the active cell.</summary>
-		public bool EditMode
-		{
-			get { return m_editor != null; }
-			set
-			{
-				if (value && ActiveSheet != null)
-					StartCellEditing(ActiveSheet.ActiveRowIndex, ActiveSheet.ActiveColumnIndex, null);
-				else if (!value)
-					StopCellEditing();
-			}
-		}
-
 		private int RowHeight { get { return Font.Height + 6; } }
 
 		internal void SheetsChanged()
@@ -164,7 +149,7 @@ namespace FarPoint.Win.Spread
 			}
 			int nWidth = RowHeaderWidth;
 			for (int c = 0; c < sheet.ColumnCount; c++)
-				nWidth += sheet.GetColumnWidth(c);
+				nWidth += ColumnWidth;
 			AutoScrollMinSize = new Size(nWidth, RowHeight * (sheet.RowCount + 1));
 		}
 
@@ -174,8 +159,8 @@ namespace FarPoint.Win.Spread
 			SheetView sheet = ActiveSheet;
 			int x = RowHeaderWidth + AutoScrollPosition.X;
 			for (int c = 0; c < column; c++)
-				x += sheet.GetColumnWidth(c);
-			return new Rectangle(x, RowHeight * (row + 1) + AutoScrollPosition.Y, sheet.GetColumnWidth(column), RowHeight);
+				x += ColumnWidth;
+			return new Rectangle(x, RowHeight * (row + 1) + AutoScrollPosition.Y, ColumnWidth, RowHeight);
 		}
 
 		private bool HitTest(Point pt, out int row, out int column)
@@ -188,7 +173,7 @@ namespace FarPoint.Win.Spread
 			int x = RowHeaderWidth + AutoScrollPosition.X;
 			for (int c = 0; c < sheet.ColumnCount; c++)
 			{
-				x += sheet.GetColumnWidth(c);
+				x += ColumnWidth;
 				if (pt.X < x)
 				{
 					column = c;

@@ -40,7 +40,6 @@ namespace FarPoint.Win.Spread
 		private readonly CellStore m_cells = new CellStore();
 		private readonly CellStore m_header = new CellStore();
 		private readonly Dictionary<int, string> m_columnLabels = new Dictionary<int, string>();
-		private readonly Dictionary<int, int> m_columnWidths = new Dictionary<int, int>();
 		[NonSerialized] private FpSpread m_spread;
 		[NonSerialized] private List<Rectangle> m_selections;
 		/// <summary>True while no formula was ever set, so that filling a big table recalculates nothing; false again after loading.</summary>
@@ -170,12 +169,6 @@ namespace FarPoint.Win.Spread
 			SetValue(row, column, text);
 		}
 
-		public string GetFormula(int row, int column)
-		{
-			CellData data = m_cells.Find(row, column);
-			return data == null || data.Formula == null ? "" : data.Formula;
-		}
-
 		/// <summary>Sets a formula of numbers, + - * /, parentheses and A1 references; an empty one clears it.</summary>
 		public void SetFormula(int row, int column, string formula)
 		{
@@ -224,18 +217,6 @@ namespace FarPoint.Win.Spread
 		internal void SetColumnLabel(int column, string label)
 		{
 			m_columnLabels[column] = label;
-			Repaint();
-		}
-
-		internal int GetColumnWidth(int column)
-		{
-			int nWidth;
-			return m_columnWidths.TryGetValue(column, out nWidth) ? nWidth : 64;
-		}
-
-		internal void SetColumnWidth(int column, int width)
-		{
-			m_columnWidths[column] = width;
 			Repaint();
 		}
 
@@ -302,19 +283,12 @@ namespace FarPoint.Win.Spread
 			get { return m_sheet.GetColumnLabel(m_nIndex); }
 			set { m_sheet.SetColumnLabel(m_nIndex, value); }
 		}
-
-		public float Width
-		{
-			get { return m_sheet.GetColumnWidth(m_nIndex); }
-			set { m_sheet.SetColumnWidth(m_nIndex, (int)value); }
-		}
 	}
 
 	public class Columns
 	{
 		private readonly SheetView m_sheet;
 		internal Columns(SheetView sheet) { m_sheet = sheet; }
-		public int Count { get { return m_sheet.ColumnCount; } }
 		public Column Get(int index) { return new Column(m_sheet, index); }
 		public Column this[int index] { get { return Get(index); } }
 	}
@@ -379,12 +353,6 @@ namespace FarPoint.Win.Spread
 		{
 			get { object value = Value; return value == null ? "" : Convert.ToString(value); }
 			set { Value = value; }
-		}
-
-		public string Formula
-		{
-			get { return m_sheet.GetFormula(m_nRow, m_nColumn); }
-			set { m_sheet.SetFormula(m_nRow, m_nColumn, value); }
 		}
 
 		public BaseCellType CellType

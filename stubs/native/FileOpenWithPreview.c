@@ -26,28 +26,7 @@
 
 extern char **environ;
 
-static char *ReadWholeFile(const char *path)
-{
-	FILE *fp;
-	char *buf;
-	long n;
-
-	if (path == NULL || (fp = fopen(path, "rb")) == NULL)
-		return NULL;
-	if (fseek(fp, 0, SEEK_END) != 0 || (n = ftell(fp)) < 0 || fseek(fp, 0, SEEK_SET) != 0) {
-		fclose(fp);
-		return NULL;
-	}
-	buf = (char *)malloc(n + 1);
-	if (buf == NULL || (long)fread(buf, 1, n, fp) != n) {
-		free(buf);
-		fclose(fp);
-		return NULL;
-	}
-	fclose(fp);
-	buf[n] = '\0';
-	return buf;
-}
+#include "ReadWholeFile.h"
 
 /* Text of <szName>...</szName> with XML entities decoded, "" for an empty or missing element.
  * The result is malloc'ed. */
@@ -202,6 +181,7 @@ static int AddFilters(char *pszFilter, char **argv, int nArg, int nMaxArg)
 
 int GetFileOpenNameWithPreview(const char *strOutXML, const char *strInputXML)
 {
+	long nXmlLen;
 	char *pszXml, *pszFilter, *pszDefaultPath, *pszDpi, *pszChosen = NULL, *pszImage = NULL;
 	char *pszFilename = NULL, *pszPng = NULL;
 	char *argv[64];
@@ -209,7 +189,7 @@ int GetFileOpenNameWithPreview(const char *strOutXML, const char *strInputXML)
 	size_t nLen;
 	FILE *fp;
 
-	pszXml = ReadWholeFile(strOutXML);
+	pszXml = ReadWholeFile(strOutXML, &nXmlLen);
 	if (pszXml == NULL || strInputXML == NULL) {
 		free(pszXml);
 		return 0;

@@ -1,3 +1,5 @@
+using System.Reflection;
+using System.Windows.Forms;
 using FarPoint.Win.Spread;
 using Xunit;
 
@@ -15,6 +17,12 @@ namespace Alvelio.Tests
 			return spread;
 		}
 
+		/// <summary>F2 on the table pane edits the active cell, as a user starts editing.</summary>
+		internal static void PressF2(FpSpread spread)
+		{
+			typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(spread, new object[] { new KeyEventArgs(Keys.F2) });
+		}
+
 		[Fact]
 		public void EnterWhileEditingACustomCellBreaksTheLineAtTheCaret()
 		{
@@ -24,7 +32,8 @@ namespace Alvelio.Tests
 			sheet.Cells[1, 1].CellType = cellType;
 			sheet.SetText(1, 1, "abcdef");
 			sheet.SetActiveCell(1, 1, false);
-			spread.EditMode = true;
+			PressF2(spread);
+			Assert.Same(spread, cellType.editControl.Parent);
 			cellType.editControl.SelectionStart = 3;
 
 			new ItiSpreadCellAction().PerformAction(new SpreadView(spread));
@@ -33,7 +42,7 @@ namespace Alvelio.Tests
 			Assert.Equal(5, cellType.editControl.SelectionStart);
 
 			new ItiSpreadCellEditingStopAction().PerformAction(new SpreadView(spread));
-			Assert.False(spread.EditMode);
+			Assert.Null(cellType.editControl.Parent);
 			Assert.Equal("abc\r\ndef", sheet.GetText(1, 1));
 		}
 
@@ -45,9 +54,9 @@ namespace Alvelio.Tests
 			sheet.Cells[0, 0].CellType = new CustomCheckCellType();
 			sheet.SetActiveCell(0, 0, false);
 
-			spread.EditMode = true;
+			PressF2(spread);
 
-			Assert.False(spread.EditMode);
+			Assert.Empty(spread.Controls);
 		}
 	}
 }

@@ -209,9 +209,9 @@ namespace Alvelio.Tests
 
 				// 表の画面で行 2 のセルを書き換えると、その行を出している表リンクの枠も変わる
 				sheet.SetActiveCell(2, 1, true);
-				frame.GetSpread().EditMode = true;
+				TableCellTests.PressF2(frame.GetSpread());
 				((CustomCellType)sheet.GetCellType(2, 1)).editControl.Text = "500";
-				frame.GetSpread().EditMode = false;
+				frame.GetSpread().StopCellEditing();
 				Assert.Equal("500", sheet.GetText(2, 1));
 				Assert.Equal("500", frame.fpSheetForFormula.GetText(0, 0));
 				Assert.Equal("500", itiLink.m_listLinkRect[1].Text);

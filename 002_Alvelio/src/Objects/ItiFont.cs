@@ -8,8 +8,6 @@ namespace Alvelio.Objects
 	internal class ItiFont
 	{
 		public string lfFaceName = "";
-		public float lfHeight;
-		public FontStyle lfStyle;
 
 		/// <summary>
 		/// 書体名、サイズ（ポイント）、スタイルでフォントを作る。作れない名前やスタイルは例外になる。
@@ -20,8 +18,6 @@ namespace Alvelio.Objects
 			using (Font font = new Font(strName, fSize, style, GraphicsUnit.Point))
 			{
 				itiFont.lfFaceName = font.FontFamily.Name;
-				itiFont.lfHeight = font.SizeInPoints;
-				itiFont.lfStyle = font.Style;
 			}
 			return itiFont;
 		}

@@ -106,6 +106,7 @@ namespace Alvelio
 			}
 			m_itiDoc.m_bIsModified = true;
 			RefreshObjects(true);
+			fpSpread_ActiveCellChanged(this, EventArgs.Empty);
 			NotifyProperty(true);
 			UpdateToolStrip();
 		}

@@ -61,6 +61,7 @@ namespace Alvelio
 		private void SetDocument(ItiDocument itiDoc)
 		{
 			m_itiObjView.ClearSelectObjectList(null);
+			NotifyProperty(true);
 			m_itiDoc = itiDoc;
 			m_itiObjView.m_itiDoc = itiDoc;
 			ItiUndoRedoAction.ClearHistory();

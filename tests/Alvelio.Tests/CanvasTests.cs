@@ -259,13 +259,20 @@ namespace Alvelio.Tests
 		{
 			WithCanvas(delegate(MainFrame frame, ItiObjectView view, PictureBox pb)
 			{
-				Create(view, pb, ItiDrawTool.Rect, 10, 10, 60, 30);
+				string strCsv = System.IO.Path.Combine(ItiApp.WorkPath, "undo.csv");
+				System.IO.File.WriteAllText(strCsv, "a\r\nb\r\n");
+				Assert.True(frame.OpenTable(strCsv));
+				SheetView sheet = frame.GetSpread().Sheets[0];
+				((ItiRect)Create(view, pb, ItiDrawTool.Rect, 10, 10, 60, 30)).TableFieldIndex = 1;
 				Create(view, pb, ItiDrawTool.RectSet, 100, 100, 160, 130);
 				view.OnKeyDown(pb, new KeyEventArgs(Keys.Delete));
 				Assert.Single(frame.m_itiDoc.m_listObjects);
 
+				// the field rect was kept showing row 1; undone while row 2 is active, it shows row 2
+				sheet.SetActiveCell(1, 1, true);
 				frame.GetType().GetMethod("menuEditUndo_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frame, new object[] { null, EventArgs.Empty });
 				Assert.Equal(2, frame.m_itiDoc.m_listObjects.Count);
+				Assert.Equal("b", ((ItiRect)frame.m_itiDoc.m_listObjects[0]).Text);
 				Assert.Equal(new RectangleF(100, 100, 60, 30), frame.m_itiDoc.m_listObjects[1].Region);
 				Assert.Same(frame.m_itiDoc, frame.m_itiDoc.m_listObjects[1].m_pDocument);
 

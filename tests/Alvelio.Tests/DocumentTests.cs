@@ -125,7 +125,10 @@ namespace Alvelio.Tests
 				string strFile = Path.Combine(ItiApp.WorkPath, "saved.tp4");
 
 				Assert.True(frame.SaveDocument(strFile));
+				frame.m_itiObjView.m_listSelectedObj.Add(rect);
+				frame.ShowProperty();
 				Assert.True(frame.OpenDocument(strFile));
+				Assert.DoesNotContain(System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>(), form => form.Owner == frame);
 
 				ItiDocument itiOpened = frame.m_itiDoc;
 				Assert.NotSame(itiDoc, itiOpened);

@@ -171,7 +171,7 @@ namespace Alvelio.Tests
 
 				// a formula that cannot be read is refused and the old one stays
 				Exception ex = Assert.ThrowsAny<Exception>(delegate { rects[2].Formula = "n1+*"; });
-				Assert.NotNull(ex.InnerException);
+				Assert.Contains("'n1+*'", ex.InnerException.Message);
 				Assert.Equal("n1+n2", rects[2].Formula);
 
 				// a date replaces the formula

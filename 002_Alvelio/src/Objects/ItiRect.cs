@@ -204,7 +204,8 @@ namespace Alvelio.Objects
 					sheet.SetFormula(m_nIndex - 1, ItiDocument.MaxColumns, ToSheetFormula(strOldFormula));
 					if (strOldFormula == "")
 						UpdateFormulaCell();
-					throw new Exception(Resources.InvalidFormula, new FormatException(Resources.InvalidFormula));
+					string strMess = string.Format(Resources.InvalidFormula, strFormula);
+					throw new Exception(strMess, new FormatException(strMess));
 				}
 			}
 		}

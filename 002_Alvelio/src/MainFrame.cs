@@ -90,6 +90,7 @@ namespace Alvelio
 			if (m_itiDoc.m_bmpBackImage == null)
 			{
 				pictureBox.Visible = false;
+				statusLabelBackground.Text = "";
 			}
 			else
 			{

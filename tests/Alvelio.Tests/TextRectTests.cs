@@ -173,6 +173,10 @@ namespace Alvelio.Tests
 				Exception ex = Assert.ThrowsAny<Exception>(delegate { rects[2].Formula = "n1+*"; });
 				Assert.Contains("'n1+*'", ex.InnerException.Message);
 				Assert.Equal("n1+n2", rects[2].Formula);
+				// also when it names a rect that holds text
+				rects[1].AddText("x");
+				Assert.ThrowsAny<Exception>(delegate { rects[2].Formula = "n2++"; });
+				Assert.Equal("n1+n2", rects[2].Formula);
 
 				// a date replaces the formula
 				rects[2].DateTimeFormat = "yyyy";

@@ -160,11 +160,12 @@ namespace FarPoint.Win.Spread.Model
 		{
 			try
 			{
-				Parser parser = new Parser(formula.ToUpperInvariant(), getValue);
-				double dValue = parser.Expression();
-				if (parser.Position < parser.Text.Length)
+				// The form is checked before any value is read.
+				Parser check = new Parser(formula.ToUpperInvariant(), null);
+				check.Expression();
+				if (check.Position < check.Text.Length)
 					return "#NAME?";
-				return dValue;
+				return new Parser(check.Text, getValue).Expression();
 			}
 			catch (DivideByZeroException) { return "#DIV/0!"; }
 			catch (InvalidCastException) { return "#VALUE!"; }
@@ -203,7 +204,7 @@ namespace FarPoint.Win.Spread.Model
 				{
 					Position++;
 					double dRight = Factor();
-					if (op == '/' && dRight == 0)
+					if (op == '/' && dRight == 0 && m_getValue != null)
 						throw new DivideByZeroException();
 					dValue = op == '*' ? dValue * dRight : dValue / dRight;
 				}
@@ -237,7 +238,7 @@ namespace FarPoint.Win.Spread.Model
 				int nRow, nColumn;
 				if (!CellStore.ParseLabel(Text.Substring(nStart, Position - nStart), out nRow, out nColumn))
 					throw new FormatException();
-				return ToNumber(m_getValue(nRow, nColumn));
+				return m_getValue == null ? 0 : ToNumber(m_getValue(nRow, nColumn));
 			}
 
 			private static double ToNumber(object value)

@@ -177,6 +177,9 @@ namespace Alvelio.Tests
 				rects[1].AddText("x");
 				Assert.ThrowsAny<Exception>(delegate { rects[2].Formula = "n2++"; });
 				Assert.Equal("n1+n2", rects[2].Formula);
+				// a refused formula leaves the rect's text as it was
+				Assert.ThrowsAny<Exception>(delegate { rects[1].Formula = "2++"; });
+				Assert.Equal("3x", rects[1].Text);
 
 				// a date replaces the formula
 				rects[2].DateTimeFormat = "yyyy";

@@ -179,6 +179,7 @@ namespace Alvelio.Objects
 				string strOldFormula = m_strFormula;
 				string strOldDate = m_strDateTimeFormat;
 				int nOldField = m_nTableFieldIndex;
+				string strOldText = m_strTextFormat, strOldNumerical = m_strNumerical;
 				m_strFormula = strFormula;
 				if (strFormula != "")
 				{
@@ -201,6 +202,8 @@ namespace Alvelio.Objects
 					m_strFormula = strOldFormula;
 					m_strDateTimeFormat = strOldDate;
 					m_nTableFieldIndex = nOldField;
+					TextFormat = strOldText;
+					m_strNumerical = strOldNumerical;
 					sheet.SetFormula(m_nIndex - 1, ItiDocument.MaxColumns, ToSheetFormula(strOldFormula));
 					if (strOldFormula == "")
 						UpdateFormulaCell();

@@ -193,9 +193,8 @@ namespace Alvelio
                     return new PointF(96, 96);
                 else
                 {
-                    Graphics gdi = Application.OpenForms[0].CreateGraphics();
-
-                    return new PointF(gdi.DpiX, gdi.DpiY);
+                    using (Graphics gdi = Application.OpenForms[0].CreateGraphics())
+                        return new PointF(gdi.DpiX, gdi.DpiY);
                 }
             }
         }
@@ -231,6 +230,8 @@ namespace Alvelio
                 return false;
             if (strValue.Length == 1 && strValue == "0")
                 return true;
+            if (strValue == "-")
+                return false;
             if (strValue[0] != '-')
             {
                 if (strValue[0] < (bForce ? '0' : '1') || strValue[0] > '9')
@@ -407,7 +408,7 @@ namespace Alvelio
                         case "-d":
                             if (FileName != "")
                             {
-                                if (command_args[i + 1].EndsWith(".xls") || command_args[i + 1].EndsWith(".csv") || command_args[i + 1].EndsWith(".sid"))
+                                if (command_args[i + 1].EndsWith(".xls") || command_args[i + 1].EndsWith(".xlsx") || command_args[i + 1].EndsWith(".csv") || command_args[i + 1].EndsWith(".sid"))
                                     TableName = command_args[i + 1];
                             }
                             else
@@ -623,6 +624,7 @@ namespace Alvelio
             ItiApp.printDocument = new System.Drawing.Printing.PrintDocument();
             ItiApp.printDocument.PrintPage += new System.Drawing.Printing.PrintPageEventHandler(ItiApp.PrintPageOfCommandLine);
             BinaryFormatter Converter = new BinaryFormatter();
+            Converter.Binder = new ItiDocumentBinder();
             FileStream fileStream = null;
 
             try
@@ -637,7 +639,7 @@ namespace Alvelio
                 }
                 else
                 {
-                    fileStream = new FileStream(strFileName, FileMode.Open);
+                    fileStream = new FileStream(strFileName, FileMode.Open, FileAccess.Read);
                     ItiApp.itiDoc = new ItiDocument();
                     ItiApp.itiDoc = (ItiDocument)Converter.Deserialize(fileStream);
 

@@ -2000,17 +2000,17 @@ namespace Alvelio
 						{
 							// When the next character is 65438, it is merged into this one and
 							// skipped. 65398 followed by it gives 12459 + 1 * 2 - 1 = 12460,
-							// against 12459 alone; codes above 65410 add one more.
+							// against 12459 alone; codes from 65410 on add one more, past the small tsu.
 							if (i + 1 < strHalf.Length && strHalf[i + 1] == 65438)
 							{
 								strFull += Convert.ToChar(12459
 									+ (ch - 65398 + 1) * 2 - 1
-									+ (ch > 65410 ? 1 : 0)); i++; continue;
+									+ (ch >= 65410 ? 1 : 0)); i++; continue;
 							}
 							else
 							{
 								strFull += Convert.ToChar(12459 + (ch - 65398) * 2
-									+ (ch > 65410 ? 1 : 0)); continue;
+									+ (ch >= 65410 ? 1 : 0)); continue;
 							}
 						}
 						else if (65413 <= ch && ch <= 65417)
@@ -2042,12 +2042,12 @@ namespace Alvelio
 						}
 						else if (65428 <= ch && ch <= 65430)
 						{
-							strFull += Convert.ToChar(12515 + (ch - 65428) * 2);
+							strFull += Convert.ToChar(12516 + (ch - 65428) * 2);
 							continue;
 						}
 						else if (65431 <= ch && ch <= 65437)
 						{
-							strFull += Convert.ToChar(12521 + (ch - 65431));
+							strFull += Convert.ToString("ラリルレロワン"[ch - 65431]);
 							continue;
 						}
 						else if (ch == 65438 || ch == 65439) continue;

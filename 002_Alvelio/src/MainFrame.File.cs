@@ -92,7 +92,7 @@ namespace Alvelio
 					using (FileStream fileStream = new FileStream(strFileName, FileMode.Open, FileAccess.Read))
 					{
 						// OnDeserialized が表を表の画面に入れ、メインウィンドウの文書にする
-						ItiDocument itiDoc = (ItiDocument)new BinaryFormatter().Deserialize(fileStream);
+						ItiDocument itiDoc = (ItiDocument)new BinaryFormatter { Binder = new ItiDocumentBinder() }.Deserialize(fileStream);
 						SetDocument(itiDoc);
 					}
 				}

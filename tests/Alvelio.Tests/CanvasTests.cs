@@ -337,6 +337,18 @@ namespace Alvelio.Tests
 
 				Assert.Equal("World", itiHello.Text);
 				Assert.Equal(strOtherFormat, itiOther.TextFormat);
+
+				// halfwidth katakana finds their fullwidth forms
+				ItiRect itiKana = (ItiRect)Create(view, pb, ItiDrawTool.Rect, 10, 90, 60, 110);
+				itiKana.TextFormat = itiKana.UnifiedTextFormat("ツヅヤワン");
+				dlg = new ReplaceString();
+				((TextBox)field("textFind")).Text = "ﾂﾂﾞﾔﾜﾝ";
+				((TextBox)field("textReplace")).Text = "X";
+				((CheckBox)field("checkMatchAll")).Checked = true;
+				((CheckBox)field("checkTable")).Checked = false;
+				typeof(ReplaceString).GetMethod("butRplaceAll_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dlg, new object[] { null, EventArgs.Empty });
+				dlg.Dispose();
+				Assert.Equal("X", itiKana.Text);
 			});
 		}
 

@@ -178,6 +178,7 @@ namespace Alvelio.Tests
 				string[] arrayRecord = new string[] {
 					"<m_bImagePrint>1</m_bImagePrint>",
 					"<m_aryStrFixWord><FixWord>" + strWord + "</FixWord></m_aryStrFixWord>",
+					"<m_aryStrRecentWord><RecentWord>" + strWord + "</RecentWord></m_aryStrRecentWord>",
 					"<nPrintDirect>0</nPrintDirect>",
 					"<m_pBkImage>", "<ImageFileName>" + strBack + "</ImageFileName>", "</m_pBkImage>",
 					"<m_objects>",
@@ -203,6 +204,7 @@ namespace Alvelio.Tests
 				Assert.Equal(new RectangleF(100, 120, 50, 60), image.Region);
 				Assert.NotNull(image.Image);
 				Assert.Contains(strWord, ItiRegistry.AutoValue.WordListFavouriteA.Cast<string>());
+				Assert.Contains(strWord, ItiRegistry.AutoValue.WordListRecent.Cast<string>());
 			}
 			finally
 			{
@@ -310,10 +312,14 @@ namespace Alvelio.Tests
 				CloseFrame(frame);
 			}
 			ItiApp.command_args = new string[] { "Alvelio.exe", "-i", strFile, "-r", "1-2,4", "-b", "on", "-s", "on", "-n", "2" };
+			List<string> listMessage = new List<string>();
+			System.Windows.Forms.Timer timer = CloseMessages(listMessage);
 			try
 			{
-				// prints and tells Main to end
-				Assert.False(ItiApp.ProcessArguments());
+				// prints and tells Main to end; the document is only read, so a file that others may only read opens too
+				using (new FileStream(strFile, FileMode.Open, FileAccess.Read, FileShare.Read))
+					Assert.False(ItiApp.ProcessArguments());
+				Assert.Empty(listMessage);
 
 				Assert.Equal(new int[] { 0, 1, 3 }, ItiApp.Rows);
 				SheetView sheet = ItiApp.itiDoc.m_itiTable.m_sheet;
@@ -324,17 +330,69 @@ namespace Alvelio.Tests
 				Assert.True(ItiApp.itiDoc.m_bPrintBackImage);
 				Assert.True(ItiApp.itiDoc.m_bIsBookPrintMode);
 				Assert.Equal(2, ItiApp.printDocument.PrinterSettings.Copies);
+
+				// a newer Excel table is taken as the table
+				ResetCommandLine();
+				string strBook = TableTests.MakeBook();
+				ItiApp.command_args = new string[] { "Alvelio.exe", "-i", strFile, "-d", strBook, "-r", "1" };
+				Assert.False(ItiApp.ProcessArguments());
+				Assert.Equal(strBook, ItiApp.TableName);
+				Assert.Equal("りんご", ItiApp.itiDoc.m_itiTable.m_sheet.GetText(1, 1));
+				Assert.Empty(listMessage);
+
+				// a document file holding a type that documents do not hold is refused, and nothing of it is read
+				ResetCommandLine();
+				MainFrame frameForeign = ShowFrame();
+				try
+				{
+					AddTable(frameForeign, true).SetValue(0, 1, new System.Version(1, 2));
+					frameForeign.SetBackImage(MakeBackground());
+					AddShape(frameForeign.m_itiDoc, new RectangleF(100, 200, 50, 50));
+					Assert.True(frameForeign.SaveDocument(strFile));
+				}
+				finally
+				{
+					CloseFrame(frameForeign);
+				}
+				ItiApp.command_args = new string[] { "Alvelio.exe", "-i", strFile };
+				Assert.False(ItiApp.ProcessArguments());
+				Assert.Single(listMessage);
+				Assert.Empty(ItiApp.itiDoc.m_listObjects);
 			}
 			finally
 			{
-				ItiApp.IsProcessCommandLine = false;
-				ItiApp.FileName = ItiApp.TableName = "";
-				ItiApp.Rows.Clear();
-				ItiApp.HasPrintBackground = ItiApp.IsPrintBackground = ItiApp.HassShowObject = ItiApp.IsBookPrintMode = false;
-				ItiApp.PageCount = 1;
-				ItiApp.itiDoc = null;
-				ItiApp.itiView = null;
+				timer.Dispose();
+				ResetCommandLine();
 			}
+		}
+
+		private static void ResetCommandLine()
+		{
+			ItiApp.IsProcessCommandLine = false;
+			ItiApp.FileName = ItiApp.TableName = "";
+			ItiApp.Rows.Clear();
+			ItiApp.HasPrintBackground = ItiApp.IsPrintBackground = ItiApp.HassShowObject = ItiApp.IsBookPrintMode = false;
+			ItiApp.PageCount = 1;
+			ItiApp.itiDoc = null;
+			ItiApp.itiView = null;
+		}
+
+		/// <summary>Closes each message box that shows and notes its text.</summary>
+		private static System.Windows.Forms.Timer CloseMessages(List<string> listMessage)
+		{
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToArray())
+					if (form.GetType().Name == "MessageBoxForm" && form.Visible)
+					{
+						listMessage.Add((string)form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form));
+						form.Close();
+					}
+			};
+			timer.Start();
+			return timer;
 		}
 	}
 }

@@ -93,24 +93,7 @@ namespace Alvelio.Tests
 		{
 			WithFrame(delegate(MainFrame frame)
 			{
-				string strDir = Path.Combine(ItiApp.WorkPath, "book");
-				if (Directory.Exists(strDir))
-					Directory.Delete(strDir, true);
-				string strNs = "http://schemas.openxmlformats.org/spreadsheetml/2006/main";
-				string strRel = "http://schemas.openxmlformats.org/officeDocument/2006/relationships";
-				WriteBookPart(strDir, "[Content_Types].xml", "<Types xmlns=\"http://schemas.openxmlformats.org/package/2006/content-types\"><Default Extension=\"rels\" ContentType=\"application/vnd.openxmlformats-package.relationships+xml\"/><Default Extension=\"xml\" ContentType=\"application/xml\"/><Override PartName=\"/xl/workbook.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.spreadsheetml.sheet.main+xml\"/><Override PartName=\"/xl/worksheets/sheet1.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.spreadsheetml.worksheet+xml\"/></Types>");
-				WriteBookPart(strDir, "_rels/.rels", "<Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\"><Relationship Id=\"rId1\" Type=\"" + strRel + "/officeDocument\" Target=\"xl/workbook.xml\"/></Relationships>");
-				WriteBookPart(strDir, "xl/workbook.xml", "<workbook xmlns=\"" + strNs + "\" xmlns:r=\"" + strRel + "\"><sheets><sheet name=\"表\" sheetId=\"1\" r:id=\"rId1\"/></sheets></workbook>");
-				WriteBookPart(strDir, "xl/_rels/workbook.xml.rels", "<Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\"><Relationship Id=\"rId1\" Type=\"" + strRel + "/worksheet\" Target=\"worksheets/sheet1.xml\"/></Relationships>");
-				WriteBookPart(strDir, "xl/worksheets/sheet1.xml", "<worksheet xmlns=\"" + strNs + "\"><sheetData>"
-					+ "<row r=\"1\"><c r=\"A1\" t=\"inlineStr\"><is><t>品名</t></is></c><c r=\"B1\" t=\"inlineStr\"><is><t>単価</t></is></c></row>"
-					+ "<row r=\"2\"><c r=\"A2\" t=\"inlineStr\"><is><t>りんご</t></is></c><c r=\"B2\"><v>120</v></c></row>"
-					+ "</sheetData></worksheet>");
-				string strPath = Path.Combine(ItiApp.WorkPath, "book.xlsx");
-				if (File.Exists(strPath))
-					File.Delete(strPath);
-				ZipFile.CreateFromDirectory(strDir, strPath);
-
+				string strPath = MakeBook();
 				Assert.True(frame.OpenTable(strPath));
 
 				SheetView sheet = frame.GetSpread().Sheets[0];
@@ -123,6 +106,29 @@ namespace Alvelio.Tests
 				Assert.IsType<CustomCheckCellType>(sheet.GetCellType(1, 0));
 				Assert.IsType<CustomCellType>(sheet.GetCellType(1, 2));
 			});
+		}
+
+		/// <summary>An .xlsx of two rows made here: 品名/単価 and りんご/120.</summary>
+		internal static string MakeBook()
+		{
+			string strDir = Path.Combine(ItiApp.WorkPath, "book");
+			if (Directory.Exists(strDir))
+				Directory.Delete(strDir, true);
+			string strNs = "http://schemas.openxmlformats.org/spreadsheetml/2006/main";
+			string strRel = "http://schemas.openxmlformats.org/officeDocument/2006/relationships";
+			WriteBookPart(strDir, "[Content_Types].xml", "<Types xmlns=\"http://schemas.openxmlformats.org/package/2006/content-types\"><Default Extension=\"rels\" ContentType=\"application/vnd.openxmlformats-package.relationships+xml\"/><Default Extension=\"xml\" ContentType=\"application/xml\"/><Override PartName=\"/xl/workbook.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.spreadsheetml.sheet.main+xml\"/><Override PartName=\"/xl/worksheets/sheet1.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.spreadsheetml.worksheet+xml\"/></Types>");
+			WriteBookPart(strDir, "_rels/.rels", "<Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\"><Relationship Id=\"rId1\" Type=\"" + strRel + "/officeDocument\" Target=\"xl/workbook.xml\"/></Relationships>");
+			WriteBookPart(strDir, "xl/workbook.xml", "<workbook xmlns=\"" + strNs + "\" xmlns:r=\"" + strRel + "\"><sheets><sheet name=\"表\" sheetId=\"1\" r:id=\"rId1\"/></sheets></workbook>");
+			WriteBookPart(strDir, "xl/_rels/workbook.xml.rels", "<Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\"><Relationship Id=\"rId1\" Type=\"" + strRel + "/worksheet\" Target=\"worksheets/sheet1.xml\"/></Relationships>");
+			WriteBookPart(strDir, "xl/worksheets/sheet1.xml", "<worksheet xmlns=\"" + strNs + "\"><sheetData>"
+				+ "<row r=\"1\"><c r=\"A1\" t=\"inlineStr\"><is><t>品名</t></is></c><c r=\"B1\" t=\"inlineStr\"><is><t>単価</t></is></c></row>"
+				+ "<row r=\"2\"><c r=\"A2\" t=\"inlineStr\"><is><t>りんご</t></is></c><c r=\"B2\"><v>120</v></c></row>"
+				+ "</sheetData></worksheet>");
+			string strPath = Path.Combine(ItiApp.WorkPath, "book.xlsx");
+			if (File.Exists(strPath))
+				File.Delete(strPath);
+			ZipFile.CreateFromDirectory(strDir, strPath);
+			return strPath;
 		}
 
 		private static void WriteBookPart(string strDir, string strName, string strXml)

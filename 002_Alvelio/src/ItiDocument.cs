@@ -965,7 +965,7 @@ namespace Alvelio
 					// ラスタから抽出したセル枠幅（グリッドサイズ）をピクセル単位に変換
 					m_ptGridSize = new SizeF(
 						m_ptGridSize.Width * ptTranslate.X,
-						m_ptGridSize.Width * ptTranslate.Y);
+						m_ptGridSize.Height * ptTranslate.Y);
 					// ラスタから抽出した印刷位置情報をピクセル単位に変換
 					m_ptCoordinate.X *= ptTranslate.X;
 					m_ptCoordinate.Y *= ptTranslate.Y;

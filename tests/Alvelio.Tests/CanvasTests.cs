@@ -384,5 +384,47 @@ namespace Alvelio.Tests
 				Registry.CurrentUser.DeleteSubKeyTree(strKey, false);
 			}
 		}
+
+		[Fact]
+		public void TheDefaultTextSheetKeepsAPickedColourAndStoresNothingWhileAValueIsRefused()
+		{
+			WithCanvas(delegate(MainFrame frame, ItiObjectView view, PictureBox pb)
+			{
+				bool bAuto = ItiRegistry.AutoValue.InitsettingAuto;
+				float fLineSpace = ItiRegistry.Default.LineSpace;
+				Color colorStored = ItiRegistry.Default.FontColor;
+				System.Collections.Generic.List<string> listMessage = new System.Collections.Generic.List<string>();
+				Timer timer = TestSetup.CloseMessages(listMessage);
+				PropSheet.SetDefaultProperty dlg = new PropSheet.SetDefaultProperty();
+				Func<string, object> field = name => typeof(PropSheet.SetDefaultProperty).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg);
+				try
+				{
+					dlg.Show(frame);
+					((RadioButton)field("radioButtonManualSettings")).Checked = true;
+					Label labelColor = (Label)field("labelFontColor");
+					labelColor.BackColor = Color.Red;
+					CheckBox checkAutoSize = (CheckBox)field("checkBoxFontSizeAuto");
+					checkAutoSize.Checked = !checkAutoSize.Checked;
+					Assert.Equal(Color.Red, labelColor.BackColor);
+
+					((NumericUpDown)field("numericUpDownLineSpace")).Value = (decimal)fLineSpace + 1;
+					((ComboBox)field("comboBoxFontName")).Text = "no such font";
+					dlg.DialogResult = DialogResult.OK;
+					System.ComponentModel.CancelEventArgs e = new System.ComponentModel.CancelEventArgs();
+					typeof(PropSheet.SetDefaultProperty).GetMethod("OnClosing", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dlg, new object[] { e });
+					Assert.True(e.Cancel);
+					Assert.Equal(new string[] { Properties.Resources.InvalidFontName }, listMessage);
+					Assert.Equal(bAuto, ItiRegistry.AutoValue.InitsettingAuto);
+					Assert.Equal(fLineSpace, ItiRegistry.Default.LineSpace);
+					Assert.Equal(colorStored, ItiRegistry.Default.FontColor);
+				}
+				finally
+				{
+					timer.Dispose();
+					dlg.DialogResult = DialogResult.Cancel;
+					dlg.Dispose();
+				}
+			});
+		}
 	}
 }

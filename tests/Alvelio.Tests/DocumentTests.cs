@@ -313,7 +313,7 @@ namespace Alvelio.Tests
 			}
 			ItiApp.command_args = new string[] { "Alvelio.exe", "-i", strFile, "-r", "1-2,4", "-b", "on", "-s", "on", "-n", "2" };
 			List<string> listMessage = new List<string>();
-			System.Windows.Forms.Timer timer = CloseMessages(listMessage);
+			System.Windows.Forms.Timer timer = TestSetup.CloseMessages(listMessage);
 			try
 			{
 				// prints and tells Main to end; the document is only read, so a file that others may only read opens too
@@ -375,24 +375,6 @@ namespace Alvelio.Tests
 			ItiApp.PageCount = 1;
 			ItiApp.itiDoc = null;
 			ItiApp.itiView = null;
-		}
-
-		/// <summary>Closes each message box that shows and notes its text.</summary>
-		private static System.Windows.Forms.Timer CloseMessages(List<string> listMessage)
-		{
-			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-			timer.Interval = 50;
-			timer.Tick += delegate
-			{
-				foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToArray())
-					if (form.GetType().Name == "MessageBoxForm" && form.Visible)
-					{
-						listMessage.Add((string)form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form));
-						form.Close();
-					}
-			};
-			timer.Start();
-			return timer;
 		}
 	}
 }

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace Alvelio.Tests
 {
@@ -14,6 +16,24 @@ namespace Alvelio.Tests
 
 		public static void Init()
 		{
+		}
+
+		/// <summary>Closes each message box that shows and notes its text.</summary>
+		internal static System.Windows.Forms.Timer CloseMessages(List<string> listMessage)
+		{
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToArray())
+					if (form.GetType().Name == "MessageBoxForm" && form.Visible)
+					{
+						listMessage.Add((string)form.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form));
+						form.Close();
+					}
+			};
+			timer.Start();
+			return timer;
 		}
 	}
 }

@@ -28,9 +28,17 @@ namespace Alvelio.PropSheet
                 // and the enumeration is skipped.
                 if (ItiApp.m_listFontNames .Count > 0 && ItiApp.m_listCharset.Count > 0)
                 {
+                    // The same creation test as the first fill, so every open offers the same fonts.
                     foreach (string name in ItiApp.m_listFontNames)
                     {
-                        comboBoxFontName.Items.Add(name);
+                        try
+                        {
+                            ItiFont.CreateItiFont(name, 8, FontStyle.Regular);
+                            comboBoxFontName.Items.Add(ItiFont.CreateItiFont(name, 8, FontStyle.Bold | FontStyle.Italic | FontStyle.Underline | FontStyle.Strikeout).lfFaceName);
+                        }
+                        catch
+                        {
+                        }
                     }
                 }
                 else
@@ -206,7 +214,10 @@ namespace Alvelio.PropSheet
                         ctrl.Enabled = true;
                     }
                 }
-                labelFontColor.BackColor = ItiRegistry.Default.FontColor;
+                // Coming from automatic mode the swatch shows the stored colour again; a colour
+                // picked in manual mode stays.
+                if (labelFontColor.BackColor == System.Drawing.Color.FromKnownColor(KnownColor.Control))
+                    labelFontColor.BackColor = ItiRegistry.Default.FontColor;
                 if (checkBoxFontSizeAuto.Checked)
                 {
                     checkBoxNoWrap.Enabled = false;
@@ -252,12 +263,10 @@ namespace Alvelio.PropSheet
         {
             if (DialogResult == DialogResult.OK)
             {
-                ItiRegistry.AutoValue.InitsettingAuto = radioButtonAutoSettings.Checked;
-
                 // When true, every stored value is copied from the last text box in the document
                 // rather than from the controls. It is true only in automatic mode with at least
                 // one ItiRect present; with none, automatic mode stores the control values.
-                bool bManualVanish = ItiRegistry.AutoValue.InitsettingAuto;
+                bool bManualVanish = radioButtonAutoSettings.Checked;
                 ItiRect ItiRT = null;
                 // The loop does not stop at the first match, so the last ItiRect in list order is
                 // the one used.
@@ -273,32 +282,17 @@ namespace Alvelio.PropSheet
                     bManualVanish = false;
                 }
 
-                ItiRegistry.Default.CharDistance = bManualVanish ? ItiRT.CharDistance : System.Convert.ToInt32(numericUpDownLetterDistance.Value);
-                ItiRegistry.Default.LineSpace = bManualVanish ? ItiRT.LineSpace : System.Convert.ToInt32(numericUpDownLineSpace.Value);
-
-                ItiRegistry.Default.AlignTextVertical = bManualVanish ? (int)(ItiRT.AlignTextVertical) : comboBoxAlignVer.SelectedIndex;
-                ItiRegistry.Default.AlignTextHorizon = bManualVanish ? (int)(ItiRT.AlignTextHorizon) : comboBoxAlignHor.SelectedIndex;
-
                 FontStyle fs = FontStyle.Regular;
                 fs = checkBoxFontStrike.Checked ? fs | FontStyle.Strikeout : fs;
                 fs = checkBoxUnderline.Checked ? fs | FontStyle.Underline : fs;
                 fs = checkBoxFontItalic.Checked ? fs | FontStyle.Italic : fs;
                 fs = checkBoxFontBold.Checked ? fs | FontStyle.Bold : fs;
 
-                ItiRegistry.Default.FontAutoSize = bManualVanish ? ItiRT.FontAutoSize : checkBoxFontSizeAuto.Checked;
-                Color color = bManualVanish ? ItiRT.fontColor : labelFontColor.BackColor;
-                // Automatic mode paints the swatch in the Control colour, so that colour means
-                // "not set" and the stored colour is kept. A picked colour equal to the Control
-                // colour is therefore never stored.
-                if (color != System.Drawing.Color.FromKnownColor(KnownColor.Control))
-                {
-                    ItiRegistry.Default.FontColor = color;
-                }
-
                 string strFontName = comboBoxFontName.Text;
 
                 // This check and the size checks below also run in automatic mode, where the
-                // disabled controls still hold the values set on load.
+                // disabled controls still hold the values set on load. Nothing is stored until they
+                // pass.
                 if (!comboBoxFontName.Items.Contains(strFontName))
                 {
                     MessageBox.Show(Alvelio.Properties.Resources.InvalidFontName, Application.ProductName);
@@ -332,7 +326,7 @@ namespace Alvelio.PropSheet
                     }
                     else if (ItiRT.fontSize < 2f)
                     {
-                        comboBoxFontSize.Text = "1000";
+                        comboBoxFontSize.Text = "2";
                     }
                     else
                     {
@@ -341,6 +335,23 @@ namespace Alvelio.PropSheet
                     e.Cancel = true;
                     return;
                 }
+                ItiRegistry.AutoValue.InitsettingAuto = radioButtonAutoSettings.Checked;
+                ItiRegistry.Default.CharDistance = bManualVanish ? ItiRT.CharDistance : System.Convert.ToInt32(numericUpDownLetterDistance.Value);
+                ItiRegistry.Default.LineSpace = bManualVanish ? ItiRT.LineSpace : System.Convert.ToInt32(numericUpDownLineSpace.Value);
+
+                ItiRegistry.Default.AlignTextVertical = bManualVanish ? (int)(ItiRT.AlignTextVertical) : comboBoxAlignVer.SelectedIndex;
+                ItiRegistry.Default.AlignTextHorizon = bManualVanish ? (int)(ItiRT.AlignTextHorizon) : comboBoxAlignHor.SelectedIndex;
+
+                ItiRegistry.Default.FontAutoSize = bManualVanish ? ItiRT.FontAutoSize : checkBoxFontSizeAuto.Checked;
+                Color color = bManualVanish ? ItiRT.fontColor : labelFontColor.BackColor;
+                // Automatic mode paints the swatch in the Control colour, so that colour means
+                // "not set" and the stored colour is kept. A picked colour equal to the Control
+                // colour is therefore never stored.
+                if (color != System.Drawing.Color.FromKnownColor(KnownColor.Control))
+                {
+                    ItiRegistry.Default.FontColor = color;
+                }
+
                 ItiRegistry.Default.FontStyle = bManualVanish ? ItiRT.fontStyle : fs;
                 ItiRegistry.Default.FontName = bManualVanish ? ItiRT.fontName : strFontName;
                 ItiRegistry.Default.FontSize = bManualVanish ? ItiRT.fontSize : fFSize;

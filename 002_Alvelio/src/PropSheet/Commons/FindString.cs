@@ -218,6 +218,9 @@ namespace Alvelio.PropSheet.Commons
 
             // The text is still empty here, so the search button starts disabled.
             UpdateControls();
+            // The button also follows the checked search areas.
+            checkTable.CheckedChanged += delegate { UpdateControls(); };
+            checkRect.CheckedChanged += delegate { UpdateControls(); };
         }
 
         /// <summary>

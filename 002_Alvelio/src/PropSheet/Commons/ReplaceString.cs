@@ -37,6 +37,9 @@ namespace Alvelio.PropSheet.Commons
 			this.textFind.Focus ();
 
 			UpdateControls ();
+			// The buttons also follow the checked search areas.
+			this.checkTable.CheckedChanged += delegate { UpdateControls (); };
+			this.checkRect.CheckedChanged += delegate { UpdateControls (); };
 		}
 
 		/// <summary>
@@ -380,9 +383,11 @@ namespace Alvelio.PropSheet.Commons
 									itiRect.TextFormat = itiRect.MakingFormatText(strReplace, itiRect.GetFirstFontSize (), itiRect.GetFirstFontStyle (), itiRect.GetFirstFontName (), itiRect.GetFirstFontColor ());
 								}
 							}
-							region1.Union (drawObject.ClipRegion ());
+							using (Region regionObject = drawObject.ClipRegion ())
+								region1.Union (regionObject);
 						} 
 						ItiApp.MainFrame.GetPictureBox ().Invalidate (region1);
+						region1.Dispose ();
 					}
 					this.m_nIdxGroupRect = -1;
 					this.m_nIdxItiRect = FindInObject (this.m_nIdxItiRect, ref this.m_nIdxGroupRect, strFind);

@@ -103,6 +103,7 @@ namespace Alvelio.PropSheet.Settings
 			{
 				lalSelectColor.BackColor = colorD.Color;
 			}
+			colorD.Dispose();
 		}
 
 		/// <summary>

@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
+using System.Reflection;
+using System.Windows.Forms;
 using Alvelio.Objects;
 using Xunit;
 
@@ -188,6 +191,102 @@ namespace Alvelio.Tests
 			}
 			finally
 			{
+				frame.m_itiDoc.m_bIsModified = false;
+				frame.Close();
+				frame.Dispose();
+			}
+		}
+
+		[Fact]
+		public void PropertySheetShowsTheSelectedRectAndItsEditsReachIt()
+		{
+			TestSetup.Init();
+			ItiRect.LoadDateTimeFormatList();
+			MainFrame frame = ShowFrame();
+			Timer timer = new Timer();
+			PropSheet.ItiPrpRect sheet = null;
+			try
+			{
+				ItiRect rect1 = new ItiRect(frame.m_itiDoc);
+				rect1.Region = new RectangleF(10, 10, 100, 40);
+				frame.m_itiDoc.m_listObjects.Add(rect1);
+				rect1.AddText("5");
+				ItiRect rect = new ItiRect(frame.m_itiDoc);
+				rect.Region = new RectangleF(10, 60, 100, 40);
+				rect.fontSize = 12;
+				frame.m_itiDoc.m_listObjects.Add(rect);
+				ItiRegistry.AutoValue.WordListFavouriteA.Add("line1\r\nline2");
+				frame.m_itiObjView.m_listSelectedObj.Add(rect);
+				frame.ShowProperty();
+				foreach (Form form in Application.OpenForms)
+					if (form is PropSheet.ItiPrpRect)
+						sheet = (PropSheet.ItiPrpRect)form;
+				Func<string, object> field = name => typeof(PropSheet.ItiPrpRect).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sheet);
+				Action<string, object, EventArgs> handler = (name, sender, e) => typeof(PropSheet.ItiPrpRect).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(sheet, new object[] { sender, e });
+				ComboBox comboSize = (ComboBox)field("comboBoxFontSize");
+				Assert.Equal("12", comboSize.Text);
+
+				// a change of the rect shows when the sheet repaints
+				rect.fontSize = 20;
+				frame.NotifyProperty(false);
+				((TabControl)field("tabRectPrp")).SelectedTab.Refresh();
+				Assert.Equal("20", comboSize.Text);
+				// a size button while the size box holds no number
+				comboSize.Text = "abc";
+				((Button)field("btnFontSizeIncrease")).PerformClick();
+				Assert.Equal(3f, rect.fontSize);
+
+				// a favourite phrase with a line break leaves the saved list too
+				ListBox listFavourite = (ListBox)field("listFaboriteWords");
+				listFavourite.SelectedIndex = listFavourite.Items.IndexOf("line1line2");
+				handler("buttonCommonDelete_Click", null, EventArgs.Empty);
+				Assert.False(ItiRegistry.AutoValue.WordListFavouriteA.Contains("line1\r\nline2"));
+
+				// formula pad: Back after a closing bracket takes off the bracket alone
+				TextBox txtFormula = (TextBox)field("txtFormula");
+				txtFormula.Text = "(n1+2)";
+				handler("btnBack_Click", null, EventArgs.Empty);
+				Assert.Equal("(n1+2", txtFormula.Text);
+				// an edited formula goes into the rect when the focus moves on to a format control
+				handler("btnModifyField_GotFocus", txtFormula, EventArgs.Empty);
+				txtFormula.Text = "n1+2";
+				handler("btnModifyField_GotFocus", field("chk1000"), EventArgs.Empty);
+				Assert.Equal("n1+2", rect.Formula);
+				Assert.Equal("7", rect.Text);
+
+				// another date format while the date box is already checked marks the document modified
+				((CheckBox)field("checkBoxUseDateFormat")).Checked = true;
+				frame.m_itiDoc.m_bIsModified = false;
+				((ComboBox)field("comboBoxUseDateFormat")).SelectedIndex = 1;
+				Assert.Equal(ItiRect.ListDateTimeFormat[1], rect.DateTimeFormat);
+				Assert.True(frame.m_itiDoc.m_bIsModified);
+
+				// a size committed with no rect in the list gives its message only
+				int nMessages = 0;
+				timer.Interval = 50;
+				timer.Tick += delegate
+				{
+					foreach (Form form in Application.OpenForms)
+						if (form.GetType().Name == "MessageBoxForm")
+						{
+							nMessages++;
+							form.Close();
+							break;
+						}
+				};
+				timer.Start();
+				sheet.m_itiListRect = new List<ItiRect>();
+				comboSize.Text = "12";
+				handler("comboBoxFontSize_KeyDown", comboSize, new KeyEventArgs(Keys.Return));
+				Assert.Equal(1, nMessages);
+			}
+			finally
+			{
+				timer.Dispose();
+				if (sheet != null)
+					sheet.Close();
+				ItiRegistry.AutoValue.WordListFavouriteA.Remove("line1\r\nline2");
+				PropSheet.ItiPrpRect.m_bInputSettle = true;
 				frame.m_itiDoc.m_bIsModified = false;
 				frame.Close();
 				frame.Dispose();

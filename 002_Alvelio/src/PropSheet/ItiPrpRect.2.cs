@@ -306,11 +306,11 @@ namespace Alvelio.PropSheet
                     return;
                 }
 
-                string sItem = this.listFaboriteWords.SelectedItem.ToString();
-                // Both removals take the first matching entry, so with duplicate phrases the list
-                // and the stored collection drop the same one.
-                strCollectionWords.Remove(sItem);
-                this.listFaboriteWords.Items.Remove(sItem);
+                int nItem = this.listFaboriteWords.SelectedIndex;
+                // Both removals go by the selected row: the list shows each stored phrase at the
+                // same index with its line breaks taken out, so its text may differ from the stored.
+                strCollectionWords.RemoveAt(nItem);
+                this.listFaboriteWords.Items.RemoveAt(nItem);
 
                 UpdateControls();
             }
@@ -652,9 +652,10 @@ namespace Alvelio.PropSheet
 				//'Yes, strip off the last char in strFormula
 				strFormula = strFormula.Substring(0, strFormula.Length - 1);
 			}
-			else if (strFormula.Substring(strFormula.Length - 1, 1).IndexOf(strBracketClose, System.StringComparison.CurrentCulture) != -1)
+			else if (strBracketClose.IndexOf(strFormula.Substring(strFormula.Length - 1, 1), System.StringComparison.CurrentCulture) != -1)
 			{
-				strFormula = strFormula.Substring(strFormula.Length - 1, 1);
+				//'A closing bracket: strip off the bracket alone
+				strFormula = strFormula.Substring(0, strFormula.Length - 1);
 			}
 			else
 			{

@@ -95,8 +95,8 @@ namespace Alvelio.PropSheet
                 txtFormula.SelectionStart = nSelectionIndex + 1;
                 txtFormula.SelectionLength = 0;
             }
-            // Marks the formula as edited but not yet committed. btnModifyField_GotFocus does
-            // nothing until SetFormula sets this back to true.
+            // Marks the formula as edited but not yet committed. btnModifyField_GotFocus commits it
+            // when focus moves on, and SetFormula sets this back to true.
             m_bInputSettle = false;
         }
 
@@ -822,7 +822,7 @@ namespace Alvelio.PropSheet
         /// </summary>
         private void btnModifyField_GotFocus(object sender, EventArgs e)
         {
-            if(!m_bInputSettle)
+            if(m_bInputSettle && !(sender is TextBox))
             {
                 return;
             }

@@ -549,7 +549,7 @@ namespace Alvelio.PropSheet
                 if (fNomValue < 2f || fNomValue >= 1000f || m_itiListRect.Count == 0)
                 {
                     MessageBox.Show(Resources.InvalidFontSizeRange, System.Windows.Forms.Application.ProductName);
-                    comboBoxFontSize.Text = m_itiListRect[0].fontSize.ToString();
+                    if (m_itiListRect.Count > 0) comboBoxFontSize.Text = m_itiListRect[0].fontSize.ToString();
                     return;
                 }
 
@@ -587,17 +587,17 @@ namespace Alvelio.PropSheet
             catch (FormatException ex)
             {
                 MessageBox.Show(ex.Message, Application.ProductName);
-                comboBoxFontSize.Text = m_itiListRect[0].fontSize.ToString();
+                if (m_itiListRect.Count > 0) comboBoxFontSize.Text = m_itiListRect[0].fontSize.ToString();
             }
             catch (OverflowException ex)
             {
                 MessageBox.Show(ex.Message, Application.ProductName);
-                comboBoxFontSize.Text = m_itiListRect[0].fontSize.ToString();
+                if (m_itiListRect.Count > 0) comboBoxFontSize.Text = m_itiListRect[0].fontSize.ToString();
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, Application.ProductName);
-                comboBoxFontSize.Text = m_itiListRect[0].fontSize.ToString();
+                if (m_itiListRect.Count > 0) comboBoxFontSize.Text = m_itiListRect[0].fontSize.ToString();
             }
         }
 

@@ -471,7 +471,6 @@ namespace Alvelio.PropSheet
             }
             else if (m_itiListRect != null && m_itiListRect.Count > 0)
             {
-                if (bIsLoad) return;
                 bIsLoad = true;
 
                 // Only the first rectangle's font is shown. Other selected rectangles are not
@@ -618,6 +617,8 @@ namespace Alvelio.PropSheet
                 }
 
                 ItiApp.MainFrame.GetPictureBox().Invalidate(objRegion);
+                ItiApp.MainFrame.m_itiDoc.m_bIsModified = true;
+                ItiApp.MainFrame.UpdateToolStrip();
             }
         }
 
@@ -626,8 +627,10 @@ namespace Alvelio.PropSheet
             if (checkBoxFontSizeAuto.Checked)
                 return;
 
-            // An empty size box counts as 2, so one click gives 3. The result is capped at 1000.
-            var fTemp = comboBoxFontSize.Text.Length == 0 ? 2 : Convert.ToSingle(comboBoxFontSize.Text);
+            // An empty or non-numeric size box counts as 2, so one click gives 3. The result is
+            // capped at 1000.
+            float fTemp;
+            if (!float.TryParse(comboBoxFontSize.Text, out fTemp)) fTemp = 2;
 
             fTemp = Math.Min(1000, fTemp + 1);
             bIsUserMouseClick = true;
@@ -641,9 +644,10 @@ namespace Alvelio.PropSheet
             if (checkBoxFontSizeAuto.Checked)
                 return;
 
-            // An empty size box counts as 0, and the floor of 2 then gives 2. For example, 2.5
-            // becomes 2, not 1.5.
-            var fTemp = comboBoxFontSize.Text.Length == 0 ? 0 : Convert.ToSingle(comboBoxFontSize.Text);
+            // An empty or non-numeric size box counts as 0, and the floor of 2 then gives 2. For
+            // example, 2.5 becomes 2, not 1.5.
+            float fTemp;
+            if (!float.TryParse(comboBoxFontSize.Text, out fTemp)) fTemp = 0;
 
             fTemp = Math.Max(2, fTemp - 1);
 

@@ -158,6 +158,7 @@ namespace Alvelio.PropSheet
 
 				// Now refresh the picture box to show the new contents
 				ItiApp.MainFrame.GetPictureBox().Invalidate(regionClip);
+				regionClip.Dispose();
 			}
 			txtFormula.Text = "";
 
@@ -231,6 +232,7 @@ namespace Alvelio.PropSheet
 
 				//'Now refresh the picture box to show the new contents
 				ItiApp.MainFrame.GetPictureBox().Invalidate(regionClip);
+				regionClip.Dispose();
 			}
 			txtFormula.Text = "";
 
@@ -543,6 +545,7 @@ namespace Alvelio.PropSheet
 							MessageBox.Show(Resources.SameFieldNo, Application.ProductName);
                             // The dialog opens again so another number can be chosen. The return
                             // makes sure the rest of this call does nothing.
+                            f.Dispose();
                             this.btnModifyField_Click(sender, e);
                             return;
 						}
@@ -607,6 +610,7 @@ namespace Alvelio.PropSheet
 				ItiApp.MainFrame.m_itiDoc.m_bIsModified = true;
 				ItiApp.MainFrame.UpdateToolStrip();
 			}
+			f.Dispose();
 		}
 
 		private void btnClear_Click(object sender, EventArgs e)
@@ -625,6 +629,7 @@ namespace Alvelio.PropSheet
 					regionClip.Union(itiDrawObject.ClipRegion());
 				}
 				ItiApp.MainFrame.GetPictureBox().Invalidate(regionClip);
+				regionClip.Dispose();
 			}
 			if (txtFormula.CanFocus)
 				txtFormula.Focus();

@@ -677,6 +677,7 @@ namespace Alvelio.PropSheet
                         wrkRgn.Union(itiRect.ClipRegion());
                     }
                     ItiApp.MainFrame.GetPictureBox().Invalidate(wrkRgn);
+                    wrkRgn.Dispose();
                 }
                 tabRectPrp_VisibleChanged(sender, e); // タブが変更された時の処置　数式が無いフィールド オブジェクトの場合は、時間と日付コントロールを無効にする
 
@@ -741,6 +742,7 @@ namespace Alvelio.PropSheet
                 }
             }
             ItiApp.MainFrame.GetPictureBox().Invalidate(wrkRgn);
+            wrkRgn.Dispose();
             return !(strMess != "");
         }
 
@@ -798,6 +800,7 @@ namespace Alvelio.PropSheet
                 }
             }
             ItiApp.MainFrame.GetPictureBox().Invalidate(wrkRgn);
+            wrkRgn.Dispose();
 
             if(strMess == "")
             {

@@ -46,6 +46,7 @@ namespace Alvelio.PropSheet
                     nRegion.Union(r.ClipRegion());
                 }
                 ItiApp.MainFrame.GetPictureBox().Invalidate(nRegion);
+                nRegion.Dispose();
 
                 ItiRegistry.AutoValue.FontAutoSize = checkBoxFontSizeAuto.Checked;
 
@@ -112,6 +113,7 @@ namespace Alvelio.PropSheet
                     nRegion.Union(r.ClipRegion());
                 }
                 ItiApp.MainFrame.GetPictureBox().Invalidate(nRegion);
+                nRegion.Dispose();
 
                 ItiApp.MainFrame.m_itiDoc.m_bIsModified = true;
                 ItiApp.MainFrame.UpdateToolStrip();
@@ -160,6 +162,7 @@ namespace Alvelio.PropSheet
                     nRegion.Union(r.ClipRegion());
                 }
                 ItiApp.MainFrame.GetPictureBox().Invalidate(nRegion);
+                nRegion.Dispose();
 
                 ItiApp.MainFrame.m_itiDoc.m_bIsModified = true;
                 ItiApp.MainFrame.UpdateToolStrip();
@@ -206,6 +209,7 @@ namespace Alvelio.PropSheet
                     nRegion.Union(r.ClipRegion());
                 }
                 ItiApp.MainFrame.GetPictureBox().Invalidate(nRegion);
+                nRegion.Dispose();
 
                 ItiApp.MainFrame.m_itiDoc.m_bIsModified = true;
                 ItiApp.MainFrame.UpdateToolStrip();
@@ -252,6 +256,7 @@ namespace Alvelio.PropSheet
                     nRegion.Union(r.ClipRegion());
                 }
                 ItiApp.MainFrame.GetPictureBox().Invalidate(nRegion);
+                nRegion.Dispose();
 
                 ItiApp.MainFrame.m_itiDoc.m_bIsModified = true;
                 ItiApp.MainFrame.UpdateToolStrip();
@@ -286,6 +291,7 @@ namespace Alvelio.PropSheet
                     nRegion.Union(r.ClipRegion());
                 }
                 ItiApp.MainFrame.GetPictureBox().Invalidate(nRegion);
+                nRegion.Dispose();
 
                 // Saved as the default for new boxes only when the selected boxes were changed.
                 ItiRegistry.AutoValue.LineSpace = f;
@@ -313,6 +319,7 @@ namespace Alvelio.PropSheet
                     nRegion.Union(r.ClipRegion());
                 }
                 ItiApp.MainFrame.GetPictureBox().Invalidate(nRegion);
+                nRegion.Dispose();
 
                 ItiRegistry.AutoValue.CharDistance = f;
                 ItiApp.MainFrame.m_itiDoc.m_bIsModified = true;
@@ -337,6 +344,7 @@ namespace Alvelio.PropSheet
             }
             ItiRegistry.AutoValue.DecimalTransparent = Convert.ToInt16(numericUpDownTransparent.Value);
             ItiApp.MainFrame.GetPictureBox().Invalidate(nRegion);
+            nRegion.Dispose();
             ItiApp.MainFrame.m_itiDoc.m_bIsModified = true;
             ItiApp.MainFrame.UpdateToolStrip();
         }
@@ -361,6 +369,7 @@ namespace Alvelio.PropSheet
                     nRegion.Union(r.ClipRegion());
                 }
                 ItiApp.MainFrame.GetPictureBox().Invalidate(nRegion);
+                nRegion.Dispose();
 
                 ItiRegistry.AutoValue.NoWrap = checkBoxNoWrap.Checked;
                 ItiApp.MainFrame.m_itiDoc.m_bIsModified = true;
@@ -396,6 +405,7 @@ namespace Alvelio.PropSheet
                     nRegion.Union(r.ClipRegion());
                 }
                 ItiApp.MainFrame.GetPictureBox().Invalidate(nRegion);
+                nRegion.Dispose();
 
                 ItiRegistry.AutoValue.StringVertical = radioButtonFontDirectVertical.Checked;
                 ItiApp.MainFrame.m_itiDoc.m_bIsModified = true;
@@ -429,6 +439,7 @@ namespace Alvelio.PropSheet
                     nRegion.Union(r.ClipRegion());
                 }
                 ItiApp.MainFrame.GetPictureBox().Invalidate(nRegion);
+                nRegion.Dispose();
 
                 ItiRegistry.AutoValue.StringVertical = !radioButtonFontDirectNormal.Checked;
 
@@ -512,6 +523,7 @@ namespace Alvelio.PropSheet
                     ItiApp.MainFrame.UpdateToolStrip();
 
                     ItiApp.MainFrame.GetPictureBox().Invalidate(nRegion);
+                    nRegion.Dispose();
                 }
 
                 // Saved as the default in both branches, so new boxes start with the last chosen
@@ -582,6 +594,7 @@ namespace Alvelio.PropSheet
                     ItiApp.MainFrame.UpdateToolStrip();
 
                     ItiApp.MainFrame.GetPictureBox().Invalidate(nRegion);
+                    nRegion.Dispose();
                 }
             }
             catch (FormatException ex)
@@ -624,6 +637,7 @@ namespace Alvelio.PropSheet
                     nRegion.Union(r.ClipRegion());
                 }
                 ItiApp.MainFrame.GetPictureBox().Invalidate(nRegion);
+                nRegion.Dispose();
 
                 // The default is saved as the raw index, not the enum value.
                 ItiRegistry.AutoValue.AlignTextHorizon = comboBoxAlignHor.SelectedIndex;
@@ -654,6 +668,7 @@ namespace Alvelio.PropSheet
                     nRegion.Union(r.ClipRegion());
                 }
                 ItiApp.MainFrame.GetPictureBox().Invalidate(nRegion);
+                nRegion.Dispose();
 
                 ItiRegistry.AutoValue.AlignTextVertical = comboBoxAlignVer.SelectedIndex;
 
@@ -697,6 +712,7 @@ namespace Alvelio.PropSheet
                 nRegion.Union(r.ClipRegion());
             }
             ItiApp.MainFrame.GetPictureBox().Invalidate(nRegion);
+            nRegion.Dispose();
 
             // 文字內容來自資料表 啟用日期格式項目
             if (comboBoxField.SelectedIndex > 0 && checkBoxUseDateFormat.Checked)
@@ -745,8 +761,10 @@ namespace Alvelio.PropSheet
                     ItiApp.MainFrame.UpdateToolStrip();
 
                     ItiApp.MainFrame.GetPictureBox().Invalidate(nRegion);
+                    nRegion.Dispose();
                 }
             }
+            nColorDlg.Dispose();
         }
 
         /// <summary>
@@ -794,8 +812,8 @@ namespace Alvelio.PropSheet
 
                         List<ItiRect> itiList_rect = GetSelectedObjects();
                         // With nothing selected the panel keeps its previous values and is not
-                        // reloaded.
-                        if (itiList_rect == null || itiList_rect.Count < 1) return;
+                        // reloaded; the load flag is still lowered.
+                        if (itiList_rect == null || itiList_rect.Count < 1) { bIsLoad = false; return; }
 
                         // Main settings, formula settings and word list are loaded in this order,
                         // each from the same selection.
@@ -854,6 +872,7 @@ namespace Alvelio.PropSheet
                     frRegion.Union(r.ClipRegion());
                 }
                 ItiApp.MainFrame.GetPictureBox().Invalidate(frRegion);
+                frRegion.Dispose();
                 // Margin changes mark the document modified but record no undo step and save no
                 // default.
                 ItiApp.MainFrame.m_itiDoc.m_bIsModified = true;
@@ -888,6 +907,7 @@ namespace Alvelio.PropSheet
                     frRegion.Union(r.ClipRegion());
                }
                 ItiApp.MainFrame.GetPictureBox().Invalidate(frRegion);
+                frRegion.Dispose();
                 ItiApp.MainFrame.m_itiDoc.m_bIsModified = true;
                 ItiApp.MainFrame.UpdateToolStrip();
             }

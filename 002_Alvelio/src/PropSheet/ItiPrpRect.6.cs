@@ -99,6 +99,7 @@ namespace Alvelio.PropSheet
                     objRegion.Union(itiRect.ClipRegion());
                 }
                 ItiApp.MainFrame.GetPictureBox().Invalidate(objRegion);
+                objRegion.Dispose();
                 ItiApp.MainFrame.m_itiDoc.m_bIsModified = true;
                 ItiApp.MainFrame.UpdateToolStrip();
             }
@@ -128,6 +129,7 @@ namespace Alvelio.PropSheet
                     objRegion.Union(itiRect.ClipRegion());
                 }
                 ItiApp.MainFrame.GetPictureBox().Invalidate(objRegion);
+                objRegion.Dispose();
                 ItiApp.MainFrame.m_itiDoc.m_bIsModified = true;
                 ItiApp.MainFrame.UpdateToolStrip();
             }
@@ -146,6 +148,7 @@ namespace Alvelio.PropSheet
             // The choice is also stored as the default for new rectangles.
             ItiRegistry.AutoValue.NotPrint = checkBoxNotPrint.Checked;
             ItiApp.MainFrame.GetPictureBox().Invalidate(objRegion);
+            objRegion.Dispose();
             ItiApp.MainFrame.m_itiDoc.m_bIsModified = true;
             ItiApp.MainFrame.UpdateToolStrip();
         }
@@ -186,6 +189,7 @@ namespace Alvelio.PropSheet
                     objRegion.Union(itiRect.ClipRegion());
                 }
                 ItiApp.MainFrame.GetPictureBox().Invalidate(objRegion);
+                objRegion.Dispose();
             }
             ItiApp.MainFrame.m_itiDoc.m_bIsModified = true;
             ItiApp.MainFrame.UpdateToolStrip();
@@ -591,6 +595,7 @@ namespace Alvelio.PropSheet
             UpdateControls();
 
             ItiApp.MainFrame.GetPictureBox().Invalidate(objRegion);
+            objRegion.Dispose();
         }
 
         private void comboBoxUseDateFormat_SelectedIndexChanged(object sender, EventArgs e)
@@ -617,6 +622,7 @@ namespace Alvelio.PropSheet
                 }
 
                 ItiApp.MainFrame.GetPictureBox().Invalidate(objRegion);
+                objRegion.Dispose();
                 ItiApp.MainFrame.m_itiDoc.m_bIsModified = true;
                 ItiApp.MainFrame.UpdateToolStrip();
             }

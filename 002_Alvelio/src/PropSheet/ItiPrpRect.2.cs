@@ -158,6 +158,7 @@ namespace Alvelio.PropSheet
 
 				// Now refresh the picture box to show the new contents
 				ItiApp.MainFrame.GetPictureBox().Invalidate(regionClip);
+				regionClip.Dispose();
 			}
 			txtFormula.Text = "";
 
@@ -231,6 +232,7 @@ namespace Alvelio.PropSheet
 
 				//'Now refresh the picture box to show the new contents
 				ItiApp.MainFrame.GetPictureBox().Invalidate(regionClip);
+				regionClip.Dispose();
 			}
 			txtFormula.Text = "";
 
@@ -306,11 +308,11 @@ namespace Alvelio.PropSheet
                     return;
                 }
 
-                string sItem = this.listFaboriteWords.SelectedItem.ToString();
-                // Both removals take the first matching entry, so with duplicate phrases the list
-                // and the stored collection drop the same one.
-                strCollectionWords.Remove(sItem);
-                this.listFaboriteWords.Items.Remove(sItem);
+                int nItem = this.listFaboriteWords.SelectedIndex;
+                // Both removals go by the selected row: the list shows each stored phrase at the
+                // same index with its line breaks taken out, so its text may differ from the stored.
+                strCollectionWords.RemoveAt(nItem);
+                this.listFaboriteWords.Items.RemoveAt(nItem);
 
                 UpdateControls();
             }
@@ -543,6 +545,7 @@ namespace Alvelio.PropSheet
 							MessageBox.Show(Resources.SameFieldNo, Application.ProductName);
                             // The dialog opens again so another number can be chosen. The return
                             // makes sure the rest of this call does nothing.
+                            f.Dispose();
                             this.btnModifyField_Click(sender, e);
                             return;
 						}
@@ -607,6 +610,7 @@ namespace Alvelio.PropSheet
 				ItiApp.MainFrame.m_itiDoc.m_bIsModified = true;
 				ItiApp.MainFrame.UpdateToolStrip();
 			}
+			f.Dispose();
 		}
 
 		private void btnClear_Click(object sender, EventArgs e)
@@ -625,6 +629,7 @@ namespace Alvelio.PropSheet
 					regionClip.Union(itiDrawObject.ClipRegion());
 				}
 				ItiApp.MainFrame.GetPictureBox().Invalidate(regionClip);
+				regionClip.Dispose();
 			}
 			if (txtFormula.CanFocus)
 				txtFormula.Focus();
@@ -652,9 +657,10 @@ namespace Alvelio.PropSheet
 				//'Yes, strip off the last char in strFormula
 				strFormula = strFormula.Substring(0, strFormula.Length - 1);
 			}
-			else if (strFormula.Substring(strFormula.Length - 1, 1).IndexOf(strBracketClose, System.StringComparison.CurrentCulture) != -1)
+			else if (strBracketClose.IndexOf(strFormula.Substring(strFormula.Length - 1, 1), System.StringComparison.CurrentCulture) != -1)
 			{
-				strFormula = strFormula.Substring(strFormula.Length - 1, 1);
+				//'A closing bracket: strip off the bracket alone
+				strFormula = strFormula.Substring(0, strFormula.Length - 1);
 			}
 			else
 			{

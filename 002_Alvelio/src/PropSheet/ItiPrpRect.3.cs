@@ -95,8 +95,8 @@ namespace Alvelio.PropSheet
                 txtFormula.SelectionStart = nSelectionIndex + 1;
                 txtFormula.SelectionLength = 0;
             }
-            // Marks the formula as edited but not yet committed. btnModifyField_GotFocus does
-            // nothing until SetFormula sets this back to true.
+            // Marks the formula as edited but not yet committed. btnModifyField_GotFocus commits it
+            // when focus moves on, and SetFormula sets this back to true.
             m_bInputSettle = false;
         }
 
@@ -677,6 +677,7 @@ namespace Alvelio.PropSheet
                         wrkRgn.Union(itiRect.ClipRegion());
                     }
                     ItiApp.MainFrame.GetPictureBox().Invalidate(wrkRgn);
+                    wrkRgn.Dispose();
                 }
                 tabRectPrp_VisibleChanged(sender, e); // タブが変更された時の処置　数式が無いフィールド オブジェクトの場合は、時間と日付コントロールを無効にする
 
@@ -741,6 +742,7 @@ namespace Alvelio.PropSheet
                 }
             }
             ItiApp.MainFrame.GetPictureBox().Invalidate(wrkRgn);
+            wrkRgn.Dispose();
             return !(strMess != "");
         }
 
@@ -798,6 +800,7 @@ namespace Alvelio.PropSheet
                 }
             }
             ItiApp.MainFrame.GetPictureBox().Invalidate(wrkRgn);
+            wrkRgn.Dispose();
 
             if(strMess == "")
             {
@@ -822,7 +825,7 @@ namespace Alvelio.PropSheet
         /// </summary>
         private void btnModifyField_GotFocus(object sender, EventArgs e)
         {
-            if(!m_bInputSettle)
+            if(m_bInputSettle && !(sender is TextBox))
             {
                 return;
             }

@@ -125,6 +125,12 @@ namespace Alvelio.Tests
 				Assert.Equal(90f, itiShape.Angle);
 				Assert.Equal(new SizeF(40, 100), itiShape.Region.Size);
 				Assert.True(ItiUndoRedoAction.CanUndo());
+
+				// A rect drawn straight down has no width, so its locked ratio gives no ratio to keep.
+				ItiRect itiThin = (ItiRect)Create(view, pb, ItiDrawTool.Rect, 330, 10, 330, 60);
+				itiThin.SetLockRate = true;
+				Drag(view, pb, 330, 60, 360, 90);
+				Assert.Equal(new RectangleF(330, 10, 30, 80), itiThin.Region);
 			});
 		}
 
@@ -134,6 +140,12 @@ namespace Alvelio.Tests
 			WithCanvas(delegate(MainFrame frame, ItiObjectView view, PictureBox pb)
 			{
 				ItiShape itiShape = (ItiShape)Create(view, pb, ItiDrawTool.Shape, 200, 100, 300, 140);
+				view.m_kindShape = ItiKindShape.line;
+				ItiShape itiLine = (ItiShape)Create(view, pb, ItiDrawTool.Shape, 320, 100, 360, 140);
+				// The locked line is selected too; the move leaves it, and so must the Escape.
+				itiLine.SetLockRegion = true;
+				Drag(view, pb, 190, 60, 370, 180);
+				Assert.Equal(2, view.m_listSelectedObj.Count);
 				RectangleF rtBefore = itiShape.Region;
 				view.OnMouseDown(pb, At(250, 120));
 				view.OnMouseMove(pb, At(150, 20));
@@ -142,6 +154,7 @@ namespace Alvelio.Tests
 				view.OnMouseUp(pb, At(150, 20));
 				Assert.Equal(rtBefore, itiShape.Region);
 				Assert.Equal(new PointF(250, 120), itiShape.Centre);
+				Assert.Equal(new RectangleF(320, 100, 40, 40), itiLine.Region);
 			});
 		}
 

@@ -268,7 +268,8 @@ namespace Alvelio.Objects
 		public virtual void Invalidate()
 		{
             // 2011.02.25 Console에서 처리시 무시해 주기 위하여.
-            if (ItiApp.IsProcessCommandLine == false) ItiApp.MainFrame.GetPictureBox().Invalidate(ClipRegion());
+            if (ItiApp.IsProcessCommandLine == false)
+                using (Region rgnClip = ClipRegion()) ItiApp.MainFrame.GetPictureBox().Invalidate(rgnClip);
 		}
 
 		/// <summary>
@@ -302,7 +303,7 @@ namespace Alvelio.Objects
 			// RegionMinSize*m_nTrackPointOffset+1 on each side, 7 with the values here, so handles
 			// that stick 3 pixels out are repainted too. At scale 1, region (10,10,30,20) gives
 			// (3,3,44,34).
-			RectangleF		rtTmp = new RectangleF(SystemPixelSize.Width * rt.Left - RegionMinSize * m_nTrackPointOffset - 1, SystemPixelSize.Width * rt.Top - m_nTrackPointOffset * RegionMinSize - 1, SystemPixelSize.Width * rt.Width + RegionMinSize * 2 * m_nTrackPointOffset + 2, SystemPixelSize.Width * rt.Height + m_nTrackPointOffset * RegionMinSize * 2 + 2);
+			RectangleF		rtTmp = new RectangleF(SystemPixelSize.Width * rt.Left - RegionMinSize * m_nTrackPointOffset - 1, SystemPixelSize.Height * rt.Top - m_nTrackPointOffset * RegionMinSize - 1, SystemPixelSize.Width * rt.Width + RegionMinSize * 2 * m_nTrackPointOffset + 2, SystemPixelSize.Height * rt.Height + m_nTrackPointOffset * RegionMinSize * 2 + 2);
 
 			return new Region(rtTmp);
         }
@@ -357,6 +358,8 @@ namespace Alvelio.Objects
 			// with an offset of 3. The order matches GetHandlePoint.
 			graphics.FillRectangles(solidBrush, rtHandle);				// 조절점 내부 채우기
 			graphics.DrawRectangles(pen, rtHandle);						// 조절점. 사각형 그리기
+			solidBrush.Dispose();
+			pen.Dispose();
 		}
 
 		/// <summary>
@@ -590,7 +593,7 @@ namespace Alvelio.Objects
 					// 40/0.5=80. Math.Sign keeps a flipped drag flipped.
 					if(SetLockRate || bShiftKey)
 					{
-					    if((rtCalcRegion.Width != 0) && (Region.Width != 0))
+					    if((rtCalcRegion.Width != 0) && (rtOldRegion.Width != 0))
 					    { 
 						    fObjectHW = rtOldRegion.Height/ rtOldRegion.Width;
 
@@ -626,7 +629,7 @@ namespace Alvelio.Objects
 
 					if(SetLockRate || bShiftKey)
 					{
-					    if((rtCalcRegion.Width != 0) && (Region.Width != 0))
+					    if((rtCalcRegion.Width != 0) && (rtOldRegion.Width != 0))
 					    {
 						    fObjectHW = rtOldRegion.Height/ rtOldRegion.Width;
 
@@ -658,7 +661,7 @@ namespace Alvelio.Objects
 
 					if(SetLockRate || bShiftKey)
 					{
-					    if((rtCalcRegion.Width != 0) && (Region.Width != 0))
+					    if((rtCalcRegion.Width != 0) && (rtOldRegion.Width != 0))
 					    {
 						    fObjectHW = rtOldRegion.Height/ rtOldRegion.Width;
 
@@ -688,7 +691,7 @@ namespace Alvelio.Objects
 
 					if(SetLockRate || bShiftKey)
 					{
-					    if((rtCalcRegion.Width != 0) && (Region.Width != 0))
+					    if((rtCalcRegion.Width != 0) && (rtOldRegion.Width != 0))
 					    {
 						    fObjectHW = rtOldRegion.Height/ rtOldRegion.Width;
 
@@ -780,7 +783,7 @@ namespace Alvelio.Objects
 		internal virtual void CancelResize()
 		{
 			// An empty snapshot means no drag has started, so there is nothing to restore.
-			if (rtOldRegion.Size.IsEmpty == true)
+			if (rtOldRegion.Location.IsEmpty == true && rtOldRegion.Size.IsEmpty == true)
 			{
 				return ;
 			}

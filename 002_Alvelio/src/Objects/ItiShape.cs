@@ -242,7 +242,7 @@ namespace Alvelio.Objects
 				m_colorBrush = Color.FromArgb(200, m_colorBrush.R, m_colorBrush.G, m_colorBrush.B);
 				m_colorPen = Color.FromArgb(200, m_colorPen.R, m_colorPen.G, m_colorPen.B);
 			}
-			else if (m_itiGroupParent != null && (!m_itiGroupParent.OldRegion.Location.IsEmpty || !rtOldRegion.Size.IsEmpty) && m_itiGroupParent.SetSelection)
+			else if (m_itiGroupParent != null && (!m_itiGroupParent.OldRegion.Location.IsEmpty || !m_itiGroupParent.OldRegion.Size.IsEmpty) && m_itiGroupParent.SetSelection)
 			{
 				m_colorBrush = Color.FromArgb(200, m_colorBrush.R, m_colorBrush.G, m_colorBrush.B);
 				m_colorPen = Color.FromArgb(200, m_colorPen.R, m_colorPen.G, m_colorPen.B);
@@ -262,16 +262,19 @@ namespace Alvelio.Objects
 					graphics.ScaleTransform(ItiApp.MainFrame.m_itiDoc.m_szfPrintScale.Width, ItiApp.MainFrame.m_itiDoc.m_szfPrintScale.Height, MatrixOrder.Append);
 					if (!ItiApp.MainFrame.m_itiDoc.m_bPrintBackImage)
 					{
-						graphics.DrawLine(GetItiShapePen(), _Position.Left * ItiApp.MainFrame.m_itiDoc.m_szfPrintScale.Width, _Position.Top * ItiApp.MainFrame.m_itiDoc.m_szfPrintScale.Height, _Position.Right * ItiApp.MainFrame.m_itiDoc.m_szfPrintScale.Width, _Position.Bottom * ItiApp.MainFrame.m_itiDoc.m_szfPrintScale.Height);
+						using (Pen pen = GetItiShapePen())
+							graphics.DrawLine(pen, _Position.Left * ItiApp.MainFrame.m_itiDoc.m_szfPrintScale.Width, _Position.Top * ItiApp.MainFrame.m_itiDoc.m_szfPrintScale.Height, _Position.Right * ItiApp.MainFrame.m_itiDoc.m_szfPrintScale.Width, _Position.Bottom * ItiApp.MainFrame.m_itiDoc.m_szfPrintScale.Height);
 					}
 					else
 					{
-						graphics.DrawLine(GetItiShapePen(), _Position.Left / ItiApp.MainFrame.m_itiDoc.m_szfPrintScale.Width, _Position.Top / ItiApp.MainFrame.m_itiDoc.m_szfPrintScale.Height, _Position.Right / ItiApp.MainFrame.m_itiDoc.m_szfPrintScale.Width, _Position.Bottom / ItiApp.MainFrame.m_itiDoc.m_szfPrintScale.Height);
+						using (Pen pen = GetItiShapePen())
+							graphics.DrawLine(pen, _Position.Left / ItiApp.MainFrame.m_itiDoc.m_szfPrintScale.Width, _Position.Top / ItiApp.MainFrame.m_itiDoc.m_szfPrintScale.Height, _Position.Right / ItiApp.MainFrame.m_itiDoc.m_szfPrintScale.Width, _Position.Bottom / ItiApp.MainFrame.m_itiDoc.m_szfPrintScale.Height);
 					}
 				}
 				else
 				{
-					graphics.DrawLine(GetItiShapePen(), _Position.Left, _Position.Top, _Position.Right, _Position.Bottom);
+					using (Pen pen = GetItiShapePen())
+						graphics.DrawLine(pen, _Position.Left, _Position.Top, _Position.Right, _Position.Bottom);
 				}
 			}
 			else
@@ -306,7 +309,11 @@ namespace Alvelio.Objects
 				// Check marks are open lines, so they are never filled.
 				if (m_bFilled && m_shape != ItiKindShape.check1 && m_shape != ItiKindShape.check2 && m_shape != ItiKindShape.line)
 				{
-					graphics.FillPath(GetItiShapeBrush(), gp);
+					Brush brush = GetItiShapeBrush();
+					graphics.FillPath(brush, gp);
+					// The shared white brush is not ours to dispose.
+					if (brush != Brushes.White)
+						brush.Dispose();
 				}
 				if (m_bEdged)
 				{
@@ -314,10 +321,14 @@ namespace Alvelio.Objects
 					if (m_shape == ItiKindShape.check2)
 					{
 						GraphicsPath gpCheck3 = GetItiShapeGraphicsPath(ItiKindShape.check3, sizeShapePrint, m_nRoundedSize, m_nNumberOfBorn);
-						graphics.DrawPath(GetItiShapePen(), gpCheck3);
+						using (Pen pen = GetItiShapePen())
+							graphics.DrawPath(pen, gpCheck3);
+						gpCheck3.Dispose();
 					}
-					graphics.DrawPath(GetItiShapePen(), gp);
+					using (Pen pen = GetItiShapePen())
+						graphics.DrawPath(pen, gp);
 				}
+				gp.Dispose();
 			}
 			graphics.EndContainer(gcontainer);
 		}
@@ -354,9 +365,9 @@ namespace Alvelio.Objects
 		}
 
 		/// <summary>
-		/// Patterns 0 to 6 give a solid or hatched brush in the fill colour with a white
-		/// background; any other value, or no fill, gives white. New brushes here are never
-		/// disposed.
+		/// Patterns 0 to 6 give a new solid or hatched brush in the fill colour with a white
+		/// background; any other value, or no fill, gives the shared white brush. Draw disposes
+		/// the new brushes.
 		/// </summary>
 		public Brush GetItiShapeBrush()
 		{
@@ -729,6 +740,8 @@ namespace Alvelio.Objects
 			if (m_shape == ItiKindShape.line)
 			{
 				g.DrawLine(pen, ptShape.X - Convert.ToInt32((double)szfShape.Width * Math.Cos((double)fAngle * Math.PI / 180.0) / 2.0), ptShape.Y - Convert.ToInt32((double)szfShape.Width * Math.Sin((double)fAngle * Math.PI / 180.0) / 2.0), ptShape.X + Convert.ToInt32((double)szfShape.Width * Math.Cos((double)fAngle * Math.PI / 180.0) / 2.0), ptShape.Y + Convert.ToInt32((double)szfShape.Width * Math.Sin((double)fAngle * Math.PI / 180.0) / 2.0));
+				pen.Dispose();
+				g.Dispose();
 				return;
 			}
 			GraphicsContainer gcontainer = g.BeginContainer();
@@ -748,6 +761,9 @@ namespace Alvelio.Objects
 				g.DrawPath(pen, gp);
 			}
 			g.EndContainer(gcontainer);
+			gp.Dispose();
+			pen.Dispose();
+			g.Dispose();
 		}
 
 		/// <summary>
@@ -1559,6 +1575,11 @@ namespace Alvelio.Objects
 
 		internal override void CancelResize()
 		{
+			// An empty rtOldPos means this shape was not dragged, so there is nothing to put back.
+			if (rtOldPos.Location.IsEmpty && rtOldPos.Size.IsEmpty)
+			{
+				return;
+			}
 			// Puts back the centre, size and angle saved when the drag began. rtOldPos.Location
 			// holds the centre, not a corner.
 			_centre = new PointF(rtOldPos.Left, rtOldPos.Top);

@@ -83,7 +83,10 @@ namespace Alvelio.Tests
 				Assert.Equal(2 * 3, itiLink.m_listLinkRect.Count);
 				Assert.Equal(240f, itiLink.m_listLinkRect[5].Region.Bottom, 0);
 
-				Assert.IsType<ItiRectSet>(Create(view, pb, ItiDrawTool.RectSet, 250, 150, 350, 200));
+				ItiRectSet itiSet = Assert.IsType<ItiRectSet>(Create(view, pb, ItiDrawTool.RectSet, 250, 150, 350, 200));
+				// A copy keeps the original's no-background flag, not the registry default.
+				itiSet.m_bNoBackColor = !ItiRegistry.Default.NoBackColor;
+				Assert.Equal(itiSet.m_bNoBackColor, itiSet.Clone().m_bNoBackColor);
 				ItiDrawObject itiRegion = Create(view, pb, ItiDrawTool.RecogRegion, 250, 210, 350, 290);
 				Assert.IsType<ItiRecogRegion>(itiRegion);
 

@@ -85,8 +85,8 @@ namespace Alvelio.Objects
 			try
 			{
 				// The dimmed copy is not serialized usefully, so it is rebuilt here from the
-				// restored image; a null image throws and is only logged.
-				_bmpForTrans = (Bitmap)_bmpImage.Clone();
+				// restored image; without an image there is no copy.
+				if (_bmpImage != null) _bmpForTrans = (Bitmap)_bmpImage.Clone();
 
 				if (_bmpForTrans != null)
 				{
@@ -166,7 +166,7 @@ namespace Alvelio.Objects
 			if ((!(rtOldRegion.Location.IsEmpty && rtOldRegion.Size.IsEmpty)				// 直接選択
 				&& m_bIsSelecting)															// 解除されても移動中ならやる
 				|| (m_itiGroupParent != null												// 間接選択
-				&& !(m_itiGroupParent.OldRegion.Location.IsEmpty && rtOldRegion.Size.IsEmpty)
+				&& !(m_itiGroupParent.OldRegion.Location.IsEmpty && m_itiGroupParent.OldRegion.Size.IsEmpty)
 				&& m_itiGroupParent.SetSelection))
 			{
 
@@ -286,6 +286,8 @@ namespace Alvelio.Objects
 
 			//描画前状態に戻す
 			graphics.EndContainer(grcState);
+			imgAttribute.Dispose();
+			pathClip.Dispose();
 		}
 
 		/// <summary>

@@ -66,6 +66,7 @@ namespace Alvelio.Objects {
       itiNewObj._Position = _Position;
       itiNewObj.m_nNumRows = m_nNumRows;
       itiNewObj.m_nNumColumns = m_nNumColumns;
+      itiNewObj.m_bNoBackColor = m_bNoBackColor;
 
       itiNewObj.m_listHeight.AddRange(m_listHeight);
       itiNewObj.m_listWidth.AddRange(m_listWidth);
@@ -153,6 +154,8 @@ namespace Alvelio.Objects {
       if (m_bIsMovingCrossLine && bprint == false) {
         graphics.DrawLine(penBorder, m_rtMovingCrossLine.Location, new PointF(m_rtMovingCrossLine.Left + m_rtMovingCrossLine.Width, m_rtMovingCrossLine.Top + m_rtMovingCrossLine.Height));
       }
+      sldBrushFill.Dispose();
+      penBorder.Dispose();
     }
 
     /// <summary>

@@ -177,6 +177,12 @@ namespace Alvelio.Tests
 				Assert.Equal(130f, itiLink.m_listWidth[0], 1);
 				Assert.Equal(new RectangleF(20, 20, 200, 80), itiLink.Region);
 				Assert.False(itiLink.m_bIsMovingCrossLine);
+
+				// In fit mode a row line dragged 10 down moves once and the block grows by 10.
+				itiLink.m_bCellSizeFit = true;
+				Drag(view, pb, 80, 60, 80, 70);
+				Assert.Equal(new float[] { 50, 90 }, itiLink.m_listHeight.ToArray());
+				Assert.Equal(90f, itiLink.Region.Height);
 			});
 		}
 

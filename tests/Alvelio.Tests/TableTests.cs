@@ -217,5 +217,28 @@ namespace Alvelio.Tests
 				Assert.Equal("500", itiLink.m_listLinkRect[1].Text);
 			});
 		}
+
+		[Fact]
+		public void ATableLinkLabelsItsFormulaCellsByHeaderAndKeepsTheWidthsOfColumnsLeft()
+		{
+			WithFrame(delegate(MainFrame frame)
+			{
+				Assert.True(frame.OpenTable(WriteFile("heads.csv", "Q,B,Bt,C\r\n1,5,7,9\r\n", false)));
+				frame.m_itiDoc.m_itiTable.SetHeader(true);
+				ItiTableLink itiLink = new ItiTableLink(frame.m_itiDoc);
+				itiLink.Region = new RectangleF(10, 10, 300, 20);
+				itiLink.Initialize();
+				frame.m_itiDoc.m_listObjects.Add(itiLink);
+
+				// 見出し「Bt」の枠は tBt1 で、B 列の tB1 のセル B1 を書き換えない
+				Assert.Equal("tBt1", itiLink.m_listLinkRect[2].m_TableCellLabel);
+				Assert.Equal("5", frame.fpSheetForFormula.GetText(0, 1));
+
+				// 隣り合う 2 列を消すと、残る 2 列が同じ幅のままブロックの幅に広がる
+				Assert.Equal(new float[] { 75, 150, 225, 300 }, itiLink.m_listWidth.ToArray());
+				itiLink.RemoveColumns(2, 2);
+				Assert.Equal(new float[] { 150, 300 }, itiLink.m_listWidth.ToArray());
+			});
+		}
 	}
 }

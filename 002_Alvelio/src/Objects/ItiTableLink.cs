@@ -315,9 +315,9 @@ namespace Alvelio.Objects
                             {
                                 index = nRow * nSelectCount + idx;
                                 itiRect = m_listLinkRect[index];
-                                // The cell label carries a leading "t"; stripping it gives the
-                                // address of the matching cell in the formula sheet.
-                                FarPoint.Win.Spread.Cell cell = sheetFormula.Cells[itiRect.m_TableCellLabel.Replace("t", "")];
+                                // The cell label carries a leading "t"; stripping only that one
+                                // gives the address of the matching cell in the formula sheet.
+                                FarPoint.Win.Spread.Cell cell = sheetFormula.Cells[itiRect.m_TableCellLabel.Substring(Math.Min(1, itiRect.m_TableCellLabel.Length))];
                                 if (m_listSelectOrder[idx] >= nColCount)
                                 {
                                     strValue = "";
@@ -378,7 +378,7 @@ namespace Alvelio.Objects
                             {
                                 index = nRow * nSelectCount + idx;
                                 itiRect = m_listLinkRect[index];
-                                FarPoint.Win.Spread.Cell cell = sheetFormula.Cells[itiRect.m_TableCellLabel.Replace("t", "")];
+                                FarPoint.Win.Spread.Cell cell = sheetFormula.Cells[itiRect.m_TableCellLabel.Substring(Math.Min(1, itiRect.m_TableCellLabel.Length))];
                                 
                                 itiRect.TextFormat = itiRect.UnifiedTextFormat("");
                                 if (cell != null)
@@ -441,7 +441,7 @@ namespace Alvelio.Objects
                             {
                                 index = nRow * nSelectCount + idx;
                                 itiRect = m_listLinkRect[index];
-                                FarPoint.Win.Spread.Cell cell = sheetFormula.Cells[itiRect.m_TableCellLabel.Replace("t", "")];
+                                FarPoint.Win.Spread.Cell cell = sheetFormula.Cells[itiRect.m_TableCellLabel.Substring(Math.Min(1, itiRect.m_TableCellLabel.Length))];
                                 
                                 if (m_listSelectOrder[idx] >= nColCount)
                                 {
@@ -643,6 +643,7 @@ namespace Alvelio.Objects
                 }
                 graphics.FillRectangle(br ,_Position  );
                 graphics.DrawRectangle(Pens.Black, _Position.X, _Position.Y, _Position.Width, _Position.Height);
+                br.Dispose();
             }
 
             // Lines are drawn translucent while the block is being created, dragged or its line is
@@ -656,7 +657,7 @@ namespace Alvelio.Objects
             {
                 depth = 200;
             }
-            else if (this.m_itiGroupParent != null && (this.m_itiGroupParent.OldRegion.Location.IsEmpty == false || this.rtOldRegion.Size.IsEmpty == false) && this.m_itiGroupParent.SetSelection)
+            else if (this.m_itiGroupParent != null && (this.m_itiGroupParent.OldRegion.Location.IsEmpty == false || this.m_itiGroupParent.OldRegion.Size.IsEmpty == false) && this.m_itiGroupParent.SetSelection)
             {
                 depth = 200;
             }
@@ -775,6 +776,7 @@ namespace Alvelio.Objects
                 {
                     graphics.ScaleTransform(1 / ItiApp.MainFrame.m_itiDoc.m_szfPrintScale.Width, 1 / ItiApp.MainFrame.m_itiDoc.m_szfPrintScale.Height, System.Drawing.Drawing2D.MatrixOrder.Append);
                 }
+                pe.Dispose();
             }
 
             if (m_bIsMovingCrossLine)
@@ -829,6 +831,7 @@ namespace Alvelio.Objects
                 {
                     graphics.DrawLine(penCrossLine, m_rtMovingCrossLine.Location, new PointF(m_rtMovingCrossLine.Left + m_rtMovingCrossLine.Width, m_rtMovingCrossLine.Top + m_rtMovingCrossLine.Height));
                 }
+                penCrossLine.Dispose();
             }
 
         } // public override void Draw( ... )
@@ -989,9 +992,7 @@ namespace Alvelio.Objects
                         {
                             fHeightRatio = m_listHeight[nFocusIdxY] - fHeightRatio;
 
-                            // This starts at the moved row itself, so that boundary gets the
-                            // change a second time.
-                            for (Int32 idx = nFocusIdxY; idx < m_listHeight.Count; idx++)
+                            for (Int32 idx = nFocusIdxY + 1; idx < m_listHeight.Count; idx++)
                             {
                                 m_listHeight[idx] = m_listHeight[idx] + fHeightRatio;
                             }
@@ -1662,7 +1663,7 @@ namespace Alvelio.Objects
             m_bCellSizeFit = false;
             // Cells saved without labels get them rebuilt so the formula sheet links work after
             // loading.
-            if (m_listLinkRect[0].m_TableCellLabel == null || m_listLinkRect[0].m_TableCellLabel == "")
+            if (m_listLinkRect.Count > 0 && (m_listLinkRect[0].m_TableCellLabel == null || m_listLinkRect[0].m_TableCellLabel == ""))
             {
                 AssignCellLabel();
             }
@@ -1780,7 +1781,9 @@ namespace Alvelio.Objects
                             // the remaining columns keep their sizes.
                             m_listWidth[idx1] = m_listWidth[idx1] - (idx == 0 ? m_listWidth[idx] : m_listWidth[idx] - m_listWidth[idx - 1]);
                         }
-                        m_listWidth[idx] = 0;
+                        // The removed column keeps no width, so the next one's width is still
+                        // measured from the boundary before it.
+                        m_listWidth[idx] = (idx == 0 ? 0 : m_listWidth[idx - 1]);
                     }
                     else if (m_listSelectOrder[idx] >= nBegin + nCount)
                     {
@@ -1887,6 +1890,8 @@ namespace Alvelio.Objects
                 col = idx % nWide;
                 row = idx / nWide + 1;
                 itiRect = m_listLinkRect[idx];
+                // A column past the sheet's end has no header name.
+                strCellName = "";
                 try
                 {
                     if (m_listSelectOrder[col] < objSheet.ColumnCount)

@@ -83,7 +83,10 @@ namespace Alvelio.Tests
 				Assert.Equal(2 * 3, itiLink.m_listLinkRect.Count);
 				Assert.Equal(240f, itiLink.m_listLinkRect[5].Region.Bottom, 0);
 
-				Assert.IsType<ItiRectSet>(Create(view, pb, ItiDrawTool.RectSet, 250, 150, 350, 200));
+				ItiRectSet itiSet = Assert.IsType<ItiRectSet>(Create(view, pb, ItiDrawTool.RectSet, 250, 150, 350, 200));
+				// A copy keeps the original's no-background flag, not the registry default.
+				itiSet.m_bNoBackColor = !ItiRegistry.Default.NoBackColor;
+				Assert.Equal(itiSet.m_bNoBackColor, itiSet.Clone().m_bNoBackColor);
 				ItiDrawObject itiRegion = Create(view, pb, ItiDrawTool.RecogRegion, 250, 210, 350, 290);
 				Assert.IsType<ItiRecogRegion>(itiRegion);
 
@@ -125,6 +128,12 @@ namespace Alvelio.Tests
 				Assert.Equal(90f, itiShape.Angle);
 				Assert.Equal(new SizeF(40, 100), itiShape.Region.Size);
 				Assert.True(ItiUndoRedoAction.CanUndo());
+
+				// A rect drawn straight down has no width, so its locked ratio gives no ratio to keep.
+				ItiRect itiThin = (ItiRect)Create(view, pb, ItiDrawTool.Rect, 330, 10, 330, 60);
+				itiThin.SetLockRate = true;
+				Drag(view, pb, 330, 60, 360, 90);
+				Assert.Equal(new RectangleF(330, 10, 30, 80), itiThin.Region);
 			});
 		}
 
@@ -134,6 +143,12 @@ namespace Alvelio.Tests
 			WithCanvas(delegate(MainFrame frame, ItiObjectView view, PictureBox pb)
 			{
 				ItiShape itiShape = (ItiShape)Create(view, pb, ItiDrawTool.Shape, 200, 100, 300, 140);
+				view.m_kindShape = ItiKindShape.line;
+				ItiShape itiLine = (ItiShape)Create(view, pb, ItiDrawTool.Shape, 320, 100, 360, 140);
+				// The locked line is selected too; the move leaves it, and so must the Escape.
+				itiLine.SetLockRegion = true;
+				Drag(view, pb, 190, 60, 370, 180);
+				Assert.Equal(2, view.m_listSelectedObj.Count);
 				RectangleF rtBefore = itiShape.Region;
 				view.OnMouseDown(pb, At(250, 120));
 				view.OnMouseMove(pb, At(150, 20));
@@ -142,6 +157,7 @@ namespace Alvelio.Tests
 				view.OnMouseUp(pb, At(150, 20));
 				Assert.Equal(rtBefore, itiShape.Region);
 				Assert.Equal(new PointF(250, 120), itiShape.Centre);
+				Assert.Equal(new RectangleF(320, 100, 40, 40), itiLine.Region);
 			});
 		}
 
@@ -161,6 +177,12 @@ namespace Alvelio.Tests
 				Assert.Equal(130f, itiLink.m_listWidth[0], 1);
 				Assert.Equal(new RectangleF(20, 20, 200, 80), itiLink.Region);
 				Assert.False(itiLink.m_bIsMovingCrossLine);
+
+				// In fit mode a row line dragged 10 down moves once and the block grows by 10.
+				itiLink.m_bCellSizeFit = true;
+				Drag(view, pb, 80, 60, 80, 70);
+				Assert.Equal(new float[] { 50, 90 }, itiLink.m_listHeight.ToArray());
+				Assert.Equal(90f, itiLink.Region.Height);
 			});
 		}
 

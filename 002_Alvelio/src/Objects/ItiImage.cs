@@ -156,6 +156,9 @@ namespace Alvelio.Objects
 				format.Alignment = StringAlignment.Center;
 				RectangleF rectIdx = new RectangleF(Region.Left, Region.Top + (Region.Height - font.Height) / 2, Region.Width, Region.Height);
 				graphics.DrawString("画", font, Brushes.Red, rectIdx, format);
+				brush.Dispose();
+				font.Dispose();
+				format.Dispose();
 				return;
 			}
 

@@ -199,6 +199,103 @@ namespace Alvelio.Tests
 		}
 
 		[Fact]
+		public void TheImageSheetFollowsMovesKeepsLinesInItsSelectionInPlaceAndChangesEachImageApart()
+		{
+			WithCanvas(delegate(MainFrame frame, ItiObjectView view, PictureBox pb)
+			{
+				frame.m_itiDoc.m_enumUnit = ItiUnit.Pixel;
+				Func<float, ItiImage> addImage = delegate(float fX)
+				{
+					ItiImage itiNew = new ItiImage(frame.m_itiDoc);
+					itiNew.Image = new Bitmap(30, 20);
+					itiNew.Region = new RectangleF(fX, 10, 30, 20);
+					frame.m_itiDoc.m_listObjects.Add(itiNew);
+					return itiNew;
+				};
+				ItiImage itiImage = addImage(50);
+				view.m_kindShape = ItiKindShape.line;
+				ItiShape itiLine = (ItiShape)Create(view, pb, ItiDrawTool.Shape, 10, 10, 40, 50);
+				ItiShape itiOther = (ItiShape)Create(view, pb, ItiDrawTool.Shape, 10, 60, 70, 80);
+				ItiImage itiSecond = addImage(100);
+				view.OnMouseDoubleClick(pb, At(60, 20));
+				Form sheet = null;
+				foreach (Form form in Application.OpenForms)
+					if (form.Owner == frame)
+						sheet = form;
+				Func<string, object> field = name => typeof(PropSheet.ItiPrpImage).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sheet);
+				// Mono's Invalidate(true) does not reach the tab pages, whose Paint reloads the sheet.
+				System.Action repaint = delegate { ((TabControl)field("tabShape")).SelectedTab.Refresh(); };
+				// Ctrl-click: the object joins the selection and the open sheet reloads.
+				System.Action<ItiDrawObject> addToSelection = delegate(ItiDrawObject itiObject)
+				{
+					view.m_listSelectedObj.Add(itiObject);
+					frame.NotifyProperty(true);
+					repaint();
+				};
+				TextBox textX = (TextBox)field("numericX"), textY = (TextBox)field("numericY");
+
+				// The position tab shown follows the image moved on the canvas.
+				((TabControl)field("tabShape")).SelectedIndex = 1;
+				Drag(view, pb, 60, 20, 70, 20);
+				repaint();
+				Assert.Equal("60", textX.Text);
+				Drag(view, pb, 70, 20, 60, 20);
+				repaint();
+
+				// A line taken into the selection shows its start; its length (50) differs from the image's width, so
+				// that box is blank. Enter with the boxes unchanged keeps the line.
+				addToSelection(itiLine);
+				Assert.Equal("10", textY.Text);
+				Assert.Equal("", ((TextBox)field("numericWidth")).Text);
+				typeof(PropSheet.ItiPrpImage).GetMethod("numericX_KeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(sheet, new object[] { textY, new KeyEventArgs(Keys.Return) });
+				Assert.Equal(new RectangleF(10, 10, 30, 40), itiLine.Region);
+				Assert.Equal(new RectangleF(50, 10, 30, 20), itiImage.Region);
+
+				// Lines of other lengths and heights leave the boxes blank; locking keeps each where it is.
+				addToSelection(itiOther);
+				((CheckBox)field("checkLockLocationSize")).Checked = true;
+				Assert.True(itiOther.SetLockRegion);
+				Assert.Equal(new RectangleF(10, 10, 30, 40), itiLine.Region);
+				Assert.Equal(new RectangleF(10, 60, 60, 20), itiOther.Region);
+
+				// Changing the image of two images, then of one of them, leaves the other its own bitmap.
+				view.m_listSelectedObj.Clear();
+				addToSelection(itiImage);
+				addToSelection(itiSecond);
+				string strZenity = System.IO.Path.Combine(ItiApp.WorkPath, "zenity");
+				string strPath = Environment.GetEnvironmentVariable("PATH");
+				Environment.SetEnvironmentVariable("PATH", ItiApp.WorkPath + ":" + strPath);
+				try
+				{
+					foreach (Color color in new Color[] { Color.Blue, Color.Green })
+					{
+						string strImage = System.IO.Path.Combine(ItiApp.WorkPath, color.Name + ".png");
+						using (Bitmap bmp = new Bitmap(30, 20))
+						{
+							using (Graphics g = Graphics.FromImage(bmp))
+								g.Clear(color);
+							bmp.Save(strImage, System.Drawing.Imaging.ImageFormat.Png);
+						}
+						// The stand-in of the file dialog asks zenity for the file.
+						System.IO.File.WriteAllText(strZenity, "#!/bin/sh\necho '" + strImage + "'\n");
+						System.Diagnostics.Process.Start("chmod", "+x " + strZenity).WaitForExit();
+						typeof(PropSheet.ItiPrpImage).GetMethod("btnChangeImage_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(sheet, new object[] { null, EventArgs.Empty });
+						view.m_listSelectedObj.Remove(itiSecond);
+						frame.NotifyProperty(true);
+						repaint();
+					}
+				}
+				finally
+				{
+					Environment.SetEnvironmentVariable("PATH", strPath);
+				}
+				Assert.Equal(Color.Green.ToArgb(), itiImage.Image.GetPixel(5, 5).ToArgb());
+				Assert.Equal(Color.Blue.ToArgb(), itiSecond.Image.GetPixel(5, 5).ToArgb());
+				sheet.Close();
+			});
+		}
+
+		[Fact]
 		public void WhileTheFormulaPadPicksAClickedRectGivesItsNumberAndKeepsTheSelection()
 		{
 			WithCanvas(delegate(MainFrame frame, ItiObjectView view, PictureBox pb)

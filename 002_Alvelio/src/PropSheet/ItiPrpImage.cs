@@ -206,17 +206,16 @@ namespace Alvelio.PropSheet {
 				}
 				// UnDoRedoの対処
 				ItiUndoRedoAction.Add( ItiApp.MainFrame.m_itiDoc.m_listObjects );
-				// Each old bitmap is disposed, and every selected image then receives the same
-				// Bitmap instance.
+				// Each old bitmap is disposed, and every selected image then receives its own
+				// copy, so that disposing one image's bitmap never disposes another's.
 				foreach( ItiImage itImage in this.m_listitiImage ) { // 選択オブジェクトに対して繰り返し
 					itImage.Image.Dispose();
-					itImage.Image = bmp;
+					itImage.Image = (Bitmap)bmp.Clone();
 				}
 				
 				this.m_itiImageForDrawing.Image.Dispose();
-				// The preview gets its own clone so that disposing it never disposes a document
-				// image.
-				this.m_itiImageForDrawing.Image = (Bitmap)bmp.Clone();
+				// The preview takes the decoded bitmap itself, which no document image holds.
+				this.m_itiImageForDrawing.Image = bmp;
 				// Reloads every control from the selection so it reflects the new image.
 				this.tabControl1_VisibleChanged( null, new EventArgs() );
 				
@@ -626,14 +625,14 @@ namespace Alvelio.PropSheet {
 			for (int i = 1; i < m_listObj.Count; ++i)
 			{
 				RectangleF rectTmp = m_listObj[i - 1].Region;
-				if (rectTmp.Width != m_listObj[i].Region.Width)
+				if (LengthIfLine(m_listObj[i - 1], rectTmp.Width) != LengthIfLine(m_listObj[i], m_listObj[i].Region.Width))
 				{
 					bIsSame = false;
 				}
 			}
 			if (bIsSame == true)
 			{
-                numericWidth.Text = Convert.ToString(((m_listObj[0] is ItiShape) ? ItiDocument.GetValueInCurrentUnit( ((ItiShape)m_listObj[0]).ShapeSize.ToPointF(), true ).X : rectF.Width));
+                numericWidth.Text = Convert.ToString(((m_listObj[0] is ItiShape) ? ItiDocument.GetValueInCurrentUnit( new PointF(LengthIfLine(m_listObj[0], ((ItiShape)m_listObj[0]).ShapeSize.Width), 0), true ).X : rectF.Width));
 			}
 			else
 			{
@@ -660,6 +659,17 @@ namespace Alvelio.PropSheet {
             // cancels out.
             szOldSize = m_listObj[0].Region.Size;
 			UpdateControls();
+		}
+
+		/// <summary>
+		/// A line's length, which its width box shows and SetChangedToObject writes; fWidth for any
+		/// other object.
+		/// </summary>
+		private static float LengthIfLine(ItiDrawObject obj, float fWidth)
+		{
+			if (obj is ItiShape && ((ItiShape)obj).m_shape == ItiKindShape.line)
+				return Convert.ToSingle(Math.Sqrt(Math.Pow(obj.Region.Width, 2) + Math.Pow(obj.Region.Height, 2)));
+			return fWidth;
 		}
 		/// <summary>
 		/// Painting is used as the trigger to reload. Each flag is cleared before reloading so it
@@ -1330,6 +1340,7 @@ namespace Alvelio.PropSheet {
 			}
 
 			ItiApp.MainFrame.ModifiedProperty = false;
+			LoadSizeInfo();
 		}
 
 		/// <summary>
@@ -1404,12 +1415,12 @@ namespace Alvelio.PropSheet {
 						// 位置
 						obj.SetLockRegion = this.checkLockLocationSize.Checked;
 
-						// For a line, the entered Y positions its end point: with height 40 and Y
-						// 100, Region.Y becomes 60.
+						// For a line, the entered X and Y position its start point, the one
+						// LoadSizeInfo shows.
 						if (obj is ItiShape && ((ItiShape)obj).m_shape == ItiKindShape.line)
 						{
 							obj.Region = new RectangleF(new PointF((bSetX) ? pTmp.X : obj.Region.X,
-																	(bSetY) ? pTmp.Y - obj.Region.Height : 
+																	(bSetY) ? pTmp.Y : 
 																			  obj.Region.Y),
 														obj.Region.Size);
 						}
@@ -1443,13 +1454,13 @@ namespace Alvelio.PropSheet {
 						
 						// The angle comes out in 0..π, and the sign of the height is kept
 						// separately. For the 30 by 40 line at length 100, dx is 60 and dy is 80.
-						// Y moves by 40-80, so the end at Y+Height stays fixed.
+						// The start point, which the position boxes show, stays fixed.
 						double tan = Math.Acos(bf.Width / Math.Sqrt( Math.Pow(bf.Width, 2) + Math.Pow(bf.Height, 2) ));
 						float fDx = Convert.ToSingle(Math.Cos(tan) * bSz.Width);
 						float fDy = Convert.ToSingle(Math.Sin(tan) * bSz.Width);
 						
 						obj.Region = new RectangleF(new PointF(bf.Location.X,
-														bf.Location.Y + ((bf.Height > 0) ? bf.Height - fDy : bf.Height + fDy)),
+														bf.Location.Y),
 							new SizeF((bSz.Width > 0.01) ? fDx : bf.Width,
 								(bSz.Width > 0.01) ? ((bf.Height > 0)? fDy : -fDy) : bf.Height));
 					}

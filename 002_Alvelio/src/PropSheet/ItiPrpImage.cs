@@ -529,6 +529,7 @@ namespace Alvelio.PropSheet {
             catch (Exception se)
             {
                ItiApp.WriteBJYLogFile(se.Message);
+               this.bIsLoad = false;
             }
 		}
 		#endregion
@@ -1437,8 +1438,9 @@ namespace Alvelio.PropSheet {
 				//--- 大きさ
 				foreach (ItiDrawObject obj in ItiApp.MainFrame.m_itiObjView.m_listSelectedObj)
 				{
-					// チェックボックス
-					obj.SetLockRate = checkMatainRate.Checked;
+					// チェックボックス (Indeterminate, for mixed states, keeps each object's own)
+					if (checkMatainRate.CheckState != CheckState.Indeterminate)
+						obj.SetLockRate = checkMatainRate.Checked;
 					
 					if (obj is ItiShape && ((ItiShape)obj).m_shape == ItiKindShape.line)
 					{

@@ -979,6 +979,7 @@ namespace Alvelio.PropSheet
                     System.Drawing.Drawing2D.CustomLineCap customArrow1 = new System.Drawing.Drawing2D.CustomLineCap(pathCustomCap1, null, System.Drawing.Drawing2D.LineCap.Custom, 2f);
                     customArrow1.WidthScale = widthScale;
                     drawingPen.CustomStartCap = customArrow1;
+                    customArrow1.Dispose(); pathCustomCap1.Dispose();
                     break;
                 case (2): // 矢尻を三角形に
                     PointF[] LinePoints = {
@@ -994,6 +995,7 @@ namespace Alvelio.PropSheet
                                                            System.Drawing.Drawing2D.LineCap.Triangle, 0f);
                     customArrow2.WidthScale = widthScale;
                     drawingPen.CustomStartCap = customArrow2;
+                    customArrow2.Dispose(); lineCapPath.Dispose();
                     break;
                 case (3): // 矢尻を2重の矢印に
                     myArrow = new Point[] { new Point(-1, -2), new Point(0, 0), new Point(1, -2), new Point(0, -1), new Point(-1, -2), };
@@ -1003,6 +1005,7 @@ namespace Alvelio.PropSheet
                     System.Drawing.Drawing2D.CustomLineCap customArrow3 = new System.Drawing.Drawing2D.CustomLineCap(pathCustomCap3, null, System.Drawing.Drawing2D.LineCap.Custom, 1f);
                     customArrow3.WidthScale = widthScale;
                     drawingPen.CustomStartCap = customArrow3;
+                    customArrow3.Dispose(); pathCustomCap3.Dispose();
                     break;
                 case (4): // 矢尻を菱形に
                     myArrow = new Point[] { new Point(-1, -1), new Point(0, 0), new Point(1, -1), new Point(0, -2), new Point(-1, -1), };
@@ -1012,6 +1015,7 @@ namespace Alvelio.PropSheet
                     System.Drawing.Drawing2D.CustomLineCap customArrow4 = new System.Drawing.Drawing2D.CustomLineCap(pathCustomCap4, null, System.Drawing.Drawing2D.LineCap.Custom, 1f);
                     customArrow4.WidthScale = widthScale;
                     drawingPen.CustomStartCap = customArrow4;
+                    customArrow4.Dispose(); pathCustomCap4.Dispose();
                     break;
                 case (5): // 矢尻を丸ポチに
                     System.Drawing.Drawing2D.GraphicsPath pathCustomCap5 = new System.Drawing.Drawing2D.GraphicsPath();
@@ -1019,12 +1023,14 @@ namespace Alvelio.PropSheet
                     System.Drawing.Drawing2D.CustomLineCap customArrow5 = new System.Drawing.Drawing2D.CustomLineCap(pathCustomCap5, null, System.Drawing.Drawing2D.LineCap.Custom, 1f);
                     customArrow5.WidthScale = widthScale;
                     drawingPen.CustomStartCap = customArrow5;
+                    customArrow5.Dispose(); pathCustomCap5.Dispose();
                     break;
             }
             e.DrawBackground();
             // The line runs from x = 10 to 10 short of the right edge, at the item's vertical
             // middle.
             e.Graphics.DrawLine(drawingPen, 10, (e.Bounds.Bottom + e.Bounds.Top) / 2, e.Bounds.Right - 10, (e.Bounds.Bottom + e.Bounds.Top) / 2);
+            drawingPen.Dispose();
             e.DrawFocusRectangle();
         }
 
@@ -1069,6 +1075,7 @@ namespace Alvelio.PropSheet
                     System.Drawing.Drawing2D.CustomLineCap customArrow1 = new System.Drawing.Drawing2D.CustomLineCap(pathCustomCap1, null, System.Drawing.Drawing2D.LineCap.Custom, 2f);
                     customArrow1.WidthScale = widthScale;
                     drawingPen.CustomEndCap = customArrow1;
+                    customArrow1.Dispose(); pathCustomCap1.Dispose();
                     break;
                 case (2): // 矢尻を三角形に
                     PointF[] LinePoints = {
@@ -1084,6 +1091,7 @@ namespace Alvelio.PropSheet
                                                            System.Drawing.Drawing2D.LineCap.Triangle);
                     customArrow2.WidthScale = widthScale;
                     drawingPen.CustomEndCap = customArrow2;
+                    customArrow2.Dispose(); lineCapPath.Dispose();
                     break;
                 case (3): // 矢尻を2重の矢印に
                     myArrow = new Point[] { new Point(-1, -2), new Point(0, 0), new Point(1, -2), new Point(0, -1), new Point(-1, -2), };
@@ -1093,6 +1101,7 @@ namespace Alvelio.PropSheet
                     System.Drawing.Drawing2D.CustomLineCap customArrow3 = new System.Drawing.Drawing2D.CustomLineCap(pathCustomCap3, null, System.Drawing.Drawing2D.LineCap.Custom, 1f);
                     customArrow3.WidthScale = widthScale;
                     drawingPen.CustomEndCap = customArrow3;
+                    customArrow3.Dispose(); pathCustomCap3.Dispose();
                     break;
                 case (4): // 矢尻を菱形に
                     myArrow = new Point[] { new Point(-1, -1), new Point(0, 0), new Point(1, -1), new Point(0, -2), new Point(-1, -1), };
@@ -1102,6 +1111,7 @@ namespace Alvelio.PropSheet
                     System.Drawing.Drawing2D.CustomLineCap customArrow4 = new System.Drawing.Drawing2D.CustomLineCap(pathCustomCap4, null, System.Drawing.Drawing2D.LineCap.Custom, 1f);
                     customArrow4.WidthScale = widthScale;
                     drawingPen.CustomEndCap = customArrow4;
+                    customArrow4.Dispose(); pathCustomCap4.Dispose();
                     break;
                 case (5): // 矢尻を丸ポチに
                     System.Drawing.Drawing2D.GraphicsPath pathCustomCap5 = new System.Drawing.Drawing2D.GraphicsPath();
@@ -1109,10 +1119,12 @@ namespace Alvelio.PropSheet
                     System.Drawing.Drawing2D.CustomLineCap customArrow5 = new System.Drawing.Drawing2D.CustomLineCap(pathCustomCap5, null, System.Drawing.Drawing2D.LineCap.Custom, 1f);
                     customArrow5.WidthScale = widthScale;
                     drawingPen.CustomEndCap = customArrow5;
+                    customArrow5.Dispose(); pathCustomCap5.Dispose();
                     break;
             }
             e.DrawBackground();
             e.Graphics.DrawLine(drawingPen, 10, (e.Bounds.Bottom + e.Bounds.Top) / 2, e.Bounds.Right - 10, (e.Bounds.Bottom + e.Bounds.Top) / 2);
+            drawingPen.Dispose();
             e.DrawFocusRectangle();
         }
 
@@ -1881,6 +1893,9 @@ namespace Alvelio.PropSheet
 
             ItiShape shape = null;
 
+            if (!ItiApp.IsPreviewObjectPanel)
+                ItiUndoRedoAction.Add(ItiApp.MainFrame.m_itiDoc.m_listObjects);
+
             foreach (ItiDrawObject obj2 in m_itilistShape)
             {
                 shape = (ItiShape)obj2;
@@ -2047,7 +2062,7 @@ namespace Alvelio.PropSheet
                     }
                     if (bIsCheck)
                     {
-                        comboBoxStyleOfBeginArrow.SelectedIndex = shape.m_nLineStyleBegin;
+                        comboBoxStyleOfBeginArrow.SelectedIndex = linelist[0].m_nLineStyleBegin;
                     }
                     else
                     {
@@ -2063,7 +2078,7 @@ namespace Alvelio.PropSheet
                     }
                     if (bIsCheck)
                     {
-                        comboBoxStyleOfEndArrow.SelectedIndex = shape.m_nLineStyleEnd;
+                        comboBoxStyleOfEndArrow.SelectedIndex = linelist[0].m_nLineStyleEnd;
                     }
                     else
                     {
@@ -2082,7 +2097,7 @@ namespace Alvelio.PropSheet
                     {
                         // Values are clamped to the control's range because setting Value outside
                         // Minimum..Maximum throws ArgumentOutOfRangeException.
-                        numericSizeOfBeginArrow.Value = Math.Max(numericSizeOfBeginArrow.Minimum, Convert.ToDecimal(shape.m_fSizeBeginPt));
+                        numericSizeOfBeginArrow.Value = Math.Max(numericSizeOfBeginArrow.Minimum, Convert.ToDecimal(linelist[0].m_fSizeBeginPt));
                     }
                     else
                     {
@@ -2099,7 +2114,7 @@ namespace Alvelio.PropSheet
 
                     if (bIsCheck)
                     {
-                        numericSizeOfEndArrow.Value = Math.Max(numericSizeOfEndArrow.Minimum, Convert.ToDecimal(shape.m_fSizeEndPt));
+                        numericSizeOfEndArrow.Value = Math.Max(numericSizeOfEndArrow.Minimum, Convert.ToDecimal(linelist[0].m_fSizeEndPt));
                     }
                     else
                     {
@@ -2165,7 +2180,7 @@ namespace Alvelio.PropSheet
                 bIsCheck = true;
                 for (int iCnt = 1; iCnt < m_itilistShape.Count; iCnt++)
                 {
-                    if (m_itilistShape[iCnt].m_fDash1 + m_itilistShape[iCnt].m_fDash2 != m_itilistShape[iCnt - 1].m_fDash1 + m_itilistShape[iCnt - 1].m_fDash2)
+                    if (m_itilistShape[iCnt].m_fDash1 != m_itilistShape[iCnt - 1].m_fDash1)
                         bIsCheck = false;
                 }
                 if (bIsCheck)
@@ -2516,7 +2531,7 @@ namespace Alvelio.PropSheet
             LoadSizeInfo();
             // The angle is put back into the control's range while bIsLoad is set, so -90 shows as
             // 270.
-            numericAngle.Value = (Convert.ToDecimal(m_itilistShape[0].Angle) % 360) + ((m_itilistShape[0].Angle >= 360) ? -360 : ((m_itilistShape[0].Angle < 0) ? 360 : 0));
+            numericAngle.Value = (Convert.ToDecimal(m_itilistShape[0].Angle) % 360 + 360) % 360;
             bIsLoad = false;
         }
 
@@ -2889,7 +2904,9 @@ namespace Alvelio.PropSheet
                 ItiGroup group;
                 foreach (ItiDrawObject obj2 in ItiApp.MainFrame.m_itiObjView.m_listSelectedObj)
                 {
-                    obj2.SetLockRate = checkMatainRate.Checked;
+                    // Indeterminate, shown for mixed states, keeps each object's own.
+                    if (checkMatainRate.CheckState != CheckState.Indeterminate)
+                        obj2.SetLockRate = checkMatainRate.Checked;
                     // Lines are not resized here, so their length is never applied from the width
                     // box.
                     if (!(obj2 is ItiShape && ((ItiShape)obj2).m_shape == ItiKindShape.line))

@@ -257,7 +257,9 @@ namespace Alvelio.PropSheet.Commons
                 // modify size
                 foreach (ItiDrawObject itiObmPT in ItiApp.MainFrame.m_itiObjView.m_listSelectedObj)
                 {
-                    itiObmPT.SetLockRate = checkMatainRate.Checked;
+                    // Indeterminate, shown for mixed states, keeps each object's own.
+                    if (checkMatainRate.CheckState != CheckState.Indeterminate)
+                        itiObmPT.SetLockRate = checkMatainRate.Checked;
                     if (bIsWidthValid || bIsHeightValid)
                     {
                         // Lines are skipped, so their size is never edited from this panel.

@@ -272,7 +272,16 @@ namespace Alvelio
 				ReloadProperty = true;
 			else
 				ModifiedProperty = true;
-			m_frmProperty.Invalidate(true);
+			// 各画面はタブページの描画で読み直す。Mono の Invalidate(true) は直下の子までなので、孫以下も描き直させる
+			Stack<Control> stackControl = new Stack<Control>();
+			stackControl.Push(m_frmProperty);
+			while (stackControl.Count > 0)
+			{
+				Control ctl = stackControl.Pop();
+				ctl.Invalidate();
+				foreach (Control ctlChild in ctl.Controls)
+					stackControl.Push(ctlChild);
+			}
 		}
 
 		private void menuEditProperty_Click(object sender, EventArgs e)

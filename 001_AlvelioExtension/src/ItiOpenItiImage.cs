@@ -150,6 +150,8 @@ namespace Alvelio.Extension
                     0, 0, bmpRev.Width, bmpRev.Height, GraphicsUnit.Pixel, ImageAtt);
             }
             g.EndContainer(con);
+            ImageAtt.Dispose();
+            path.Dispose();
         }
         private GraphicsPath GetItiShapeGraphicsPath(int nShape, SizeF sizeShape, float fRoundedSize, int nNumberOfBorn)
         {
@@ -388,6 +390,7 @@ namespace Alvelio.Extension
                 labelTransColor.BackColor = frm.labelColor.BackColor;
                 pxPreview.Invalidate();
             }
+            frm.Dispose();
         }
 
         private void browser_SelectedFileChanged(object sender, SelectedFileChangedEventArgs e)
@@ -399,6 +402,7 @@ namespace Alvelio.Extension
                 if (e.FileName == "")
                 {
                     bIsFolder = true;
+                    if (_bmpImage != null) _bmpImage.Dispose();
                     _bmpImage = null;
                     pxPreview.Invalidate();
                 }
@@ -419,7 +423,9 @@ namespace Alvelio.Extension
         private void LoadImage(string strpath)
         {
             //画像読込
+            Bitmap bmpOld = _bmpImage;
             _bmpImage = ImageCodec.Decode(strpath);
+            if (bmpOld != null) bmpOld.Dispose();
             pxPreview.Invalidate();
         }
     }

@@ -173,9 +173,11 @@ namespace Alvelio.PropSheet.Background
                 {
                     ptLBtn = pictureBox.PointToScreen(e.Location);  // スクリーン上の位置
                     Graphics g = Graphics.FromImage(pictureBox.Image);
+                    SolidBrush brush = new SolidBrush(labelColor.BackColor);
                     // The square is m_nEraserCursor client pixels, so its on-screen size is the
                     // same at any zoom and the image area it covers shrinks as zoom grows.
-                    g.FillRectangle(new SolidBrush(labelColor.BackColor), GetImageRectangle(new Rectangle(e.Location, new Size(m_nEraserCursor, m_nEraserCursor))));
+                    g.FillRectangle(brush, GetImageRectangle(new Rectangle(e.Location, new Size(m_nEraserCursor, m_nEraserCursor))));
+                    brush.Dispose();
                     g.Dispose();
 
                     pictureBox.Invalidate();
@@ -227,6 +229,7 @@ namespace Alvelio.PropSheet.Background
             Point pt = Point.Empty;
 
             Graphics g = Graphics.FromImage(pictureBox.Image);
+            SolidBrush brush = new SolidBrush(labelColor.BackColor);
 
             // Paints into the image only; the caller invalidates afterwards.
             for (int i = 0; i < number; i++)
@@ -234,8 +237,9 @@ namespace Alvelio.PropSheet.Background
                 pt.X = ptStart.X + Convert.ToInt32((Convert.ToSingle(ptStop.X - ptStart.X) / Convert.ToSingle(number + 1)) * (i + 1));
                 pt.Y = ptStart.Y + Convert.ToInt32((Convert.ToSingle(ptStop.Y - ptStart.Y) / Convert.ToSingle(number + 1)) * (i + 1));
 
-                g.FillRectangle(new SolidBrush(labelColor.BackColor), GetImageRectangle(new Rectangle(pt, new Size(m_nEraserCursor, m_nEraserCursor))));
+                g.FillRectangle(brush, GetImageRectangle(new Rectangle(pt, new Size(m_nEraserCursor, m_nEraserCursor))));
             }
+            brush.Dispose();
             g.Dispose();
         }
 
@@ -288,6 +292,8 @@ namespace Alvelio.PropSheet.Background
                 pSelectedRange.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
                 Graphics gSelectedRange = pictureBox.CreateGraphics();
                 gSelectedRange.DrawRectangle(pSelectedRange, rtTemp);
+                gSelectedRange.Dispose();
+                pSelectedRange.Dispose();
             }
             // 左ボタンを押しながらドラッグのとき、消しゴムで消す
             else if (radioButtonEraser.Checked && Control.MouseButtons == MouseButtons.Left)
@@ -303,7 +309,9 @@ namespace Alvelio.PropSheet.Background
                 }
 
                 Graphics g = Graphics.FromImage(pictureBox.Image);
-                g.FillRectangle(new SolidBrush(labelColor.BackColor), GetImageRectangle(new Rectangle(e.Location, new Size(m_nEraserCursor, m_nEraserCursor))));
+                SolidBrush brush = new SolidBrush(labelColor.BackColor);
+                g.FillRectangle(brush, GetImageRectangle(new Rectangle(e.Location, new Size(m_nEraserCursor, m_nEraserCursor))));
+                brush.Dispose();
                 g.Dispose();
 
                 pictureBox.Invalidate();
@@ -355,6 +363,7 @@ namespace Alvelio.PropSheet.Background
 
                 pSelectedRange.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
                 e.Graphics.DrawRectangle(pSelectedRange, GetClientRectangle(m_rtSelected));
+                pSelectedRange.Dispose();
             }
         }
 
@@ -371,7 +380,10 @@ namespace Alvelio.PropSheet.Background
                 if (m_rtSelected.IsEmpty)
                     return;
                 Graphics g = Graphics.FromImage(pictureBox.Image);
-                g.FillRectangle(new SolidBrush(labelColor.BackColor), m_rtSelected);
+                SolidBrush brush = new SolidBrush(labelColor.BackColor);
+                g.FillRectangle(brush, m_rtSelected);
+                brush.Dispose();
+                g.Dispose();
                 m_rtSelected = new Rectangle();
 
                 pictureBox.Invalidate();
@@ -468,6 +480,7 @@ namespace Alvelio.PropSheet.Background
         /// </summary>
         private void radioButtonSmall_CheckedChanged(object sender, EventArgs e)
         {
+            Cursor cursorOld = cursorEraser;
             try
             {
                 if (radioButtonSmall.Checked)
@@ -503,6 +516,9 @@ namespace Alvelio.PropSheet.Background
             {
                 pictureBox.Cursor = cursorEraser;
             }
+            // The replaced cursor goes unless it is still shown or is the shared default.
+            if (cursorOld != null && cursorOld != cursorEraser && cursorOld != pictureBox.Cursor && cursorOld != Cursors.Default)
+                cursorOld.Dispose();
 
             panelForScroll.Focus();     // フォーカス回収
         }

@@ -785,6 +785,7 @@ namespace Alvelio.PropSheet.Background
 
             Pen pen = new Pen(Color.Black);
             g.DrawLine(pen, ptLeft, ptRight);
+            pen.Dispose();
 
             if (!checkBoxViewGrid.Checked) {
                 return;
@@ -800,6 +801,7 @@ namespace Alvelio.PropSheet.Background
             for (int i = 0; i * m_nYD < rc.Height; i++) {
                 g.DrawLine(penGrid, rc.Left, rc.Top + i * m_nYD, rc.Right, rc.Top + i * m_nYD);
             }
+            penGrid.Dispose();
         }
 
         /// <summary>
@@ -823,6 +825,7 @@ namespace Alvelio.PropSheet.Background
                     pictureBoxRotating.Invalidate();
                 }
             }
+            dlog.Dispose();
         }
 
         /// <summary>
@@ -916,6 +919,7 @@ namespace Alvelio.PropSheet.Background
             ptRight = panelForScroll.PointToClient(ptRight);
             Pen pen = new Pen(Color.Black);
             g.DrawLine(pen, ptLeft, ptRight);
+            pen.Dispose();
         }
         
         /// <summary>
@@ -1185,7 +1189,7 @@ namespace Alvelio.PropSheet.Background
         {
             if (keyData == Keys.Space) {
                 Point p = panelForScroll.Location;
-                p = PointToScreen(p);
+                p = panelForScroll.Parent.PointToScreen(p);
                 if (MousePosition.X > p.X && MousePosition.X < p.X + panelForScroll.ClientSize.Width &&
                     MousePosition.Y > p.Y && MousePosition.Y < p.Y + panelForScroll.ClientSize.Height) {
                     pictureBoxRotating.Cursor = Cursors.Hand;

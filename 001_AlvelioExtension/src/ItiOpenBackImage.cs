@@ -213,7 +213,9 @@ namespace Alvelio.Extension
                 else
                 {
                     pdf_extractor = null;
+                    Image imgOld = pxPreview.Image;
                     pxPreview.Image = ImageCodec.Decode(strpath);
+                    if (imgOld != null) imgOld.Dispose();
                 }
             }
             catch (Exception error)
@@ -245,19 +247,24 @@ namespace Alvelio.Extension
                 // reading instead of showing a stale page.
                 if (File.Exists(strBMPpath)) File.Delete(strBMPpath);
                 pdf_extractor.FirstPage = (int)numSelectpage.Value;
+                pdf_extractor.UserPassword = pdf_extractor.OwnerPassword = txtPassword.Text;
                 pdf_extractor.Extract();
                 // ImageCodec takes the dpi from the BMP header (a Bitmap made from the bytes
                 // reports 0 dpi under libgdiplus, and the Image getter divides by it) and keeps
                 // no hold on the file, so the temporary file can go at once.
+                Image imgOld = pxPreview.Image;
                 pxPreview.Image = ImageCodec.Decode(strBMPpath);
+                if (imgOld != null) imgOld.Dispose();
                 File.Delete(strBMPpath);
             }
             catch (Exception)
             {
                 MessageBox.Show("PDF形式がありません。", Application.ProductName);
-                // Clearing the extractor disables the PDF group on the next UpdateControls.
-                pdf_extractor = null;
+                // Clearing the extractor disables the PDF group; a protected PDF keeps it, so a
+                // password can be typed and tried again.
+                if (!bThereIsPassword) pdf_extractor = null;
                 pxPreview.Image = null;
+                UpdateControls();
             }
             finally
             {

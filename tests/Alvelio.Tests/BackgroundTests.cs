@@ -64,6 +64,24 @@ namespace Alvelio.Tests
 				Assert.Equal(96f, bmpBack.HorizontalResolution);
 				Assert.True(bmpBack.GetPixel(144, 48).GetBrightness() < 0.1f);
 				Assert.True(bmpBack.GetPixel(48, 48).GetBrightness() > 0.9f);
+
+				// a protected PDF: after the password is typed into its field, the preview shows page 1
+				string strLocked = ItiApp.WorkPath + "locked.pdf";
+				Encrypt(strPath, strLocked, "secret");
+				OnDialog<ItiOpenBackImage>(delegate(ItiOpenBackImage dlg)
+				{
+					AnsweringMessageBoxes(delegate
+					{
+						ChooseFile(dlg, strLocked);
+						TextBox txtPassword = Find<TextBox>(dlg, "txtPassword");
+						Assert.True(txtPassword.Enabled);
+						txtPassword.Text = "secret";
+						Press(dlg, "btnPreview");
+						Press(dlg, "btnOK");
+					});
+				});
+				Menu(frame, "menuFileBackgroundFromFile");
+				Assert.True(frame.m_itiDoc.m_bmpBackImage.GetPixel(48, 48).GetBrightness() < 0.1f);
 			});
 		}
 
@@ -265,6 +283,31 @@ namespace Alvelio.Tests
 			timer.Start();
 		}
 
+		/// <summary>Runs act, answering OK to each message box that shows meanwhile.</summary>
+		private static void AnsweringMessageBoxes(Action act)
+		{
+			Timer timer = new Timer();
+			timer.Interval = 50;
+			timer.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms)
+					if (form.GetType().Name == "MessageBoxForm" && form.Visible)
+					{
+						form.DialogResult = DialogResult.OK;
+						return;
+					}
+			};
+			timer.Start();
+			try
+			{
+				act();
+			}
+			finally
+			{
+				timer.Dispose();
+			}
+		}
+
 		private static T Find<T>(Control parent, string strName) where T : Control
 		{
 			return (T)parent.Controls.Find(strName, true)[0];
@@ -426,6 +469,16 @@ namespace Alvelio.Tests
 				buf[15] = buf[17] = (byte)nDpi;
 			}
 			File.WriteAllBytes(strPath, buf);
+		}
+
+		/// <summary>Copies a PDF encrypted with a user password, by Ghostscript (which the PDF printer's package brings).</summary>
+		private static void Encrypt(string strFrom, string strTo, string strPassword)
+		{
+			System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo("gs", "-q -dNOPAUSE -dBATCH -sDEVICE=pdfwrite " +
+				"-sOwnerPassword=owner -sUserPassword=" + strPassword + " \"-sOutputFile=" + strTo + "\" \"" + strFrom + "\"");
+			info.UseShellExecute = false;
+			using (System.Diagnostics.Process process = System.Diagnostics.Process.Start(info))
+				process.WaitForExit();
 		}
 
 		/// <summary>A PDF of two 144 x 72 point pages with the given contents.</summary>

@@ -173,9 +173,9 @@ namespace Alvelio.Extension
             this.Cursor = Cursors.WaitCursor;
             try
             {
-                // The test is case-sensitive and needs no dot; every other name goes to
-                // ImageCodec.
-                if (strpath.EndsWith("pdf"))
+                // The test ignores case (the browser lists "A.PDF" too) and needs no dot; every
+                // other name goes to ImageCodec.
+                if (strpath.EndsWith("pdf", StringComparison.OrdinalIgnoreCase))
                 {
                     FileInfo finfo = new FileInfo(strpath);
                     // The page is read back from this path, so it must match the file the

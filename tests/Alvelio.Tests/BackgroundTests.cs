@@ -283,21 +283,10 @@ namespace Alvelio.Tests
 			timer.Start();
 		}
 
-		/// <summary>Runs act, answering OK to each message box that shows meanwhile.</summary>
+		/// <summary>Runs act, closing each message box that shows meanwhile.</summary>
 		private static void AnsweringMessageBoxes(Action act)
 		{
-			Timer timer = new Timer();
-			timer.Interval = 50;
-			timer.Tick += delegate
-			{
-				foreach (Form form in Application.OpenForms)
-					if (form.GetType().Name == "MessageBoxForm" && form.Visible)
-					{
-						form.DialogResult = DialogResult.OK;
-						return;
-					}
-			};
-			timer.Start();
+			Timer timer = TestSetup.CloseMessages(new List<string>());
 			try
 			{
 				act();

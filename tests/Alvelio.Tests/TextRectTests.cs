@@ -203,7 +203,7 @@ namespace Alvelio.Tests
 			TestSetup.Init();
 			ItiRect.LoadDateTimeFormatList();
 			MainFrame frame = ShowFrame();
-			Timer timer = new Timer();
+			Timer timer = null;
 			PropSheet.ItiPrpRect sheet = null;
 			try
 			{
@@ -262,27 +262,17 @@ namespace Alvelio.Tests
 				Assert.True(frame.m_itiDoc.m_bIsModified);
 
 				// a size committed with no rect in the list gives its message only
-				int nMessages = 0;
-				timer.Interval = 50;
-				timer.Tick += delegate
-				{
-					foreach (Form form in Application.OpenForms)
-						if (form.GetType().Name == "MessageBoxForm")
-						{
-							nMessages++;
-							form.Close();
-							break;
-						}
-				};
-				timer.Start();
+				List<string> listMessage = new List<string>();
+				timer = TestSetup.CloseMessages(listMessage);
 				sheet.m_itiListRect = new List<ItiRect>();
 				comboSize.Text = "12";
 				handler("comboBoxFontSize_KeyDown", comboSize, new KeyEventArgs(Keys.Return));
-				Assert.Equal(1, nMessages);
+				Assert.Single(listMessage);
 			}
 			finally
 			{
-				timer.Dispose();
+				if (timer != null)
+					timer.Dispose();
 				if (sheet != null)
 					sheet.Close();
 				ItiRegistry.AutoValue.WordListFavouriteA.Remove("line1\r\nline2");

@@ -76,13 +76,9 @@ namespace Alvelio.Extension
             g.PageUnit = GraphicsUnit.Point;
             SizeF devSizef = new SizeF(g.DpiX, g.DpiY);
             SizeF resizef = new SizeF(72.0f / devSizef.Width, 72.0f / devSizef.Height);
-            RectangleF rectf = new RectangleF(0, 0,
+            RectangleF rectImagePos = new RectangleF(0, 0,
                 pxPreview.ClientRectangle.Width * resizef.Width,
                 pxPreview.ClientRectangle.Height * resizef.Height);
-
-            //一時領域確保
-            RectangleF rectImagePos = rectf;
-            Bitmap bmpRev = _bmpImage;
 
             if (chkFixRate.Checked)	//縦横比
             {
@@ -92,9 +88,9 @@ namespace Alvelio.Extension
                 // is centred across. Otherwise it fills the width and is centred down. For
                 // example, a 150x100 box with a 400x300 image gives 0.667 < 0.75, so width =
                 // 400*100/300 = 133.3 and the left offset is 8.3.
-                if (fBgPicVertRate < ((float)bmpRev.Height / bmpRev.Width))
+                if (fBgPicVertRate < ((float)_bmpImage.Height / _bmpImage.Width))
                 {
-                    new_szf = new SizeF(bmpRev.Width * rectImagePos.Height / bmpRev.Height,
+                    new_szf = new SizeF(_bmpImage.Width * rectImagePos.Height / _bmpImage.Height,
                         rectImagePos.Height);
                     rectImagePos = new RectangleF(new PointF(
                         rectImagePos.Left + rectImagePos.Width / 2 - new_szf.Width / 2,
@@ -103,7 +99,7 @@ namespace Alvelio.Extension
                 else
                 {
                     new_szf = new SizeF(rectImagePos.Width,
-                        bmpRev.Height * rectImagePos.Width / bmpRev.Width);
+                        _bmpImage.Height * rectImagePos.Width / _bmpImage.Width);
                     rectImagePos = new RectangleF(new PointF(
                         rectImagePos.Left,
                         rectImagePos.Top + rectImagePos.Height / 2 - new_szf.Height / 2), new_szf);
@@ -132,22 +128,22 @@ namespace Alvelio.Extension
                 Color color = labelTransColor.BackColor;
                 // With equal low and high keys, only that exact colour becomes transparent.
                 ImageAtt.SetColorKey(color, color, ColorAdjustType.Default);
-                g.DrawImage(bmpRev, new Rectangle(
+                g.DrawImage(_bmpImage, new Rectangle(
                     System.Convert.ToInt32(rectImagePos.X),
                     System.Convert.ToInt32(rectImagePos.Y),
                     System.Convert.ToInt32(rectImagePos.Width),
                     System.Convert.ToInt32(rectImagePos.Height)),
-                    0, 0, bmpRev.Width, bmpRev.Height, GraphicsUnit.Pixel, ImageAtt);
+                    0, 0, _bmpImage.Width, _bmpImage.Height, GraphicsUnit.Pixel, ImageAtt);
             }
             else
             {
                 ImageAtt.ClearColorKey(ColorAdjustType.Default);
-                g.DrawImage(bmpRev, new Rectangle(
+                g.DrawImage(_bmpImage, new Rectangle(
                     System.Convert.ToInt32(rectImagePos.X),
                     System.Convert.ToInt32(rectImagePos.Y),
                     System.Convert.ToInt32(rectImagePos.Width),
                     System.Convert.ToInt32(rectImagePos.Height)),
-                    0, 0, bmpRev.Width, bmpRev.Height, GraphicsUnit.Pixel, ImageAtt);
+                    0, 0, _bmpImage.Width, _bmpImage.Height, GraphicsUnit.Pixel, ImageAtt);
             }
             g.EndContainer(con);
             ImageAtt.Dispose();

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
+using Alvelio.Objects;
 using Alvelio.PropSheet.Background;
 
 namespace Alvelio.Extension
@@ -156,27 +157,27 @@ namespace Alvelio.Extension
             {
                 switch (nShape)
                 {
-                    case 1://Line
+                    case (int)ItiKindShape.line:
                         mPath.AddLine(-sizeShape.Width / 2,
                             0,
                             sizeShape.Width / 2,
                             0);
                         break;
-                    case 2://Rectangle 
+                    case (int)ItiKindShape.rectangle:
                         mPath.AddRectangle(new RectangleF(
                             -sizeShape.Width / 2,
                             -sizeShape.Height / 2,
                             sizeShape.Width,
                             sizeShape.Height));
                         break;
-                    case 3://Ellipse
+                    case (int)ItiKindShape.ellipse:
                         mPath.AddEllipse(
                             -sizeShape.Width / 2,
                             -sizeShape.Height / 2,
                             sizeShape.Width,
                             sizeShape.Height);
                         break;
-                    case 4://RoundRectangle
+                    case (int)ItiKindShape.roundedrectangle:
                         // The corner size is the arc's bounding box. It is at least 5 and at most
                         // one less than the smaller side. Sizes of 1 or less would make it zero or
                         // negative, so it falls back to 1.
@@ -220,7 +221,7 @@ namespace Alvelio.Extension
                             );
                         mPath.CloseFigure();
                         break;
-                    case 5://Stellate
+                    case (int)ItiKindShape.star:
                         mPath.StartFigure();
                         float fR = sizeShape.Height / 2;
                         // The inner radius is R*cos(2π/n)/cos(π/n), which puts each inner vertex
@@ -250,7 +251,7 @@ namespace Alvelio.Extension
                         }
                         mPath.CloseFigure();
                         break;
-                    case 7://Heart
+                    case (int)ItiKindShape.heart:
                         mPath.StartFigure();
                         Rectangle rcBounds = new System.Drawing.Rectangle(
                             Convert.ToInt32(-sizeShape.Width / 2),
@@ -300,7 +301,7 @@ namespace Alvelio.Extension
                         mPath.AddBeziers(VertexPoints);
                         mPath.CloseFigure();
                         break;
-                    case 6://Diamond
+                    case (int)ItiKindShape.diamond:
                         mPath.StartFigure();
                         // The path joins left→top to right→bottom with the top→right edge, and
                         // CloseFigure adds bottom→left.

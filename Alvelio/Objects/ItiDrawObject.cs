@@ -341,7 +341,7 @@ namespace Alvelio.Objects
 			Rectangle  rtTrack = new Rectangle(Convert.ToInt32(this._Position.Left * SystemPixelSize.Width), Convert.ToInt32(this._Position.Top * SystemPixelSize.Height),
 				System.Convert.ToInt32(this._Position.Width * SystemPixelSize.Width), System.Convert.ToInt32(this._Position.Height * SystemPixelSize.Height));
 			//nOffsetTrack : 조절선에서 조절점까지의 거리
-			int nOffsetTrack = Convert.ToInt32(m_nTrackPointOffset);
+			int nOffsetTrack = m_nTrackPointOffset;
 			
 			// 사각형 조절점
 			Rectangle[]	rtHandle = new Rectangle[]{

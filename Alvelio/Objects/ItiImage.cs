@@ -151,7 +151,7 @@ namespace Alvelio.Objects
 				graphics.FillRectangle(brush, Region);
 
 				float fontSize = Math.Max(1,Math.Min(Region.Width * 3 / 4, Region.Height * 3 / 4));
-				Font font = new Font("ＭＳ ゴシック", Convert.ToSingle(fontSize));
+				Font font = new Font("ＭＳ ゴシック", fontSize);
 				StringFormat format = new StringFormat();
 				format.Alignment = StringAlignment.Center;
 				RectangleF rectIdx = new RectangleF(Region.Left, Region.Top + (Region.Height - font.Height) / 2, Region.Width, Region.Height);
@@ -182,7 +182,7 @@ namespace Alvelio.Objects
 				// Fit inside the region without distortion: if the region is relatively wider than
 				// the image, keep the full height and centre horizontally. Example: a 200x100
 				// region and a 100x100 image give a 100x100 rectangle offset 50 from the left.
-				float fRectHW = (float)rect.Height / (float)rect.Width;
+				float fRectHW = rect.Height / rect.Width;
 				float fImageHW = (float)bmpImage.Height / (float)bmpImage.Width;
 				// Both ratios divide by width, so a zero-width region or image gives infinity or
 				// NaN here.

@@ -129,8 +129,8 @@ namespace Alvelio.Objects {
       // Transparency percent maps to alpha; e.g. 20 gives (80/100)*255 = 204.
       byte nAlphaBlend = (byte)(((100 - ItiRegistry.Default.DecimalTransparent) / 100d) * 255d);
 
-      SolidBrush sldBrushFill = new SolidBrush(Color.FromArgb(Math.Min(nTicknessColor, (int)nAlphaBlend), (int)clrFillColor.R, (int)clrFillColor.G, (int)clrFillColor.B));
-      Pen penBorder = new Pen(Color.FromArgb(Math.Min(nTicknessColor, (int)nAlphaBlend), (int)clrBoaderColor.R, (int)clrBoaderColor.G, (int)clrBoaderColor.B));
+      SolidBrush sldBrushFill = new SolidBrush(Color.FromArgb(Math.Min(nTicknessColor, nAlphaBlend), clrFillColor.R, clrFillColor.G, clrFillColor.B));
+      Pen penBorder = new Pen(Color.FromArgb(Math.Min(nTicknessColor, nAlphaBlend), clrBoaderColor.R, clrBoaderColor.G, clrBoaderColor.B));
 
       if (!m_bNoBackColor) {
         graphics.FillRectangle(sldBrushFill, Region);

@@ -54,7 +54,7 @@ namespace Alvelio.Objects
 								// Every pixel's alpha is forced to 200 whatever it was, so fully
 								// transparent pixels become visible in the dimmed copy used while
 								// selected or moving.
-								objColor = Color.FromArgb(200, objColor.R, objColor.G, objColor.B);
+								objColor = Color.FromArgb(m_nMovingClrTrans, objColor.R, objColor.G, objColor.B);
 								_bmpForTrans.SetPixel(i, j, objColor);
 							}
 						}
@@ -98,7 +98,7 @@ namespace Alvelio.Objects
 						{
 							Color objColor = _bmpForTrans.GetPixel(i, j);
 
-							objColor = Color.FromArgb(200, objColor.R, objColor.G, objColor.B);
+							objColor = Color.FromArgb(m_nMovingClrTrans, objColor.R, objColor.G, objColor.B);
 							_bmpForTrans.SetPixel(i, j, objColor);
 						}
 					}

@@ -124,7 +124,7 @@ namespace Alvelio.Objects {
       // Alpha drops to 200 while a divider is dragged or the selected shape is being moved, so the
       // shape shows fainter.
       if (m_bIsMovingCrossLine || ((rtOldRegion.Location.IsEmpty == false || rtOldRegion.Size.IsEmpty == false) && SetSelection)) {
-        nTicknessColor = 200;
+        nTicknessColor = m_nMovingClrTrans;
       }
       // Transparency percent maps to alpha; e.g. 20 gives (80/100)*255 = 204.
       byte nAlphaBlend = (byte)(((100 - ItiRegistry.Default.DecimalTransparent) / 100d) * 255d);

@@ -93,8 +93,8 @@ namespace Alvelio.Objects {
           // is treated as the full height; e.g. offsets 20,50,100 with a new height 200 become
           // 40,100,200.
           for (int i = 0; i < m_listHeight.Count; i++) {
-            float temp = m_listHeight[i] / m_listHeight[m_listHeight.Count - 1];
-            m_listHeight[i] = _Position.Height * temp;
+            float fRatio = m_listHeight[i] / m_listHeight[m_listHeight.Count - 1];
+            m_listHeight[i] = _Position.Height * fRatio;
           }
         }
 
@@ -102,8 +102,8 @@ namespace Alvelio.Objects {
         // left alone.
         if (m_listWidth != null && m_listWidth.Count > 0 && _Position.Width != m_listWidth[m_listWidth.Count - 1]) {
           for (int i = 0; i < m_listWidth.Count; i++) {
-            float temp = m_listWidth[i] / m_listWidth[m_listWidth.Count - 1];
-            m_listWidth[i] = _Position.Width * temp;
+            float fRatio = m_listWidth[i] / m_listWidth[m_listWidth.Count - 1];
+            m_listWidth[i] = _Position.Width * fRatio;
           }
         }
         //同时调整多个选中图形

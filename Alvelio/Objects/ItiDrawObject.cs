@@ -287,8 +287,7 @@ namespace Alvelio.Objects
 			// pixels per unit. In the other branch it is the zoom alone.
 			if(ItiDocument.DisplaySystemPixelUnit == false)	// PictureBox의 물리적인 해상도 단위로 사용
 			{
-				PointF ptScreenResolution = ItiApp.ScreenResolution;
-				SystemPixelSize = new SizeF(ptScreenResolution.X / 72 * ItiApp.MainFrame.m_itiDoc.m_fZoom, ItiApp.ScreenResolution.Y / 72 * ItiApp.MainFrame.m_itiDoc.m_fZoom);
+				SystemPixelSize = new SizeF(ItiApp.ScreenResolution.X / 72 * ItiApp.MainFrame.m_itiDoc.m_fZoom, ItiApp.ScreenResolution.Y / 72 * ItiApp.MainFrame.m_itiDoc.m_fZoom);
 			}
 			else								// Graphics의 기본 PageUnit인 물리적 해상도(DPI) 단위로 사용			
 			{
@@ -297,15 +296,12 @@ namespace Alvelio.Objects
 
 			// 오른쪽이나 아래쪽과 경계를 맺는 도형들은 border의 조절점도 다 보이게 하려면 추가보정 필요
 			// TrackerSize의 크기에 관계없이 보정.
-			RectangleF		ret = this.Region;
-			RectangleF      rt = new RectangleF(Math.Min(ret.Left, this.Region.Right), Math.Min(this.Region.Top, this.Region.Bottom), Math.Abs(this.Region.Width), Math.Abs(this.Region.Height));
+			RectangleF      rt = new RectangleF(Math.Min(this.Region.Left, this.Region.Right), Math.Min(this.Region.Top, this.Region.Bottom), Math.Abs(this.Region.Width), Math.Abs(this.Region.Height));
 			// The region is scaled to client pixels and widened by
 			// RegionMinSize*m_nTrackPointOffset+1 on each side, 7 with the values here, so handles
 			// that stick 3 pixels out are repainted too. At scale 1, region (10,10,30,20) gives
 			// (3,3,44,34).
-			RectangleF		rtTmp = new RectangleF(SystemPixelSize.Width * rt.Left - RegionMinSize * m_nTrackPointOffset - 1, SystemPixelSize.Height * rt.Top - m_nTrackPointOffset * RegionMinSize - 1, SystemPixelSize.Width * rt.Width + RegionMinSize * 2 * m_nTrackPointOffset + 2, SystemPixelSize.Height * rt.Height + m_nTrackPointOffset * RegionMinSize * 2 + 2);
-
-			return new Region(rtTmp);
+			return new Region(new RectangleF(SystemPixelSize.Width * rt.Left - RegionMinSize * m_nTrackPointOffset - 1, SystemPixelSize.Height * rt.Top - m_nTrackPointOffset * RegionMinSize - 1, SystemPixelSize.Width * rt.Width + RegionMinSize * 2 * m_nTrackPointOffset + 2, SystemPixelSize.Height * rt.Height + m_nTrackPointOffset * RegionMinSize * 2 + 2));
         }
 
         #endregion
@@ -480,7 +476,7 @@ namespace Alvelio.Objects
 		/// <returns>도형이 Rectangle일 때는 각 조절점의 좌표를 반환함</returns>
 		public virtual RectangleF[] GetHandlePoint()
 		{
-			RectangleF[] rtTrack = new RectangleF[]{
+			return new RectangleF[]{
 													   new RectangleF(	this.Region.Left *		 ItiApp.MainFrame.m_itiDoc.m_fZoom - m_nTrackPointOffset,								 this.Region.Top *		 ItiApp.MainFrame.m_itiDoc.m_fZoom - m_nTrackPointOffset,								 2*m_nTrackPointOffset,			2*m_nTrackPointOffset),
 													   new RectangleF((this.Region.Left + this.Region.Width/2) * ItiApp.MainFrame.m_itiDoc.m_fZoom - m_nTrackPointOffset,						 this.Region.Top *		 ItiApp.MainFrame.m_itiDoc.m_fZoom - m_nTrackPointOffset,								 2*m_nTrackPointOffset,			2*m_nTrackPointOffset),
 													   new RectangleF(this.Region.Right *		 ItiApp.MainFrame.m_itiDoc.m_fZoom - m_nTrackPointOffset,								 this.Region.Top *		 ItiApp.MainFrame.m_itiDoc.m_fZoom - m_nTrackPointOffset,								 2*m_nTrackPointOffset,			2*m_nTrackPointOffset),
@@ -490,9 +486,6 @@ namespace Alvelio.Objects
 													   new RectangleF(this.Region.Left *		 ItiApp.MainFrame.m_itiDoc.m_fZoom - m_nTrackPointOffset,								 this.Region.Bottom *	 ItiApp.MainFrame.m_itiDoc.m_fZoom - m_nTrackPointOffset,								 2*m_nTrackPointOffset,			2*m_nTrackPointOffset),
 													   new RectangleF(this.Region.Left *		 ItiApp.MainFrame.m_itiDoc.m_fZoom - m_nTrackPointOffset,								(this.Region.Top + this.Region.Height/2)* ItiApp.MainFrame.m_itiDoc.m_fZoom - m_nTrackPointOffset,	2*m_nTrackPointOffset,			2*m_nTrackPointOffset)
 												   };
-			
-			
-			return rtTrack;
 		}
 
 		public virtual bool ParsingItiXML(string strValue)

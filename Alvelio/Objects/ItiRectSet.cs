@@ -93,8 +93,8 @@ namespace Alvelio.Objects {
           // is treated as the full height; e.g. offsets 20,50,100 with a new height 200 become
           // 40,100,200.
           for (int i = 0; i < m_listHeight.Count; i++) {
-            float temp = m_listHeight[i] / m_listHeight[m_listHeight.Count - 1];
-            m_listHeight[i] = _Position.Height * temp;
+            float fRatio = m_listHeight[i] / m_listHeight[m_listHeight.Count - 1];
+            m_listHeight[i] = _Position.Height * fRatio;
           }
         }
 
@@ -102,8 +102,8 @@ namespace Alvelio.Objects {
         // left alone.
         if (m_listWidth != null && m_listWidth.Count > 0 && _Position.Width != m_listWidth[m_listWidth.Count - 1]) {
           for (int i = 0; i < m_listWidth.Count; i++) {
-            float temp = m_listWidth[i] / m_listWidth[m_listWidth.Count - 1];
-            m_listWidth[i] = _Position.Width * temp;
+            float fRatio = m_listWidth[i] / m_listWidth[m_listWidth.Count - 1];
+            m_listWidth[i] = _Position.Width * fRatio;
           }
         }
         //同时调整多个选中图形
@@ -124,13 +124,13 @@ namespace Alvelio.Objects {
       // Alpha drops to 200 while a divider is dragged or the selected shape is being moved, so the
       // shape shows fainter.
       if (m_bIsMovingCrossLine || ((rtOldRegion.Location.IsEmpty == false || rtOldRegion.Size.IsEmpty == false) && SetSelection)) {
-        nTicknessColor = 200;
+        nTicknessColor = m_nMovingClrTrans;
       }
       // Transparency percent maps to alpha; e.g. 20 gives (80/100)*255 = 204.
       byte nAlphaBlend = (byte)(((100 - ItiRegistry.Default.DecimalTransparent) / 100d) * 255d);
 
-      SolidBrush sldBrushFill = new SolidBrush(Color.FromArgb(Math.Min(nTicknessColor, (int)nAlphaBlend), (int)clrFillColor.R, (int)clrFillColor.G, (int)clrFillColor.B));
-      Pen penBorder = new Pen(Color.FromArgb(Math.Min(nTicknessColor, (int)nAlphaBlend), (int)clrBoaderColor.R, (int)clrBoaderColor.G, (int)clrBoaderColor.B));
+      SolidBrush sldBrushFill = new SolidBrush(Color.FromArgb(Math.Min(nTicknessColor, nAlphaBlend), clrFillColor.R, clrFillColor.G, clrFillColor.B));
+      Pen penBorder = new Pen(Color.FromArgb(Math.Min(nTicknessColor, nAlphaBlend), clrBoaderColor.R, clrBoaderColor.G, clrBoaderColor.B));
 
       if (!m_bNoBackColor) {
         graphics.FillRectangle(sldBrushFill, Region);

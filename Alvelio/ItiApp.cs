@@ -396,8 +396,7 @@ namespace Alvelio
             {                
                 for (int i = 1; i < command_args.Length; i += 2)
                 {
-                    string temp = command_args[i];
-                    switch (temp)
+                    switch (command_args[i])
                     {
                         case "-i":
                             if (command_args[i + 1].EndsWith(".tp2") || command_args[i + 1].EndsWith(".tp3") || command_args[i + 1].EndsWith(".tp4"))
@@ -553,8 +552,7 @@ namespace Alvelio
             }
             for (int i = 0; i < ItiApp.Rows.Count; i++)
                 Rows[i] = Rows[i] - 1;
-            bool temp2 = ProcessCommandLine();
-            return temp2;
+            return ProcessCommandLine();
         }
 
         internal static void SheetFormula_CellChanged(Object sender, SheetViewEventArgs e)

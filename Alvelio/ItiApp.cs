@@ -676,7 +676,7 @@ namespace Alvelio
                     fileStream.Close();
             }
 
-            bool tableLinkTemp = ItiApp.itiDoc.m_itiTable.m_bSetHeader;
+            bool bSetHeader = ItiApp.itiDoc.m_itiTable.m_bSetHeader;
             List<int> indexRows = new List<int>();
             //save the row indexs that is checked
             if (ItiApp.itiDoc.m_itiTable.m_sheet != null)
@@ -745,7 +745,7 @@ namespace Alvelio
                 if (stringExtension != "sid")
                 {
                     ItiApp.itiDoc.m_itiTable.m_bSetHeader = false;
-                    if (tableLinkTemp)
+                    if (bSetHeader)
                         ItiApp.itiDoc.m_itiTable.SetHeader(true);
                 }
 

@@ -13,7 +13,7 @@ namespace Alvelio
 		{
 			// Acts only on Enter with a null sender. The KeyDown subscription passes the control
 			// itself, so the multiline break comes only from direct calls.
-			if (e.KeyValue == 13 && sender == null)
+			if (e.KeyValue == (int)Keys.Return && sender == null)
 			{
 				int selectIndex = this.SelectionStart;
 

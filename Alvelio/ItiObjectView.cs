@@ -998,8 +998,8 @@ namespace Alvelio
 			{
 				if (itiObject is ItiRect && ((ItiRect)itiObject).m_nIndex > 0)
 				{
-					sheet.SetFormula(((ItiRect)itiObject).m_nIndex - 1, 500, "");
-					sheet.SetValue(((ItiRect)itiObject).m_nIndex - 1, 500, "0");
+					sheet.SetFormula(((ItiRect)itiObject).m_nIndex - 1, ItiDocument.MaxColumns, "");
+					sheet.SetValue(((ItiRect)itiObject).m_nIndex - 1, ItiDocument.MaxColumns, "0");
 				}
 				else if (itiObject is ItiTableLink)
 				{

@@ -156,8 +156,8 @@ namespace Alvelio.MainClasses
 							ItiRect rect = obj as ItiRect ; 
 							// A rect's formula is in column 500, row m_nIndex - 1. For example,
 							// m_nIndex 1 clears row 0.
-							fp.SetFormula ( rect.m_nIndex - 1, 500 , "" ) ; 
-							fp.SetValue ( rect.m_nIndex - 1, 500 , "0" ) ; 
+							fp.SetFormula ( rect.m_nIndex - 1, ItiDocument.MaxColumns , "" ) ; 
+							fp.SetValue ( rect.m_nIndex - 1, ItiDocument.MaxColumns , "0" ) ; 
 						}
 						else if ( obj is ItiTableLink )
 						{
@@ -187,8 +187,8 @@ namespace Alvelio.MainClasses
 								if ( objj is ItiRect )
 								{
 									ItiRect rect = objj as ItiRect ; 
-									fp.SetFormula ( rect.m_nIndex - 1, 500 , "" ) ; 
-									fp.SetValue ( rect.m_nIndex - 1, 500 , "0" ) ; 
+									fp.SetFormula ( rect.m_nIndex - 1, ItiDocument.MaxColumns , "" ) ; 
+									fp.SetValue ( rect.m_nIndex - 1, ItiDocument.MaxColumns , "0" ) ; 
 								}
 								else if ( objj is ItiTableLink )
 								{
@@ -273,8 +273,8 @@ namespace Alvelio.MainClasses
 						if ( obj is ItiRect )
 						{
 							ItiRect rect = obj as ItiRect ; 
-							fp.SetFormula ( rect.m_nIndex - 1, 500 , "" ) ; 
-							fp.SetValue ( rect.m_nIndex - 1, 500 , "0" ) ; 
+							fp.SetFormula ( rect.m_nIndex - 1, ItiDocument.MaxColumns , "" ) ; 
+							fp.SetValue ( rect.m_nIndex - 1, ItiDocument.MaxColumns , "0" ) ; 
 						}
 						else if ( obj is ItiTableLink )
 						{
@@ -299,8 +299,8 @@ namespace Alvelio.MainClasses
 								if ( objj is ItiRect )
 								{
 									ItiRect rect = objj as ItiRect ; 
-									fp.SetFormula ( rect.m_nIndex - 1, 500 , "" ) ; 
-									fp.SetValue ( rect.m_nIndex - 1, 500 , "0" ) ; 
+									fp.SetFormula ( rect.m_nIndex - 1, ItiDocument.MaxColumns , "" ) ; 
+									fp.SetValue ( rect.m_nIndex - 1, ItiDocument.MaxColumns , "0" ) ; 
 								}
 								else if ( objj is ItiTableLink )
 								{

@@ -125,8 +125,7 @@ namespace Alvelio.MainClasses {
     internal static List<ItiDrawObject> GetObjects() {
       DataObject dataObj = (DataObject)Clipboard.GetDataObject() ?? new DataObject();
       if (dataObj.GetDataPresent(typeof(List<ItiDrawObject>))) {
-        List<ItiDrawObject> list = dataObj.GetData(typeof(List<ItiDrawObject>)) as List<ItiDrawObject>;
-        return list;
+        return dataObj.GetData(typeof(List<ItiDrawObject>)) as List<ItiDrawObject>;
       }
       return null;
     }
@@ -137,8 +136,7 @@ namespace Alvelio.MainClasses {
     internal static ItiRect GetFormat() {
       DataObject dataObj = (DataObject)Clipboard.GetDataObject() ?? new DataObject();
       if (dataObj.GetDataPresent(typeof(ItiRect))) {
-        ItiRect itiObj = dataObj.GetData(typeof(ItiRect)) as ItiRect;
-        return itiObj;
+        return dataObj.GetData(typeof(ItiRect)) as ItiRect;
       }
       return null;
     }

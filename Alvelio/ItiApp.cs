@@ -396,8 +396,7 @@ namespace Alvelio
             {                
                 for (int i = 1; i < command_args.Length; i += 2)
                 {
-                    string temp = command_args[i];
-                    switch (temp)
+                    switch (command_args[i])
                     {
                         case "-i":
                             if (command_args[i + 1].EndsWith(".tp2") || command_args[i + 1].EndsWith(".tp3") || command_args[i + 1].EndsWith(".tp4"))
@@ -553,8 +552,7 @@ namespace Alvelio
             }
             for (int i = 0; i < ItiApp.Rows.Count; i++)
                 Rows[i] = Rows[i] - 1;
-            bool temp2 = ProcessCommandLine();
-            return temp2;
+            return ProcessCommandLine();
         }
 
         internal static void SheetFormula_CellChanged(Object sender, SheetViewEventArgs e)
@@ -678,7 +676,7 @@ namespace Alvelio
                     fileStream.Close();
             }
 
-            bool tableLinkTemp = ItiApp.itiDoc.m_itiTable.m_bSetHeader;
+            bool bSetHeader = ItiApp.itiDoc.m_itiTable.m_bSetHeader;
             List<int> indexRows = new List<int>();
             //save the row indexs that is checked
             if (ItiApp.itiDoc.m_itiTable.m_sheet != null)
@@ -747,7 +745,7 @@ namespace Alvelio
                 if (stringExtension != "sid")
                 {
                     ItiApp.itiDoc.m_itiTable.m_bSetHeader = false;
-                    if (tableLinkTemp)
+                    if (bSetHeader)
                         ItiApp.itiDoc.m_itiTable.SetHeader(true);
                 }
 

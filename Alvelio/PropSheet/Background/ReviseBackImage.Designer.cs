@@ -190,7 +190,7 @@ namespace Alvelio.PropSheet.Background
             this.radioButtonLargest.Size = new System.Drawing.Size(30, 30);
             this.radioButtonLargest.TabIndex = 3;
             this.radioButtonLargest.UseVisualStyleBackColor = false;
-            this.radioButtonLargest.CheckedChanged += new System.EventHandler(this.radioButtonSmall_CheckedChanged);
+            this.radioButtonLargest.CheckedChanged += new System.EventHandler(this.radioButtonEraserSize_CheckedChanged);
             // 
             // radioButtonLarge
             // 
@@ -207,7 +207,7 @@ namespace Alvelio.PropSheet.Background
             this.radioButtonLarge.Size = new System.Drawing.Size(30, 30);
             this.radioButtonLarge.TabIndex = 2;
             this.radioButtonLarge.UseVisualStyleBackColor = false;
-            this.radioButtonLarge.CheckedChanged += new System.EventHandler(this.radioButtonSmall_CheckedChanged);
+            this.radioButtonLarge.CheckedChanged += new System.EventHandler(this.radioButtonEraserSize_CheckedChanged);
             // 
             // radioButtonMiddle
             // 
@@ -224,7 +224,7 @@ namespace Alvelio.PropSheet.Background
             this.radioButtonMiddle.Size = new System.Drawing.Size(30, 30);
             this.radioButtonMiddle.TabIndex = 1;
             this.radioButtonMiddle.UseVisualStyleBackColor = false;
-            this.radioButtonMiddle.CheckedChanged += new System.EventHandler(this.radioButtonSmall_CheckedChanged);
+            this.radioButtonMiddle.CheckedChanged += new System.EventHandler(this.radioButtonEraserSize_CheckedChanged);
             // 
             // radioButtonSmall
             // 
@@ -243,7 +243,7 @@ namespace Alvelio.PropSheet.Background
             this.radioButtonSmall.TabIndex = 0;
             this.radioButtonSmall.TabStop = true;
             this.radioButtonSmall.UseVisualStyleBackColor = false;
-            this.radioButtonSmall.CheckedChanged += new System.EventHandler(this.radioButtonSmall_CheckedChanged);
+            this.radioButtonSmall.CheckedChanged += new System.EventHandler(this.radioButtonEraserSize_CheckedChanged);
             // 
             // panelForScroll
             // 
@@ -283,7 +283,7 @@ namespace Alvelio.PropSheet.Background
             this.radioButtonSelect.TabStop = true;
             this.radioButtonSelect.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
             this.radioButtonSelect.UseVisualStyleBackColor = true;
-            this.radioButtonSelect.CheckedChanged += new System.EventHandler(this.radioButtonSelect_CheckedChanged);
+            this.radioButtonSelect.CheckedChanged += new System.EventHandler(this.radioButtonTool_CheckedChanged);
             // 
             // radioButtonEraser
             // 
@@ -296,7 +296,7 @@ namespace Alvelio.PropSheet.Background
             this.radioButtonEraser.TabIndex = 2;
             this.radioButtonEraser.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
             this.radioButtonEraser.UseVisualStyleBackColor = true;
-            this.radioButtonEraser.CheckedChanged += new System.EventHandler(this.radioButtonSelect_CheckedChanged);
+            this.radioButtonEraser.CheckedChanged += new System.EventHandler(this.radioButtonTool_CheckedChanged);
             // 
             // radioButtonPickColor
             // 
@@ -309,7 +309,7 @@ namespace Alvelio.PropSheet.Background
             this.radioButtonPickColor.TabIndex = 3;
             this.radioButtonPickColor.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
             this.radioButtonPickColor.UseVisualStyleBackColor = true;
-            this.radioButtonPickColor.CheckedChanged += new System.EventHandler(this.radioButtonSelect_CheckedChanged);
+            this.radioButtonPickColor.CheckedChanged += new System.EventHandler(this.radioButtonTool_CheckedChanged);
             // 
             // buttonOK
             // 

@@ -73,7 +73,7 @@ namespace Alvelio.PropSheet.Background
 
         }
 
-        private void radioButtonSelect_CheckedChanged(object sender, EventArgs e)
+        private void radioButtonTool_CheckedChanged(object sender, EventArgs e)
         {
             UpdateControl();
         }
@@ -90,8 +90,8 @@ namespace Alvelio.PropSheet.Background
             if (bIsOnlyPickColor == false)
             {
                 // 削除・色
-                this.radioButtonSelect_CheckedChanged(sender, e);
-                radioButtonSmall_CheckedChanged(sender, e);     // 消しゴムサイズ
+                this.radioButtonTool_CheckedChanged(sender, e);
+                radioButtonEraserSize_CheckedChanged(sender, e);     // 消しゴムサイズ
             }
             else
             {
@@ -412,7 +412,7 @@ namespace Alvelio.PropSheet.Background
             m_fZoom += m_fZoomRate;     // 拡大
             ZoomImage(m_fZoom);
             // Re-applies the checked eraser size and cursor after the zoom change.
-            radioButtonSmall_CheckedChanged(sender, e);   // 現在の消しゴムのサイズを反映
+            radioButtonEraserSize_CheckedChanged(sender, e);   // 現在の消しゴムのサイズを反映
             UpdateControl();
         }
 
@@ -420,7 +420,7 @@ namespace Alvelio.PropSheet.Background
         {
             m_fZoom -= m_fZoomRate;     // 縮小
             ZoomImage(m_fZoom);
-            radioButtonSmall_CheckedChanged(sender, e); // 現在の消しゴムサイズを反映
+            radioButtonEraserSize_CheckedChanged(sender, e); // 現在の消しゴムサイズを反映
             UpdateControl();
         }
 
@@ -478,7 +478,7 @@ namespace Alvelio.PropSheet.Background
         /// Shared by all four size buttons. It runs for both the button losing and the one gaining
         /// the check, and the chain keeps whichever is checked.
         /// </summary>
-        private void radioButtonSmall_CheckedChanged(object sender, EventArgs e)
+        private void radioButtonEraserSize_CheckedChanged(object sender, EventArgs e)
         {
             Cursor cursorOld = cursorEraser;
             try

@@ -147,8 +147,8 @@ namespace Alvelio.PropSheet.Background
             this.buttonRightHandle.TabIndex = 2;
             this.buttonRightHandle.UseVisualStyleBackColor = true;
             this.buttonRightHandle.MouseMove += new System.Windows.Forms.MouseEventHandler(this.buttonRightHandle_MouseMove);
-            this.buttonRightHandle.MouseDown += new System.Windows.Forms.MouseEventHandler(this.buttonLeftHandle_MouseDown);
-            this.buttonRightHandle.MouseUp += new System.Windows.Forms.MouseEventHandler(this.buttonLeftHandle_MouseUp);
+            this.buttonRightHandle.MouseDown += new System.Windows.Forms.MouseEventHandler(this.buttonHandle_MouseDown);
+            this.buttonRightHandle.MouseUp += new System.Windows.Forms.MouseEventHandler(this.buttonHandle_MouseUp);
             // 
             // buttonLeftHandle
             // 
@@ -162,8 +162,8 @@ namespace Alvelio.PropSheet.Background
             this.buttonLeftHandle.TabIndex = 1;
             this.buttonLeftHandle.UseVisualStyleBackColor = true;
             this.buttonLeftHandle.MouseMove += new System.Windows.Forms.MouseEventHandler(this.buttonLeftHandle_MouseMove);
-            this.buttonLeftHandle.MouseDown += new System.Windows.Forms.MouseEventHandler(this.buttonLeftHandle_MouseDown);
-            this.buttonLeftHandle.MouseUp += new System.Windows.Forms.MouseEventHandler(this.buttonLeftHandle_MouseUp);
+            this.buttonLeftHandle.MouseDown += new System.Windows.Forms.MouseEventHandler(this.buttonHandle_MouseDown);
+            this.buttonLeftHandle.MouseUp += new System.Windows.Forms.MouseEventHandler(this.buttonHandle_MouseUp);
             // 
             // panelForScroll
             // 
@@ -562,7 +562,7 @@ namespace Alvelio.PropSheet.Background
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void buttonLeftHandle_MouseDown(object sender, MouseEventArgs e)
+        private void buttonHandle_MouseDown(object sender, MouseEventArgs e)
         {
             ptLBtnDown = e.Location;
             panelForScroll.Invalidate();
@@ -618,7 +618,7 @@ namespace Alvelio.PropSheet.Background
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void buttonLeftHandle_MouseUp(object sender, MouseEventArgs e)
+        private void buttonHandle_MouseUp(object sender, MouseEventArgs e)
         {
             ptLBtnDown = new Point();
             panelForScroll.Invalidate();

@@ -676,7 +676,7 @@ namespace Alvelio.Objects
                 Pen pe;
                 if (!SetLockRegion || bprint)
                 {
-                    pe = new Pen(Color.FromArgb(depth, (int)m_colorEdge.R, (int)m_colorEdge.G, (int)m_colorEdge.B), this.m_nWeightTextureLine);
+                    pe = new Pen(Color.FromArgb(depth, m_colorEdge.R, m_colorEdge.G, m_colorEdge.B), this.m_nWeightTextureLine);
                 }
                 else
                 {
@@ -787,7 +787,7 @@ namespace Alvelio.Objects
                 {
                     if (!SetLockRegion || bprint)
                     {
-                        penCrossLine = new Pen ( Color.FromArgb((int)m_colorEdge .R , (int)m_colorEdge .G ,(int)m_colorEdge .B));
+                        penCrossLine = new Pen ( Color.FromArgb(m_colorEdge .R , m_colorEdge .G ,m_colorEdge .B));
                     }
                     else
                     {
@@ -1104,7 +1104,7 @@ namespace Alvelio.Objects
                 {
                     // Widths are cumulative right edges, so a column's own width is the difference
                     // from the previous boundary; boundaries 50 and 120 give widths 50 and 70.
-                    fInitWidth = (i == 0 ? (float)m_listWidth[0] : (float)m_listWidth[i] - (float)m_listWidth[i - 1]);
+                    fInitWidth = (i == 0 ? m_listWidth[0] : m_listWidth[i] - m_listWidth[i - 1]);
                     // The horizontal gap is capped so half a column minus three units stays at
                     // least the gap, and never drops below one.
                     if (fInitWidth / 2 - 3 < m_nTextureHorizoDistance)
@@ -1124,12 +1124,12 @@ namespace Alvelio.Objects
                 {
                     for (int i = 0; i < nSelectCount; i++)
                     {
-                        m_listWidth[i] = Math.Max(0, (float)m_listWidth[i]);
+                        m_listWidth[i] = Math.Max(0, m_listWidth[i]);
                     }
 
                     for (int i = 0; i < m_nNumRows; i++)
                     {
-                        m_listHeight[i] = Math.Max(0, (float)m_listHeight[i]);
+                        m_listHeight[i] = Math.Max(0, m_listHeight[i]);
                     }
                 }
 
@@ -1143,7 +1143,7 @@ namespace Alvelio.Objects
                         // shifted by the block origin; width 120 after a boundary at 80 gives a
                         // cell at Left+80 that is 40 wide. Abs keeps the size positive if
                         // boundaries are out of order.
-                        System.Drawing.RectangleF rtAlteration = new RectangleF(new PointF(((col == 0 ? 0 : (float)(float)m_listWidth[col - 1]) + Region.Left), ((row == 0 ? 0 : (float)(float)m_listHeight[row - 1]) + Region.Top)), new SizeF(Math.Abs((float)(float)m_listWidth[col] - ((col == 0 ? 0 : (float)(float)m_listWidth[col - 1]))), Math.Abs((float)(float)m_listHeight[row] - ((row == 0 ? 0 : (float)(float)m_listHeight[row - 1])))));
+                        System.Drawing.RectangleF rtAlteration = new RectangleF(new PointF(((col == 0 ? 0 : m_listWidth[col - 1]) + Region.Left), ((row == 0 ? 0 : m_listHeight[row - 1]) + Region.Top)), new SizeF(Math.Abs(m_listWidth[col] - ((col == 0 ? 0 : m_listWidth[col - 1]))), Math.Abs(m_listHeight[row] - ((row == 0 ? 0 : m_listHeight[row - 1])))));
                         // Shrinks each cell by half the gap on every side, so two neighbouring
                         // cells are separated by a full horizontal or vertical gap.
                         rtAlteration.Inflate(-m_nTextureHorizoDistance / 2, -m_nTextureVerticDistance / 2);
@@ -1314,7 +1314,7 @@ namespace Alvelio.Objects
                                 nWidth = Convert.ToInt32(strBodyTemp.Substring((nNextComma + 1), nNextNextComma - nNextComma - 1));
                                 nHeight = Convert.ToInt32(strBodyTemp.Substring((nNextNextComma + 1), strBodyTemp.Length - nNextNextComma - 1));
 
-                                _Position = (RectangleF)new System.Drawing.Rectangle (new Point (nLeft, nTop), new Size ( Math.Abs(nWidth), Math.Abs(nHeight)));
+                                _Position = new System.Drawing.Rectangle (new Point (nLeft, nTop), new Size ( Math.Abs(nWidth), Math.Abs(nHeight)));
 
                                 break;
                             }
@@ -1369,7 +1369,7 @@ namespace Alvelio.Objects
                             // m_nRows appearing before it.
                             for (Int32 idx = 0; idx < m_nNumRows; idx++)
                             {
-                                m_listHeight.Add((float)(nHeightTemp * (idx + 1)));
+                                m_listHeight.Add(nHeightTemp * (idx + 1));
                             }
                             break;
                         case "m_bMatchCellSize":
@@ -1711,7 +1711,7 @@ namespace Alvelio.Objects
                         
                         // Column width is taken from the longest text in that column, in
                         // characters, with at least 0.5 so an empty column keeps a sliver.
-                        m_listWidth [idx ]= Math.Max(m_listWidth[idx], (float)itiRect.Text.Length );
+                        m_listWidth [idx ]= Math.Max(m_listWidth[idx], itiRect.Text.Length );
                     }
 
                     nWidths = nWidths + Math.Max((float)0.5, m_listWidth[idx]);
@@ -1720,7 +1720,7 @@ namespace Alvelio.Objects
 
                 for (int idx = 0; idx < m_listSelectOrder.Count; idx++)
                 {
-                    m_listWidth[idx] = (float)m_listWidth[idx] * _Position.Width / nWidths;
+                    m_listWidth[idx] = m_listWidth[idx] * _Position.Width / nWidths;
                 }
                 UpdateCellRegion();
             }
@@ -1832,7 +1832,7 @@ namespace Alvelio.Objects
                     return;
                 }
 
-                nLastWidth = (float)m_listWidth[m_listWidth.Count - 1];
+                nLastWidth = m_listWidth[m_listWidth.Count - 1];
                 // Auto sizing stretches the remaining columns back to the block width; fit mode
                 // instead shrinks the block to the columns.
                 if (m_bCellSizeAuto)

@@ -630,12 +630,10 @@ namespace Alvelio.Objects
             // being created.
             if (m_listLinkRect.Count < 1)
             {
-                Color colorTemp;
                 SolidBrush br;
                 if (m_bIsCreating)
                 {
-                    colorTemp = Color.FromArgb(200, 0, 255, 0);
-                    br = new SolidBrush(colorTemp);
+                    br = new SolidBrush(Color.FromArgb(200, 0, 255, 0));
                 }
                 else
                 {
@@ -1491,9 +1489,7 @@ namespace Alvelio.Objects
                     switch (strHeadTemp)
                     {
                         case "nField":
-                            Int32 nField;
-                            nField = Convert.ToInt32(strBodyTemp);
-                            m_listSelectOrder.Add(nField);
+                            m_listSelectOrder.Add(Convert.ToInt32(strBodyTemp));
                             break;
                         case "fCellWidth":
                             Int32 nWidth;

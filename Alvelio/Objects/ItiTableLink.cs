@@ -958,17 +958,17 @@ namespace Alvelio.Objects
                 }
                 else
                 {
-                    float fCellRatio = -1;
-                    float fHeightRatio = -1;
+                    float fWidthChange = -1;
+                    float fHeightChange = -1;
                     if (nFocusIdxX >= 0)
                     {
-                        fCellRatio = m_listWidth[nFocusIdxX];
+                        fWidthChange = m_listWidth[nFocusIdxX];
                         m_listWidth[nFocusIdxX] = Math.Min(_Position.Width, Math.Max(0, ptNew.X - _Position.Left));
                     }
 
                     else if (nFocusIdxY >= 0)
                     {
-                        fHeightRatio = m_listHeight[nFocusIdxY];
+                        fHeightChange = m_listHeight[nFocusIdxY];
                         m_listHeight[nFocusIdxY] = Math.Min(_Position.Height, Math.Max(0, ptNew.Y - _Position.Top));
                     }
 
@@ -978,21 +978,21 @@ namespace Alvelio.Objects
                     // after it keep their sizes and the block grows or shrinks by the same amount.
                     if (m_bCellSizeFit)
                     {
-                        if (fCellRatio != -1 && nFocusIdxX != -1)
+                        if (fWidthChange != -1 && nFocusIdxX != -1)
                         {
-                            fCellRatio = m_listWidth[nFocusIdxX] - fCellRatio;
+                            fWidthChange = m_listWidth[nFocusIdxX] - fWidthChange;
                             for (Int32 idx = nFocusIdxX + 1; idx < m_listWidth.Count; idx++)
                             {
-                                m_listWidth[idx] = m_listWidth[idx] + fCellRatio;
+                                m_listWidth[idx] = m_listWidth[idx] + fWidthChange;
                             }
                         }
-                        else if (fHeightRatio != -1 && nFocusIdxY != -1)
+                        else if (fHeightChange != -1 && nFocusIdxY != -1)
                         {
-                            fHeightRatio = m_listHeight[nFocusIdxY] - fHeightRatio;
+                            fHeightChange = m_listHeight[nFocusIdxY] - fHeightChange;
 
                             for (Int32 idx = nFocusIdxY + 1; idx < m_listHeight.Count; idx++)
                             {
-                                m_listHeight[idx] = m_listHeight[idx] + fHeightRatio;
+                                m_listHeight[idx] = m_listHeight[idx] + fHeightChange;
                             }
                         }
                         _Position = new RectangleF(_Position.Location, new SizeF(m_listWidth[m_listWidth.Count - 1], m_listHeight[m_listHeight.Count - 1]));

@@ -474,7 +474,7 @@ namespace Alvelio.PropSheet.Background
             try {
                 fAngle = Convert.ToSingle(txtAngle.Text);
             } catch (Exception ex) {
-                ItiApp.WriteBJYLogFile(ex.Message.ToString());
+                ItiApp.WriteBJYLogFile(ex.Message);
                 return;
             }
             RotateImage(fAngle);
@@ -940,7 +940,7 @@ namespace Alvelio.PropSheet.Background
                 angle = Math.Min(angle, 45);
                 txtAngle.Text = angle.ToString("f1");
             } catch (Exception ex) {
-                ItiApp.WriteBJYLogFile(ex.Message.ToString());
+                ItiApp.WriteBJYLogFile(ex.Message);
             }
         }
 
@@ -962,7 +962,7 @@ namespace Alvelio.PropSheet.Background
                 angle = Math.Min(angle, 45);
                 txtAngle.Text = angle.ToString("f1");
             } catch (Exception ex) {
-                ItiApp.WriteBJYLogFile(ex.Message.ToString());
+                ItiApp.WriteBJYLogFile(ex.Message);
             }
         }
 
@@ -977,7 +977,7 @@ namespace Alvelio.PropSheet.Background
                 float fAngle = Convert.ToSingle(txtAngle.Text);
                 RotateImage(fAngle);
             } catch (Exception ex) {
-                ItiApp.WriteBJYLogFile(ex.Message.ToString());
+                ItiApp.WriteBJYLogFile(ex.Message);
             }
         }
 
@@ -991,7 +991,7 @@ namespace Alvelio.PropSheet.Background
             try {
                 fAngle = Convert.ToSingle(txtAngle.Text);
             } catch (Exception ex) {
-                ItiApp.WriteBJYLogFile(ex.Message.ToString());
+                ItiApp.WriteBJYLogFile(ex.Message);
                 return;
             }
             fAngle *= Convert.ToSingle(Math.PI / 180);
@@ -1039,7 +1039,7 @@ namespace Alvelio.PropSheet.Background
                     return;
                 }
             } catch (Exception ex) {
-                ItiApp.WriteBJYLogFile(ex.Message.ToString());
+                ItiApp.WriteBJYLogFile(ex.Message);
                 MessageBox.Show(Alvelio.Properties.Resources.InvalidNumberValue, Application.ProductName);
                 return;
             }
@@ -1072,7 +1072,7 @@ namespace Alvelio.PropSheet.Background
                     return;
                 }
             } catch (Exception ex) {
-                ItiApp.WriteBJYLogFile(ex.Message.ToString());
+                ItiApp.WriteBJYLogFile(ex.Message);
                 MessageBox.Show(Alvelio.Properties.Resources.InvalidNumberValue, Application.ProductName);
                 return;
             }

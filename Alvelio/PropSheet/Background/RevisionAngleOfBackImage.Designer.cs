@@ -147,8 +147,8 @@ namespace Alvelio.PropSheet.Background
             this.buttonRightHandle.TabIndex = 2;
             this.buttonRightHandle.UseVisualStyleBackColor = true;
             this.buttonRightHandle.MouseMove += new System.Windows.Forms.MouseEventHandler(this.buttonRightHandle_MouseMove);
-            this.buttonRightHandle.MouseDown += new System.Windows.Forms.MouseEventHandler(this.buttonLeftHandle_MouseDown);
-            this.buttonRightHandle.MouseUp += new System.Windows.Forms.MouseEventHandler(this.buttonLeftHandle_MouseUp);
+            this.buttonRightHandle.MouseDown += new System.Windows.Forms.MouseEventHandler(this.buttonHandle_MouseDown);
+            this.buttonRightHandle.MouseUp += new System.Windows.Forms.MouseEventHandler(this.buttonHandle_MouseUp);
             // 
             // buttonLeftHandle
             // 
@@ -162,8 +162,8 @@ namespace Alvelio.PropSheet.Background
             this.buttonLeftHandle.TabIndex = 1;
             this.buttonLeftHandle.UseVisualStyleBackColor = true;
             this.buttonLeftHandle.MouseMove += new System.Windows.Forms.MouseEventHandler(this.buttonLeftHandle_MouseMove);
-            this.buttonLeftHandle.MouseDown += new System.Windows.Forms.MouseEventHandler(this.buttonLeftHandle_MouseDown);
-            this.buttonLeftHandle.MouseUp += new System.Windows.Forms.MouseEventHandler(this.buttonLeftHandle_MouseUp);
+            this.buttonLeftHandle.MouseDown += new System.Windows.Forms.MouseEventHandler(this.buttonHandle_MouseDown);
+            this.buttonLeftHandle.MouseUp += new System.Windows.Forms.MouseEventHandler(this.buttonHandle_MouseUp);
             // 
             // panelForScroll
             // 
@@ -474,7 +474,7 @@ namespace Alvelio.PropSheet.Background
             try {
                 fAngle = Convert.ToSingle(txtAngle.Text);
             } catch (Exception ex) {
-                ItiApp.WriteBJYLogFile(ex.Message.ToString());
+                ItiApp.WriteBJYLogFile(ex.Message);
                 return;
             }
             RotateImage(fAngle);
@@ -562,7 +562,7 @@ namespace Alvelio.PropSheet.Background
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void buttonLeftHandle_MouseDown(object sender, MouseEventArgs e)
+        private void buttonHandle_MouseDown(object sender, MouseEventArgs e)
         {
             ptLBtnDown = e.Location;
             panelForScroll.Invalidate();
@@ -618,7 +618,7 @@ namespace Alvelio.PropSheet.Background
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void buttonLeftHandle_MouseUp(object sender, MouseEventArgs e)
+        private void buttonHandle_MouseUp(object sender, MouseEventArgs e)
         {
             ptLBtnDown = new Point();
             panelForScroll.Invalidate();
@@ -940,7 +940,7 @@ namespace Alvelio.PropSheet.Background
                 angle = Math.Min(angle, 45);
                 txtAngle.Text = angle.ToString("f1");
             } catch (Exception ex) {
-                ItiApp.WriteBJYLogFile(ex.Message.ToString());
+                ItiApp.WriteBJYLogFile(ex.Message);
             }
         }
 
@@ -962,7 +962,7 @@ namespace Alvelio.PropSheet.Background
                 angle = Math.Min(angle, 45);
                 txtAngle.Text = angle.ToString("f1");
             } catch (Exception ex) {
-                ItiApp.WriteBJYLogFile(ex.Message.ToString());
+                ItiApp.WriteBJYLogFile(ex.Message);
             }
         }
 
@@ -977,7 +977,7 @@ namespace Alvelio.PropSheet.Background
                 float fAngle = Convert.ToSingle(txtAngle.Text);
                 RotateImage(fAngle);
             } catch (Exception ex) {
-                ItiApp.WriteBJYLogFile(ex.Message.ToString());
+                ItiApp.WriteBJYLogFile(ex.Message);
             }
         }
 
@@ -991,7 +991,7 @@ namespace Alvelio.PropSheet.Background
             try {
                 fAngle = Convert.ToSingle(txtAngle.Text);
             } catch (Exception ex) {
-                ItiApp.WriteBJYLogFile(ex.Message.ToString());
+                ItiApp.WriteBJYLogFile(ex.Message);
                 return;
             }
             fAngle *= Convert.ToSingle(Math.PI / 180);
@@ -1039,7 +1039,7 @@ namespace Alvelio.PropSheet.Background
                     return;
                 }
             } catch (Exception ex) {
-                ItiApp.WriteBJYLogFile(ex.Message.ToString());
+                ItiApp.WriteBJYLogFile(ex.Message);
                 MessageBox.Show(Alvelio.Properties.Resources.InvalidNumberValue, Application.ProductName);
                 return;
             }
@@ -1072,7 +1072,7 @@ namespace Alvelio.PropSheet.Background
                     return;
                 }
             } catch (Exception ex) {
-                ItiApp.WriteBJYLogFile(ex.Message.ToString());
+                ItiApp.WriteBJYLogFile(ex.Message);
                 MessageBox.Show(Alvelio.Properties.Resources.InvalidNumberValue, Application.ProductName);
                 return;
             }

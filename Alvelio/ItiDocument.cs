@@ -870,8 +870,7 @@ namespace Alvelio
 				{
 					enc = Encoding.Default;
 				}
-				string strFileText = enc.GetString(tmpData);
-				ParsingXML(strFileText);
+				ParsingXML(enc.GetString(tmpData));
 
 				for (int itmp = 0; itmp < m_listObjects.Count; ++itmp)
 				{
@@ -1853,8 +1852,7 @@ namespace Alvelio
 						PrintDialog dlgPrint = new PrintDialog();
 						dlgPrint.Document = printDocument;
 						// Cancelling the print dialog skips printing but still offers the scan.
-						DialogResult dlgRes = dlgPrint.ShowDialog();
-						if (dlgRes != DialogResult.OK)
+						if (dlgPrint.ShowDialog() != DialogResult.OK)
 							goto case DialogResult.No;
 
 						PaperSize pageA4PaperSize = new PaperSize();
@@ -1992,8 +1990,7 @@ namespace Alvelio
 						{
 							// Indexed by ch - 65383, so this table must keep exactly 15
 							// characters, one for each code from 65383 to 65397.
-							string temp = "ァィゥェォャュョッーアイウエオ";
-							strFull += Convert.ToString(temp[ch - 65383]);
+							strFull += Convert.ToString("ァィゥェォャュョッーアイウエオ"[ch - 65383]);
 							continue;
 						}
 						else if (65398 <= ch && ch <= 65412)

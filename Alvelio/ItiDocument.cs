@@ -853,16 +853,16 @@ namespace Alvelio
 				// code page. A file shorter than the three-byte mark makes the index throw, and
 				// the catch returns false.
 				byte[] preamble = Encoding.UTF8.GetPreamble();
-				bool flag = true;
+				bool bHasUtf8Bom = true;
 				for (int bi = 0; bi < preamble.Length; bi++)
 				{
 					if (preamble[bi] != tmpData[bi])
 					{
-						flag = false;
+						bHasUtf8Bom = false;
 						break;
 					}
 				}
-				if (flag)
+				if (bHasUtf8Bom)
 				{
 					enc = Encoding.UTF8;
 				}
@@ -2249,12 +2249,12 @@ namespace Alvelio
 
 				if (nRows < 1)
 				{
-					bool flag = false;
+					bool fHasField = false;
 					foreach (ItiDrawObject itiObject in m_listObjects)
 					{
 						if (itiObject is ItiRect && ((ItiRect)itiObject).TableFieldIndex >= 1)
 						{
-							flag = true;
+							fHasField = true;
 						}
 						if (itiObject is ItiGroup)
 						{
@@ -2264,14 +2264,14 @@ namespace Alvelio
 								if (itiGroupObject is ItiRect &&
 									((ItiRect)itiGroupObject).TableFieldIndex >= 1)
 								{
-									flag = true;
+									fHasField = true;
 									break;
 								}
 							}
 						}
-						if (flag) break;
+						if (fHasField) break;
 					}
-					if (!flag)
+					if (!fHasField)
 						return -1;
 				}
 				int nTotalRowNum = 0;
@@ -2504,18 +2504,18 @@ namespace Alvelio
 				if (fHasRow && itiObject is ItiTableLink)
 				{
 					ItiTableLink tableLink = itiObject as ItiTableLink;
-					bool flag = false;
+					bool fHasColumn = false;
 					for (int j = 0; j < tableLink.m_listSelectOrder.Count; j++)
 					{
 						if (tableLink.m_listSelectOrder[j] == nCol + 1)
 						{
 							nCol = j;
-							flag = true;
+							fHasColumn = true;
 							break;
 						}
 					}
 
-					if (!flag
+					if (!fHasColumn
 						|| tableLink.m_listLinkRect.Count
 						<= nRow * tableLink.m_listSelectOrder.Count + nCol)
 						return null;
@@ -2530,18 +2530,18 @@ namespace Alvelio
 						if (fHasRow && groupObject is ItiTableLink)
 						{
 							ItiTableLink tableLink = groupObject as ItiTableLink;
-							bool flag = false;
+							bool fHasColumn = false;
 							for (int j = 0; j < tableLink.m_listSelectOrder.Count; j++)
 							{
 								if (tableLink.m_listSelectOrder[j] == nCol + 1)
 								{
 									nCol = j;
-									flag = true;
+									fHasColumn = true;
 									break;
 								}
 							}
 
-							if (!flag
+							if (!fHasColumn
 								|| tableLink.m_listLinkRect.Count
 								<= nRow * tableLink.m_listSelectOrder.Count + nCol)
 								return null;

@@ -2088,9 +2088,9 @@ namespace Alvelio
 				if (Math.Abs(ptMouse.X - nGuide) < Math.Abs(ptMouse.X - ptGuide.X))
 					ptGuide.X = nGuide;
 			}
-			foreach (float vhid in m_listHGuide)
+			foreach (float hguid in m_listHGuide)
 			{
-				nGuide = vhid;
+				nGuide = hguid;
 				if (Math.Abs(ptMouse.Y - nGuide) < Math.Abs(ptMouse.Y - ptGuide.Y))
 					ptGuide.Y = nGuide;
 			}

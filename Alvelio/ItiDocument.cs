@@ -2188,7 +2188,7 @@ namespace Alvelio
 				if (m_itiTable.m_sheet != null && fHasRow != false && !m_bIsBookPrintMode)
 				{
 					nPages = Convert.ToInt32(Math.Ceiling(
-						(double)nTotalRowNum / (double)nRowsPerPage));
+						(double)nTotalRowNum / nRowsPerPage));
 				}
 				else if (m_itiTable.m_sheet != null)
 				{

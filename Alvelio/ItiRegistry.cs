@@ -100,7 +100,7 @@ namespace Alvelio
 			FontStyle = FontStyle.Regular;
 			FontColor = Color.Black;
 			InitsettingAuto = true;
-			Currency = -1;
+			Currency = (int)Objects.ItiCurrencySign.None;
 			DecimalPoint = (int)Objects.ItiNumPoint.Auto;
 			WordListFavouriteA = new StringCollection();
 			WordListFavouriteB = new StringCollection();

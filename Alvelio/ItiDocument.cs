@@ -853,16 +853,16 @@ namespace Alvelio
 				// code page. A file shorter than the three-byte mark makes the index throw, and
 				// the catch returns false.
 				byte[] preamble = Encoding.UTF8.GetPreamble();
-				bool flag = true;
+				bool bHasUtf8Bom = true;
 				for (int bi = 0; bi < preamble.Length; bi++)
 				{
 					if (preamble[bi] != tmpData[bi])
 					{
-						flag = false;
+						bHasUtf8Bom = false;
 						break;
 					}
 				}
-				if (flag)
+				if (bHasUtf8Bom)
 				{
 					enc = Encoding.UTF8;
 				}
@@ -870,8 +870,7 @@ namespace Alvelio
 				{
 					enc = Encoding.Default;
 				}
-				string strFileText = enc.GetString(tmpData);
-				ParsingXML(strFileText);
+				ParsingXML(enc.GetString(tmpData));
 
 				for (int itmp = 0; itmp < m_listObjects.Count; ++itmp)
 				{
@@ -1853,8 +1852,7 @@ namespace Alvelio
 						PrintDialog dlgPrint = new PrintDialog();
 						dlgPrint.Document = printDocument;
 						// Cancelling the print dialog skips printing but still offers the scan.
-						DialogResult dlgRes = dlgPrint.ShowDialog();
-						if (dlgRes != DialogResult.OK)
+						if (dlgPrint.ShowDialog() != DialogResult.OK)
 							goto case DialogResult.No;
 
 						PaperSize pageA4PaperSize = new PaperSize();
@@ -1992,8 +1990,7 @@ namespace Alvelio
 						{
 							// Indexed by ch - 65383, so this table must keep exactly 15
 							// characters, one for each code from 65383 to 65397.
-							string temp = "ァィゥェォャュョッーアイウエオ";
-							strFull += Convert.ToString(temp[ch - 65383]);
+							strFull += Convert.ToString("ァィゥェォャュョッーアイウエオ"[ch - 65383]);
 							continue;
 						}
 						else if (65398 <= ch && ch <= 65412)
@@ -2091,9 +2088,9 @@ namespace Alvelio
 				if (Math.Abs(ptMouse.X - nGuide) < Math.Abs(ptMouse.X - ptGuide.X))
 					ptGuide.X = nGuide;
 			}
-			foreach (float vhid in m_listHGuide)
+			foreach (float hguid in m_listHGuide)
 			{
-				nGuide = vhid;
+				nGuide = hguid;
 				if (Math.Abs(ptMouse.Y - nGuide) < Math.Abs(ptMouse.Y - ptGuide.Y))
 					ptGuide.Y = nGuide;
 			}
@@ -2191,7 +2188,7 @@ namespace Alvelio
 				if (m_itiTable.m_sheet != null && fHasRow != false && !m_bIsBookPrintMode)
 				{
 					nPages = Convert.ToInt32(Math.Ceiling(
-						(double)nTotalRowNum / (double)nRowsPerPage));
+						(double)nTotalRowNum / nRowsPerPage));
 				}
 				else if (m_itiTable.m_sheet != null)
 				{
@@ -2252,12 +2249,12 @@ namespace Alvelio
 
 				if (nRows < 1)
 				{
-					bool flag = false;
+					bool fHasField = false;
 					foreach (ItiDrawObject itiObject in m_listObjects)
 					{
 						if (itiObject is ItiRect && ((ItiRect)itiObject).TableFieldIndex >= 1)
 						{
-							flag = true;
+							fHasField = true;
 						}
 						if (itiObject is ItiGroup)
 						{
@@ -2267,14 +2264,14 @@ namespace Alvelio
 								if (itiGroupObject is ItiRect &&
 									((ItiRect)itiGroupObject).TableFieldIndex >= 1)
 								{
-									flag = true;
+									fHasField = true;
 									break;
 								}
 							}
 						}
-						if (flag) break;
+						if (fHasField) break;
 					}
-					if (!flag)
+					if (!fHasField)
 						return -1;
 				}
 				int nTotalRowNum = 0;
@@ -2507,18 +2504,18 @@ namespace Alvelio
 				if (fHasRow && itiObject is ItiTableLink)
 				{
 					ItiTableLink tableLink = itiObject as ItiTableLink;
-					bool flag = false;
+					bool fHasColumn = false;
 					for (int j = 0; j < tableLink.m_listSelectOrder.Count; j++)
 					{
 						if (tableLink.m_listSelectOrder[j] == nCol + 1)
 						{
 							nCol = j;
-							flag = true;
+							fHasColumn = true;
 							break;
 						}
 					}
 
-					if (!flag
+					if (!fHasColumn
 						|| tableLink.m_listLinkRect.Count
 						<= nRow * tableLink.m_listSelectOrder.Count + nCol)
 						return null;
@@ -2533,18 +2530,18 @@ namespace Alvelio
 						if (fHasRow && groupObject is ItiTableLink)
 						{
 							ItiTableLink tableLink = groupObject as ItiTableLink;
-							bool flag = false;
+							bool fHasColumn = false;
 							for (int j = 0; j < tableLink.m_listSelectOrder.Count; j++)
 							{
 								if (tableLink.m_listSelectOrder[j] == nCol + 1)
 								{
 									nCol = j;
-									flag = true;
+									fHasColumn = true;
 									break;
 								}
 							}
 
-							if (!flag
+							if (!fHasColumn
 								|| tableLink.m_listLinkRect.Count
 								<= nRow * tableLink.m_listSelectOrder.Count + nCol)
 								return null;

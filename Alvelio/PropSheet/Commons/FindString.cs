@@ -330,24 +330,24 @@ namespace Alvelio.PropSheet.Commons
                 // position then starts from the first member.
                 int         nIdxRectBase = nIdxRect;
 		// グループの場合、検索する領域は図形の外とｸﾞﾙｰﾌﾟ内の両方 
-                int         itemp = nIdxRect;
+                int         nIdxPrev = nIdxRect;
                 nIdxRect = -1;
 
                 // 最初の図形がグループだったら
-                if (itemp >= 0  &&  itemp < f.m_itiDoc.m_listObjects.Count)
+                if (nIdxPrev >= 0  &&  nIdxPrev < f.m_itiDoc.m_listObjects.Count)
                 {
-                    if (f.m_itiDoc.m_listObjects[itemp] is ItiGroup)
+                    if (f.m_itiDoc.m_listObjects[nIdxPrev] is ItiGroup)
                     {
                         // If the last match was inside this group, step back one so the loop
                         // re-enters the same group and resumes after the member recorded in
                         // nSubGroupIdx. For example, a hit at group 4, member 2 restarts at i = 4,
                         // j = 3.
-                        itemp--;
+                        nIdxPrev--;
                     }
                 }
 
 		// 前回検索した要素の次から重複をせずに検索する。
-                for (int i = Math.Max(0, itemp + 1);i < f.m_itiDoc.m_listObjects.Count;i++)
+                for (int i = Math.Max(0, nIdxPrev + 1);i < f.m_itiDoc.m_listObjects.Count;i++)
                 {
                     if (f.m_itiDoc.m_listObjects[i] is ItiRect)
                     {
@@ -478,12 +478,12 @@ namespace Alvelio.PropSheet.Commons
                     int	nRow = -1;
                     int	nCol = -1;
 
-                    int		itemp = nIdxTable;
+                    int		nIdxPrev = nIdxTable;
 
                     nIdxTable = -1;
 
                     // 前回検索した要素の次から重複をせずに検索する。
-                    for (int i = Math.Max(0, itemp + 1);i < nColumnCnt * nRowCnt;i++)
+                    for (int i = Math.Max(0, nIdxPrev + 1);i < nColumnCnt * nRowCnt;i++)
                     {
                         // Cells are scanned column by column, starting at column 1 so column 0 is
                         // never searched. With RowCount 10, i = 23 maps to column 3, row 3.

@@ -134,17 +134,17 @@ namespace Alvelio.PropSheet.Commons
 			{
 				int nIdxRectTop = nIdxRect;
 
-				int nIdxFind1 = nIdxRect;
+				int nIdxPrev = nIdxRect;
 				nIdxRect = -1;
 
-				if (nIdxFind1 >= 0 && nIdxFind1 < mainFrame.m_itiDoc.m_listObjects.Count && mainFrame.m_itiDoc.m_listObjects [nIdxFind1] is ItiGroup)
+				if (nIdxPrev >= 0 && nIdxPrev < mainFrame.m_itiDoc.m_listObjects.Count && mainFrame.m_itiDoc.m_listObjects [nIdxPrev] is ItiGroup)
 				{
 					// Stepping back one makes the loop revisit the group it stopped in. The search
 					// then resumes at that group's next child instead of skipping the rest of the
 					// group.
-					nIdxFind1--;
+					nIdxPrev--;
 				}
-				for (int i = System.Math.Max (0, nIdxFind1 + 1); i < mainFrame.m_itiDoc.m_listObjects.Count; i++)
+				for (int i = System.Math.Max (0, nIdxPrev + 1); i < mainFrame.m_itiDoc.m_listObjects.Count; i++)
 				{
 					if (mainFrame.m_itiDoc.m_listObjects [i] is ItiRect)
 					{
@@ -261,9 +261,9 @@ namespace Alvelio.PropSheet.Commons
 
 					int nR = -1, nC = -1;
 
-					int nIdxFind1 = nIdxTable;
+					int nIdxPrev = nIdxTable;
 					nIdxTable = -1;
-					for (int i = System.Math.Max (0, nIdxFind1 + 1); i < nMaxC * nMaxR; i++)
+					for (int i = System.Math.Max (0, nIdxPrev + 1); i < nMaxC * nMaxR; i++)
 					{
 						// Cells are numbered column by column, starting at column 1, so column 0
 						// is never searched. With 10 rows, index 13 is column 2, row 3.

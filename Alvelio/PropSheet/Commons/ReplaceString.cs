@@ -119,14 +119,14 @@ namespace Alvelio.PropSheet.Commons
 			// a group, nSubGroupIdx holds the child index.
 			MainFrame mainFrame = ItiApp.MainFrame;
 
-			bool bChks1 = this.checkIdentCaptain.Checked;
-			bool bChks2 = this.checkIdentWH.Checked;
-			bool bChcks3 = this.checkMatchAll.Checked;
+			bool bIdentCaptain = this.checkIdentCaptain.Checked;
+			bool bIdentWH = this.checkIdentWH.Checked;
+			bool bMatchAll = this.checkMatchAll.Checked;
 
 			// The search string and every candidate go through the same full-width and lower-case
 			// conversion, so both sides always compare in the same form.
-			strFind = bChks2 ? strFind : ItiDocument.JaHalf2Full(strFind);
-			strFind = bChks1 ? strFind : strFind.ToLower();
+			strFind = bIdentWH ? strFind : ItiDocument.JaHalf2Full(strFind);
+			strFind = bIdentCaptain ? strFind : strFind.ToLower();
 
 			bool bFind;
 			string strIti = "";
@@ -149,9 +149,9 @@ namespace Alvelio.PropSheet.Commons
 					if (mainFrame.m_itiDoc.m_listObjects [i] is ItiRect)
 					{
 						strIti = ((ItiRect)mainFrame.m_itiDoc.m_listObjects [i]).Text;
-						strIti = bChks2 ? strIti : ItiDocument.JaHalf2Full(strIti);
-						strIti = bChks1 ? strIti : strIti.ToLower();
-						if (bChcks3)
+						strIti = bIdentWH ? strIti : ItiDocument.JaHalf2Full(strIti);
+						strIti = bIdentCaptain ? strIti : strIti.ToLower();
+						if (bMatchAll)
 						{
 							bFind = strIti == strFind;
 						}
@@ -188,9 +188,9 @@ namespace Alvelio.PropSheet.Commons
 								continue;
 							}
 							strIti = ((ItiRect)groupObj.m_listGroupObject [k]).Text;
-							strIti = bChks2 ? strIti : ItiDocument.JaHalf2Full(strIti);
-							strIti = bChks1 ? strIti : strIti.ToLower();
-							if (bChcks3)
+							strIti = bIdentWH ? strIti : ItiDocument.JaHalf2Full(strIti);
+							strIti = bIdentCaptain ? strIti : strIti.ToLower();
+							if (bMatchAll)
 							{
 								bFind = strIti == strFind;
 							}
@@ -238,12 +238,12 @@ namespace Alvelio.PropSheet.Commons
 		{
 			MainFrame mainFrame = ItiApp.MainFrame;
 
-			bool bChks1 = this.checkIdentCaptain.Checked;
-			bool bChks2 = this.checkIdentWH.Checked;
-			bool bChks3 = this.checkMatchAll.Checked;
+			bool bIdentCaptain = this.checkIdentCaptain.Checked;
+			bool bIdentWH = this.checkIdentWH.Checked;
+			bool bMatchAll = this.checkMatchAll.Checked;
 
-			strFind = bChks2 ? strFind : ItiDocument.JaHalf2Full(strFind);
-			strFind = bChks1 ? strFind : strFind.ToLower();
+			strFind = bIdentWH ? strFind : ItiDocument.JaHalf2Full(strFind);
+			strFind = bIdentCaptain ? strFind : strFind.ToLower();
 
 			bool bFind;
 			string strTbl = "";
@@ -273,9 +273,9 @@ namespace Alvelio.PropSheet.Commons
 						nR = i % nMaxR;
 						strTbl = Convert.ToString (activeSheet.GetText (nR, nC));
 
-						strTbl = bChks2 ? strTbl : ItiDocument.JaHalf2Full(strTbl);
-						strTbl = bChks1 ? strTbl : strTbl.ToLower();
-						if (bChks3)
+						strTbl = bIdentWH ? strTbl : ItiDocument.JaHalf2Full(strTbl);
+						strTbl = bIdentCaptain ? strTbl : strTbl.ToLower();
+						if (bMatchAll)
 						{
 							bFind = strTbl == strFind;
 						}
@@ -521,12 +521,12 @@ namespace Alvelio.PropSheet.Commons
 				return false;
 			}
 
-			bool bChks1 = this.checkIdentCaptain.Checked;
-			bool bChks2 = this.checkIdentWH.Checked;
-			bool bChks3 = this.checkMatchAll.Checked;
+			bool bIdentCaptain = this.checkIdentCaptain.Checked;
+			bool bIdentWH = this.checkIdentWH.Checked;
+			bool bMatchAll = this.checkMatchAll.Checked;
 
-			strFind = bChks2 ? strFind : ItiDocument.JaHalf2Full(strFind);
-			strFind = bChks1 ? strFind : strFind.ToLower();
+			strFind = bIdentWH ? strFind : ItiDocument.JaHalf2Full(strFind);
+			strFind = bIdentCaptain ? strFind : strFind.ToLower();
 
 			try
 			{
@@ -547,7 +547,7 @@ namespace Alvelio.PropSheet.Commons
 						string strWork = strSrc;
 						int nLen = GetSourceLength(strFind, strSrc, ref nStart);
 
-						if (!bChks3)
+						if (!bMatchAll)
 						{
 							while (strWork.Length > 0)
 							{

@@ -249,8 +249,7 @@ namespace Alvelio.PropSheet.Commons
 			string strTbl = "";
 			try
 			{
-				bool flag = ItiApp.MainFrame.GetSpread ().Sheets.Count == 1;
-				if (flag)
+				if (ItiApp.MainFrame.GetSpread ().Sheets.Count == 1)
 				{
 					SheetView activeSheet = ItiApp.MainFrame.GetSpread ().Sheets [0];
 					// The last column index bounds the loop. With 4 columns and 10 rows the
@@ -486,9 +485,8 @@ namespace Alvelio.PropSheet.Commons
 						}
 						else if (ItiApp.MainFrame.m_itiDoc.m_listObjects [nIdxRect] is ItiRect)
 						{
-							ItiRect itiRect2 = ItiApp.MainFrame.m_itiDoc.m_listObjects [nIdxRect] as ItiRect;
-							itiRect = itiRect2;
-							itiRect2.TextFormat = itiRect2.UnifiedTextFormat(strReplace);
+							itiRect = ItiApp.MainFrame.m_itiDoc.m_listObjects [nIdxRect] as ItiRect;
+							itiRect.TextFormat = itiRect.UnifiedTextFormat(strReplace);
 						}
 					}
 				}

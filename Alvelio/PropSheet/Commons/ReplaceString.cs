@@ -367,7 +367,7 @@ namespace Alvelio.PropSheet.Commons
 				{
 					if (ItiApp.MainFrame.m_itiObjView.m_listSelectedObj.Count > 0)
 					{
-						Region region1 = new Region();
+						Region regionInvalidate = new Region();
 						foreach (ItiDrawObject drawObject in ItiApp.MainFrame.m_itiObjView.m_listSelectedObj)
 						{					// object is string
 							if (drawObject is ItiRect)
@@ -383,10 +383,10 @@ namespace Alvelio.PropSheet.Commons
 								}
 							}
 							using (Region regionObject = drawObject.ClipRegion ())
-								region1.Union (regionObject);
+								regionInvalidate.Union (regionObject);
 						} 
-						ItiApp.MainFrame.GetPictureBox ().Invalidate (region1);
-						region1.Dispose ();
+						ItiApp.MainFrame.GetPictureBox ().Invalidate (regionInvalidate);
+						regionInvalidate.Dispose ();
 					}
 					this.m_nIdxGroupRect = -1;
 					this.m_nIdxItiRect = FindInObject (this.m_nIdxItiRect, ref this.m_nIdxGroupRect, strFind);

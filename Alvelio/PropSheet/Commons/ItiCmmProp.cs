@@ -246,28 +246,28 @@ namespace Alvelio.PropSheet.Commons
                 ItiUndoRedoAction.Add(ItiApp.MainFrame.m_itiDoc.m_listObjects);
                 // modify location
                 if (bModifiedLocation)
-                    foreach (ItiDrawObject itiObmPT in ItiApp.MainFrame.m_itiObjView.m_listSelectedObj)
+                    foreach (ItiDrawObject itiObject in ItiApp.MainFrame.m_itiObjView.m_listSelectedObj)
                     {
-                        itiObmPT.SetLockRegion = checkLockLocationSize.Checked;
-                        if (itiObmPT is ItiShape && ((ItiShape)itiObmPT).m_shape == ItiKindShape.line)
-                            itiObmPT.Region = new RectangleF(new PointF(bIsXValid ? (pt1.X - (itiObmPT.Region.Width > 0 ? 0 : itiObmPT.Region.Width)) : itiObmPT.Region.X, bIsYValid ? (pt1.Y - (itiObmPT.Region.Height > 0 ? 0 : itiObmPT.Region.Height)) : itiObmPT.Region.Y), itiObmPT.Region.Size);
+                        itiObject.SetLockRegion = checkLockLocationSize.Checked;
+                        if (itiObject is ItiShape && ((ItiShape)itiObject).m_shape == ItiKindShape.line)
+                            itiObject.Region = new RectangleF(new PointF(bIsXValid ? (pt1.X - (itiObject.Region.Width > 0 ? 0 : itiObject.Region.Width)) : itiObject.Region.X, bIsYValid ? (pt1.Y - (itiObject.Region.Height > 0 ? 0 : itiObject.Region.Height)) : itiObject.Region.Y), itiObject.Region.Size);
                         else
-                            itiObmPT.Region = new RectangleF(new PointF(bIsXValid ? pt1.X : itiObmPT.Region.X, bIsYValid ? pt1.Y : itiObmPT.Region.Y), itiObmPT.Region.Size);
+                            itiObject.Region = new RectangleF(new PointF(bIsXValid ? pt1.X : itiObject.Region.X, bIsYValid ? pt1.Y : itiObject.Region.Y), itiObject.Region.Size);
                     }
                 // modify size
-                foreach (ItiDrawObject itiObmPT in ItiApp.MainFrame.m_itiObjView.m_listSelectedObj)
+                foreach (ItiDrawObject itiObject in ItiApp.MainFrame.m_itiObjView.m_listSelectedObj)
                 {
                     // Indeterminate, shown for mixed states, keeps each object's own.
                     if (checkMatainRate.CheckState != CheckState.Indeterminate)
-                        itiObmPT.SetLockRate = checkMatainRate.Checked;
+                        itiObject.SetLockRate = checkMatainRate.Checked;
                     if (bIsWidthValid || bIsHeightValid)
                     {
                         // Lines are skipped, so their size is never edited from this panel.
-                        if (!(itiObmPT is ItiShape) || ((ItiShape)itiObmPT).m_shape != ItiKindShape.line)
+                        if (!(itiObject is ItiShape) || ((ItiShape)itiObject).m_shape != ItiKindShape.line)
                         {
-                            if (itiObmPT is ItiShape)
+                            if (itiObject is ItiShape)
                             {
-                                ItiShape itiShape = itiObmPT as ItiShape;
+                                ItiShape itiShape = itiObject as ItiShape;
                                 PointF ptLeftTop = new PointF(itiShape.Region.Left, itiShape.Region.Top);
                                 // A dimension of 0.01 pixels or less, including one from a box
                                 // that didn't parse, keeps the shape's current one. A zero in one
@@ -279,7 +279,7 @@ namespace Alvelio.PropSheet.Commons
                             }
                             else
                             {
-                                itiObmPT.Region = new RectangleF(itiObmPT.Region.Location, new SizeF(szNewValue.Width > 0.01 ? szNewValue.Width : itiObmPT.Region.Width, szNewValue.Height > 0.01 ? szNewValue.Height : itiObmPT.Region.Height));
+                                itiObject.Region = new RectangleF(itiObject.Region.Location, new SizeF(szNewValue.Width > 0.01 ? szNewValue.Width : itiObject.Region.Width, szNewValue.Height > 0.01 ? szNewValue.Height : itiObject.Region.Height));
                             }
                         }
                     }

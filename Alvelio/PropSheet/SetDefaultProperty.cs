@@ -306,7 +306,7 @@ namespace Alvelio.PropSheet
                 float fFSize = 0f;
                 if (float.TryParse(comboBoxFontSize.Text, out fFSize))
                 {
-                    double dSize = Math.Floor((double)fFSize);
+                    double dSize = Math.Floor(fFSize);
                     comboBoxFontSize.Text = System.Convert.ToString(dSize);
                 }
                 if (!float.TryParse(comboBoxFontSize.Text, out fFSize))

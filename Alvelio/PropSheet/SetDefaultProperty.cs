@@ -230,7 +230,7 @@ namespace Alvelio.PropSheet
                 }
 
                 // The fourth horizontal alignment entry disables letter spacing.
-                if (comboBoxAlignHor.SelectedIndex == 3)
+                if (comboBoxAlignHor.SelectedIndex == (int)ItiTextAlignment.Justify)
                 {
                     numericUpDownLetterDistance.Enabled = false;
                 }

@@ -119,14 +119,14 @@ namespace Alvelio.PropSheet.Commons
 			// a group, nSubGroupIdx holds the child index.
 			MainFrame mainFrame = ItiApp.MainFrame;
 
-			bool bChks1 = this.checkIdentCaptain.Checked;
-			bool bChks2 = this.checkIdentWH.Checked;
-			bool bChcks3 = this.checkMatchAll.Checked;
+			bool bIdentCaptain = this.checkIdentCaptain.Checked;
+			bool bIdentWH = this.checkIdentWH.Checked;
+			bool bMatchAll = this.checkMatchAll.Checked;
 
 			// The search string and every candidate go through the same full-width and lower-case
 			// conversion, so both sides always compare in the same form.
-			strFind = bChks2 ? strFind : ItiDocument.JaHalf2Full(strFind);
-			strFind = bChks1 ? strFind : strFind.ToLower();
+			strFind = bIdentWH ? strFind : ItiDocument.JaHalf2Full(strFind);
+			strFind = bIdentCaptain ? strFind : strFind.ToLower();
 
 			bool bFind;
 			string strIti = "";
@@ -134,24 +134,24 @@ namespace Alvelio.PropSheet.Commons
 			{
 				int nIdxRectTop = nIdxRect;
 
-				int nIdxFind1 = nIdxRect;
+				int nIdxPrev = nIdxRect;
 				nIdxRect = -1;
 
-				if (nIdxFind1 >= 0 && nIdxFind1 < mainFrame.m_itiDoc.m_listObjects.Count && mainFrame.m_itiDoc.m_listObjects [nIdxFind1] is ItiGroup)
+				if (nIdxPrev >= 0 && nIdxPrev < mainFrame.m_itiDoc.m_listObjects.Count && mainFrame.m_itiDoc.m_listObjects [nIdxPrev] is ItiGroup)
 				{
 					// Stepping back one makes the loop revisit the group it stopped in. The search
 					// then resumes at that group's next child instead of skipping the rest of the
 					// group.
-					nIdxFind1--;
+					nIdxPrev--;
 				}
-				for (int i = System.Math.Max (0, nIdxFind1 + 1); i < mainFrame.m_itiDoc.m_listObjects.Count; i++)
+				for (int i = System.Math.Max (0, nIdxPrev + 1); i < mainFrame.m_itiDoc.m_listObjects.Count; i++)
 				{
 					if (mainFrame.m_itiDoc.m_listObjects [i] is ItiRect)
 					{
 						strIti = ((ItiRect)mainFrame.m_itiDoc.m_listObjects [i]).Text;
-						strIti = bChks2 ? strIti : ItiDocument.JaHalf2Full(strIti);
-						strIti = bChks1 ? strIti : strIti.ToLower();
-						if (bChcks3)
+						strIti = bIdentWH ? strIti : ItiDocument.JaHalf2Full(strIti);
+						strIti = bIdentCaptain ? strIti : strIti.ToLower();
+						if (bMatchAll)
 						{
 							bFind = strIti == strFind;
 						}
@@ -188,9 +188,9 @@ namespace Alvelio.PropSheet.Commons
 								continue;
 							}
 							strIti = ((ItiRect)groupObj.m_listGroupObject [k]).Text;
-							strIti = bChks2 ? strIti : ItiDocument.JaHalf2Full(strIti);
-							strIti = bChks1 ? strIti : strIti.ToLower();
-							if (bChcks3)
+							strIti = bIdentWH ? strIti : ItiDocument.JaHalf2Full(strIti);
+							strIti = bIdentCaptain ? strIti : strIti.ToLower();
+							if (bMatchAll)
 							{
 								bFind = strIti == strFind;
 							}
@@ -238,19 +238,18 @@ namespace Alvelio.PropSheet.Commons
 		{
 			MainFrame mainFrame = ItiApp.MainFrame;
 
-			bool bChks1 = this.checkIdentCaptain.Checked;
-			bool bChks2 = this.checkIdentWH.Checked;
-			bool bChks3 = this.checkMatchAll.Checked;
+			bool bIdentCaptain = this.checkIdentCaptain.Checked;
+			bool bIdentWH = this.checkIdentWH.Checked;
+			bool bMatchAll = this.checkMatchAll.Checked;
 
-			strFind = bChks2 ? strFind : ItiDocument.JaHalf2Full(strFind);
-			strFind = bChks1 ? strFind : strFind.ToLower();
+			strFind = bIdentWH ? strFind : ItiDocument.JaHalf2Full(strFind);
+			strFind = bIdentCaptain ? strFind : strFind.ToLower();
 
 			bool bFind;
 			string strTbl = "";
 			try
 			{
-				bool flag = ItiApp.MainFrame.GetSpread ().Sheets.Count == 1;
-				if (flag)
+				if (ItiApp.MainFrame.GetSpread ().Sheets.Count == 1)
 				{
 					SheetView activeSheet = ItiApp.MainFrame.GetSpread ().Sheets [0];
 					// The last column index bounds the loop. With 4 columns and 10 rows the
@@ -261,9 +260,9 @@ namespace Alvelio.PropSheet.Commons
 
 					int nR = -1, nC = -1;
 
-					int nIdxFind1 = nIdxTable;
+					int nIdxPrev = nIdxTable;
 					nIdxTable = -1;
-					for (int i = System.Math.Max (0, nIdxFind1 + 1); i < nMaxC * nMaxR; i++)
+					for (int i = System.Math.Max (0, nIdxPrev + 1); i < nMaxC * nMaxR; i++)
 					{
 						// Cells are numbered column by column, starting at column 1, so column 0
 						// is never searched. With 10 rows, index 13 is column 2, row 3.
@@ -273,9 +272,9 @@ namespace Alvelio.PropSheet.Commons
 						nR = i % nMaxR;
 						strTbl = Convert.ToString (activeSheet.GetText (nR, nC));
 
-						strTbl = bChks2 ? strTbl : ItiDocument.JaHalf2Full(strTbl);
-						strTbl = bChks1 ? strTbl : strTbl.ToLower();
-						if (bChks3)
+						strTbl = bIdentWH ? strTbl : ItiDocument.JaHalf2Full(strTbl);
+						strTbl = bIdentCaptain ? strTbl : strTbl.ToLower();
+						if (bMatchAll)
 						{
 							bFind = strTbl == strFind;
 						}
@@ -368,7 +367,7 @@ namespace Alvelio.PropSheet.Commons
 				{
 					if (ItiApp.MainFrame.m_itiObjView.m_listSelectedObj.Count > 0)
 					{
-						Region region1 = new Region();
+						Region regionInvalidate = new Region();
 						foreach (ItiDrawObject drawObject in ItiApp.MainFrame.m_itiObjView.m_listSelectedObj)
 						{					// object is string
 							if (drawObject is ItiRect)
@@ -384,10 +383,10 @@ namespace Alvelio.PropSheet.Commons
 								}
 							}
 							using (Region regionObject = drawObject.ClipRegion ())
-								region1.Union (regionObject);
+								regionInvalidate.Union (regionObject);
 						} 
-						ItiApp.MainFrame.GetPictureBox ().Invalidate (region1);
-						region1.Dispose ();
+						ItiApp.MainFrame.GetPictureBox ().Invalidate (regionInvalidate);
+						regionInvalidate.Dispose ();
 					}
 					this.m_nIdxGroupRect = -1;
 					this.m_nIdxItiRect = FindInObject (this.m_nIdxItiRect, ref this.m_nIdxGroupRect, strFind);
@@ -486,9 +485,8 @@ namespace Alvelio.PropSheet.Commons
 						}
 						else if (ItiApp.MainFrame.m_itiDoc.m_listObjects [nIdxRect] is ItiRect)
 						{
-							ItiRect itiRect2 = ItiApp.MainFrame.m_itiDoc.m_listObjects [nIdxRect] as ItiRect;
-							itiRect = itiRect2;
-							itiRect2.TextFormat = itiRect2.UnifiedTextFormat(strReplace);
+							itiRect = ItiApp.MainFrame.m_itiDoc.m_listObjects [nIdxRect] as ItiRect;
+							itiRect.TextFormat = itiRect.UnifiedTextFormat(strReplace);
 						}
 					}
 				}
@@ -521,12 +519,12 @@ namespace Alvelio.PropSheet.Commons
 				return false;
 			}
 
-			bool bChks1 = this.checkIdentCaptain.Checked;
-			bool bChks2 = this.checkIdentWH.Checked;
-			bool bChks3 = this.checkMatchAll.Checked;
+			bool bIdentCaptain = this.checkIdentCaptain.Checked;
+			bool bIdentWH = this.checkIdentWH.Checked;
+			bool bMatchAll = this.checkMatchAll.Checked;
 
-			strFind = bChks2 ? strFind : ItiDocument.JaHalf2Full(strFind);
-			strFind = bChks1 ? strFind : strFind.ToLower();
+			strFind = bIdentWH ? strFind : ItiDocument.JaHalf2Full(strFind);
+			strFind = bIdentCaptain ? strFind : strFind.ToLower();
 
 			try
 			{
@@ -547,7 +545,7 @@ namespace Alvelio.PropSheet.Commons
 						string strWork = strSrc;
 						int nLen = GetSourceLength(strFind, strSrc, ref nStart);
 
-						if (!bChks3)
+						if (!bMatchAll)
 						{
 							while (strWork.Length > 0)
 							{

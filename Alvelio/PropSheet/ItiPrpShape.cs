@@ -207,8 +207,8 @@ namespace Alvelio.PropSheet
             this.numericSizeOfEndArrow.Size = new System.Drawing.Size(40, 20);
             this.numericSizeOfEndArrow.TabIndex = 7;
             this.numericSizeOfEndArrow.ValueChanged += new System.EventHandler(this.numericSizeOfEndArrow_ValueChanged);
-            this.numericSizeOfEndArrow.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericNumberOfBorn_KeyUp);
-            this.numericSizeOfEndArrow.LostFocus += new System.EventHandler(this.numericSizeOfEndArrow_LostFocus);
+            this.numericSizeOfEndArrow.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numericSizeOfEndArrow.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // numericSizeOfBeginArrow
             // 
@@ -223,8 +223,8 @@ namespace Alvelio.PropSheet
             this.numericSizeOfBeginArrow.Size = new System.Drawing.Size(40, 20);
             this.numericSizeOfBeginArrow.TabIndex = 5;
             this.numericSizeOfBeginArrow.ValueChanged += new System.EventHandler(this.numericSizeOfBeginArrow_ValueChanged);
-            this.numericSizeOfBeginArrow.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericNumberOfBorn_KeyUp);
-            this.numericSizeOfBeginArrow.LostFocus += new System.EventHandler(this.numericSizeOfEndArrow_LostFocus);
+            this.numericSizeOfBeginArrow.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numericSizeOfBeginArrow.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // label18
             // 
@@ -407,8 +407,8 @@ namespace Alvelio.PropSheet
             0,
             0});
             this.numericDistance.ValueChanged += new System.EventHandler(this.numericDistance_ValueChanged);
-            this.numericDistance.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericNumberOfBorn_KeyUp);
-            this.numericDistance.LostFocus += new System.EventHandler(this.numericSizeOfEndArrow_LostFocus);
+            this.numericDistance.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numericDistance.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // numericLengthOfBreakLine
             // 
@@ -432,8 +432,8 @@ namespace Alvelio.PropSheet
             0,
             0});
             this.numericLengthOfBreakLine.ValueChanged += new System.EventHandler(this.numericLengthOfBreakLine_ValueChanged);
-            this.numericLengthOfBreakLine.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericNumberOfBorn_KeyUp);
-            this.numericLengthOfBreakLine.LostFocus += new System.EventHandler(this.numericSizeOfEndArrow_LostFocus);
+            this.numericLengthOfBreakLine.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numericLengthOfBreakLine.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // checkBoxBreakLine
             // 
@@ -486,8 +486,8 @@ namespace Alvelio.PropSheet
             0,
             65536});
             this.numericSizeOfPen.ValueChanged += new System.EventHandler(this.numericSizeOfPen_ValueChanged);
-            this.numericSizeOfPen.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericNumberOfBorn_KeyUp);
-            this.numericSizeOfPen.LostFocus += new System.EventHandler(this.numericSizeOfEndArrow_LostFocus);
+            this.numericSizeOfPen.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numericSizeOfPen.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // label7
             // 
@@ -652,8 +652,8 @@ namespace Alvelio.PropSheet
             0,
             0});
             this.numRoundRectSize.ValueChanged += new System.EventHandler(this.numRoundRectSize_ValueChanged);
-            this.numRoundRectSize.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericNumberOfBorn_KeyUp);
-            this.numRoundRectSize.LostFocus += new System.EventHandler(this.numericSizeOfEndArrow_LostFocus);
+            this.numRoundRectSize.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numRoundRectSize.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // numericAngle
             // 
@@ -672,8 +672,8 @@ namespace Alvelio.PropSheet
             this.numericAngle.Size = new System.Drawing.Size(40, 20);
             this.numericAngle.TabIndex = 6;
             this.numericAngle.ValueChanged += new System.EventHandler(this.numericAngle_ValueChanged);
-            this.numericAngle.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericNumberOfBorn_KeyUp);
-            this.numericAngle.LostFocus += new System.EventHandler(this.numericSizeOfEndArrow_LostFocus);
+            this.numericAngle.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numericAngle.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // numericNumberOfBorn
             // 
@@ -697,8 +697,8 @@ namespace Alvelio.PropSheet
             0,
             0});
             this.numericNumberOfBorn.ValueChanged += new System.EventHandler(this.numericNumberOfBorn_ValueChanged);
-            this.numericNumberOfBorn.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericNumberOfBorn_KeyUp);
-            this.numericNumberOfBorn.LostFocus += new System.EventHandler(this.numericSizeOfEndArrow_LostFocus);
+            this.numericNumberOfBorn.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numericNumberOfBorn.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // pictureBoxPreViewShape
             // 
@@ -2588,7 +2588,7 @@ namespace Alvelio.PropSheet
         /// Shared KeyUp for all spin boxes: Enter on a box left blank for mixed values refills it
         /// from its unchanged Value.
         /// </summary>
-        private void numericNumberOfBorn_KeyUp(object sender, KeyEventArgs e)
+        private void numericUpDown_KeyUp(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Enter) // Enterキー
             {
@@ -2600,7 +2600,7 @@ namespace Alvelio.PropSheet
         /// <summary>
         /// Shared LostFocus for all spin boxes, with the same refill when the text is blank.
         /// </summary>
-        private void numericSizeOfEndArrow_LostFocus(object sender, EventArgs e)
+        private void numericUpDown_LostFocus(object sender, EventArgs e)
         {
             if (((NumericUpDown)sender).Text == "")
                 ((NumericUpDown)sender).Text = Convert.ToString(((NumericUpDown)sender).Value);

@@ -217,7 +217,7 @@ namespace Alvelio.PropSheet {
 				// The preview takes the decoded bitmap itself, which no document image holds.
 				this.m_itiImageForDrawing.Image = bmp;
 				// Reloads every control from the selection so it reflects the new image.
-				this.tabControl1_VisibleChanged( null, new EventArgs() );
+				this.tabShape_VisibleChanged( null, new EventArgs() );
 				
 				ItiApp.MainFrame.m_itiDoc.m_bIsModified = true;
 				ItiApp.MainFrame.UpdateToolStrip();
@@ -307,7 +307,7 @@ namespace Alvelio.PropSheet {
 			foreach ( ItiImage img in this.m_listitiImage ) {
                 // The combo index is offset by 2. Item 0 maps to ItiKindShape value 2, so the item
                 // order must follow the enum from there. The reverse mapping is in
-                // tabControl1_VisibleChanged.
+                // tabShape_VisibleChanged.
                 img.m_shapClip = (ItiKindShape)( this.cmbClipStyle.SelectedIndex + 2 );
                 regionInvalidate.Union( img.ClipRegion() );
 			}
@@ -411,7 +411,7 @@ namespace Alvelio.PropSheet {
 		/// Rebuilds the image list from the current selection each time the tabs become visible.
 		/// bIsLoad stays set until all controls are filled.
 		/// </summary>
-		private void tabControl1_VisibleChanged( object sender, EventArgs e ) {
+		private void tabShape_VisibleChanged( object sender, EventArgs e ) {
 			try
 			{
 			  if ( this.tabShape.Visible ) {
@@ -681,7 +681,7 @@ namespace Alvelio.PropSheet {
 			if (ItiApp.MainFrame.ReloadProperty == true)
 			{
 				ItiApp.MainFrame.ReloadProperty = false;
-				this.tabControl1_VisibleChanged( sender, e );
+				this.tabShape_VisibleChanged( sender, e );
 			}
 			
 			if (ItiApp.MainFrame.ModifiedProperty == false)
@@ -850,7 +850,7 @@ namespace Alvelio.PropSheet {
 			this.tabShape.SelectedIndex = 0;
 			this.tabShape.Size = new System.Drawing.Size(604, 166);
 			this.tabShape.TabIndex = 1;
-			this.tabShape.VisibleChanged += new System.EventHandler(this.tabControl1_VisibleChanged);
+			this.tabShape.VisibleChanged += new System.EventHandler(this.tabShape_VisibleChanged);
 			// 
 			// tabPage1
 			// 
@@ -1330,7 +1330,7 @@ namespace Alvelio.PropSheet {
 			if (ItiApp.MainFrame.ReloadProperty == true)
 			{
 				ItiApp.MainFrame.ReloadProperty = false;
-				this.tabControl1_VisibleChanged( sender, e );
+				this.tabShape_VisibleChanged( sender, e );
 				
 				return;
 			}

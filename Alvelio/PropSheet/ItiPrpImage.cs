@@ -199,7 +199,7 @@ namespace Alvelio.PropSheet {
 				// Other files are decoded straight from the chosen path.
 				if ((strPreviousImagePath.ToLower().EndsWith(".pdf"))) {
 					bmp = ImageCodec.Decode( filePath );
-					bmp.SetResolution( (float)ItiRegistry.AutoValue.PDFFileDPI, (float)ItiRegistry.AutoValue.PDFFileDPI );
+					bmp.SetResolution( ItiRegistry.AutoValue.PDFFileDPI, ItiRegistry.AutoValue.PDFFileDPI );
 				}
 				else {
 					bmp = ImageCodec.Decode( strPreviousImagePath );

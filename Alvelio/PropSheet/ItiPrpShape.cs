@@ -949,7 +949,7 @@ namespace Alvelio.PropSheet
             if (e.Index < 0)
                 return;
 
-            switch ((int)e.Index)
+            switch (e.Index)
             {
                 case (1):
                     widthScale = 2.3f;
@@ -970,7 +970,7 @@ namespace Alvelio.PropSheet
             Pen drawingPen = new Pen(Color.Black, 3.0F);
             Point[] myArrow;
             // 矢印の線端用筆記具を設定
-            switch ((int)e.Index)
+            switch (e.Index)
             {
                 case (1): // 矢尻はオープン
                     myArrow = new Point[] { new Point(-1, -2), new Point(0, 0), new Point(1, -2), new Point(-1, -2), };
@@ -1044,7 +1044,7 @@ namespace Alvelio.PropSheet
             if (e.Index < 0)
                 return;
             float widthScale = 1;
-            switch ((int)e.Index)
+            switch (e.Index)
             {
                 case (1):
                     widthScale = 2.3f;
@@ -1066,7 +1066,7 @@ namespace Alvelio.PropSheet
             Pen drawingPen = new Pen(Color.Black, 3.0F);
             Point[] myArrow;
             // 矢印の線端用筆記具を設定
-            switch ((int)e.Index)
+            switch (e.Index)
             {
                 case (1): // 矢尻はオープン
                     myArrow = new Point[] { new Point(-1, -2), new Point(0, 0), new Point(1, -2), new Point(-1, -2), };
@@ -1774,7 +1774,7 @@ namespace Alvelio.PropSheet
                     // gives (5, 40, 20, -30). LoadSizeInfo shows Y + Height (here 10), and
                     // SetChangedToObject subtracts Height again when a line is moved, so these
                     // three places must stay in step.
-                    RectangleF newrec = new RectangleF((float)Math.Min(r.Left, shape.Region.Right), (float)(Math.Abs(shape.Region.Height) + Math.Min(shape.Region.Top, shape.Region.Bottom)), Math.Abs(shape.Region.Width), -Math.Abs(shape.Region.Height));
+                    RectangleF newrec = new RectangleF(Math.Min(r.Left, shape.Region.Right), Math.Abs(shape.Region.Height) + Math.Min(shape.Region.Top, shape.Region.Bottom), Math.Abs(shape.Region.Width), -Math.Abs(shape.Region.Height));
                     shape.Region = newrec;
                 }
             }
@@ -2468,7 +2468,7 @@ namespace Alvelio.PropSheet
                     // For a line the width box shows its length and the height box stays blank.
                     // With Width 3 and Height -4 in the current unit the length is 5. Y is shown
                     // as Y + Height, the upper end of the normalised line.
-                    numericWidth.Text = Convert.ToString(Math.Sqrt(Math.Pow((Double)rcf.Width, 2) + Math.Pow((Double)rcf.Height, 2)));
+                    numericWidth.Text = Convert.ToString(Math.Sqrt(Math.Pow(rcf.Width, 2) + Math.Pow(rcf.Height, 2)));
                     numericY.Text = Convert.ToString(rcf.Y + rcf.Height);
                 }
                 if (list[i] is ItiShape)

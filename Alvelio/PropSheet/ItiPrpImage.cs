@@ -572,8 +572,7 @@ namespace Alvelio.PropSheet {
 			bIsSame = true;
 			for (int i = 1; i < m_listObj.Count; ++i)
 			{
-				RectangleF rectTmp = m_listObj[i - 1].Region;
-				if (rectTmp.X != m_listObj[i].Region.X)
+				if (m_listObj[i - 1].Region.X != m_listObj[i].Region.X)
 				{
 					bIsSame = false;
 				}
@@ -590,8 +589,7 @@ namespace Alvelio.PropSheet {
 			bIsSame = true;
 			for (int i = 1; i < m_listObj.Count; ++i)
 			{
-				RectangleF rectTmp = m_listObj[i - 1].Region;
-				if (rectTmp.Y != m_listObj[i].Region.Y)
+				if (m_listObj[i - 1].Region.Y != m_listObj[i].Region.Y)
 				{
 					bIsSame = false;
 				}
@@ -625,8 +623,7 @@ namespace Alvelio.PropSheet {
 			bIsSame = true;
 			for (int i = 1; i < m_listObj.Count; ++i)
 			{
-				RectangleF rectTmp = m_listObj[i - 1].Region;
-				if (LengthIfLine(m_listObj[i - 1], rectTmp.Width) != LengthIfLine(m_listObj[i], m_listObj[i].Region.Width))
+				if (LengthIfLine(m_listObj[i - 1], m_listObj[i - 1].Region.Width) != LengthIfLine(m_listObj[i], m_listObj[i].Region.Width))
 				{
 					bIsSame = false;
 				}

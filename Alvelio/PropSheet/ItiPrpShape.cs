@@ -1774,8 +1774,7 @@ namespace Alvelio.PropSheet
                     // gives (5, 40, 20, -30). LoadSizeInfo shows Y + Height (here 10), and
                     // SetChangedToObject subtracts Height again when a line is moved, so these
                     // three places must stay in step.
-                    RectangleF newrec = new RectangleF(Math.Min(r.Left, shape.Region.Right), Math.Abs(shape.Region.Height) + Math.Min(shape.Region.Top, shape.Region.Bottom), Math.Abs(shape.Region.Width), -Math.Abs(shape.Region.Height));
-                    shape.Region = newrec;
+                    shape.Region = new RectangleF(Math.Min(r.Left, shape.Region.Right), Math.Abs(shape.Region.Height) + Math.Min(shape.Region.Top, shape.Region.Bottom), Math.Abs(shape.Region.Width), -Math.Abs(shape.Region.Height));
                 }
             }
 
@@ -2348,11 +2347,9 @@ namespace Alvelio.PropSheet
             // rcf.Size and the real location is converted. After this, rcf is the first selected
             // object's Region in the current unit.
             RectangleF rcf = list[0].Region;
-            SizeF szF = rcf.Size;
-            rcf.Location = ItiDocument.GetValueInCurrentUnit(szF.ToPointF(), true);
+            rcf.Location = ItiDocument.GetValueInCurrentUnit(rcf.Size.ToPointF(), true);
             rcf.Size = new SizeF(rcf.X, rcf.Y);
-            RectangleF firstRcf = list[0].Region;
-            rcf.Location = ItiDocument.GetValueInCurrentUnit(firstRcf.Location, true);
+            rcf.Location = ItiDocument.GetValueInCurrentUnit(list[0].Region.Location, true);
 
             szOldSize = rcf.Size; // for viewing multi-arry values
 
@@ -2375,9 +2372,7 @@ namespace Alvelio.PropSheet
             bAgree = true;
             for (int i = 1; i < list.Count; i++)
             {
-                float prevX = list[i - 1].Region.X;
-                float curX = list[i].Region.X;
-                if (prevX != curX)
+                if (list[i - 1].Region.X != list[i].Region.X)
                     bAgree = false;
             }
             if (bAgree)
@@ -2392,9 +2387,7 @@ namespace Alvelio.PropSheet
             bAgree = true;
             for (int i = 1; i < list.Count; i++)
             {
-                float prevY = list[i - 1].Region.Y;
-                float curY = list[i].Region.Y;
-                if (prevY != curY)
+                if (list[i - 1].Region.Y != list[i].Region.Y)
                     bAgree = false;
             }
             if (bAgree)
@@ -2425,9 +2418,7 @@ namespace Alvelio.PropSheet
             for (int i = 1; i < list.Count; i++)
             {
                 // For shapes the compared size is ShapeSize rather than Region.
-                float prevZ = (list[i - 1] is ItiShape) ? ((ItiShape)list[i - 1]).ShapeSize.Width : list[i - 1].Region.Width;
-                float curZ = (list[i] is ItiShape) ? ((ItiShape)list[i]).ShapeSize.Width : list[i].Region.Width;
-                if (prevZ != curZ)
+                if (((list[i - 1] is ItiShape) ? ((ItiShape)list[i - 1]).ShapeSize.Width : list[i - 1].Region.Width) != ((list[i] is ItiShape) ? ((ItiShape)list[i]).ShapeSize.Width : list[i].Region.Width))
                     bAgree = false;
             }
             if (bAgree)
@@ -2442,9 +2433,7 @@ namespace Alvelio.PropSheet
             bAgree = true;
             for (int i = 1; i < list.Count; i++)
             {
-                float prevZ = (list[i - 1] is ItiShape) ? ((ItiShape)list[i - 1]).ShapeSize.Height : list[i - 1].Region.Height;
-                float curZ = (list[i] is ItiShape) ? ((ItiShape)list[i]).ShapeSize.Height : list[i].Region.Height;
-                if (prevZ != curZ)
+                if (((list[i - 1] is ItiShape) ? ((ItiShape)list[i - 1]).ShapeSize.Height : list[i - 1].Region.Height) != ((list[i] is ItiShape) ? ((ItiShape)list[i]).ShapeSize.Height : list[i].Region.Height))
                     bAgree = false;
             }
             if (bAgree)

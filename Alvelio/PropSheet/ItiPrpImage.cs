@@ -1147,8 +1147,8 @@ namespace Alvelio.PropSheet {
 			// Allows digits on the main row (48–57) and on the numpad (96–105), editing keys, the
 			// period, and any Shift combination. All other keys, Enter included, are suppressed,
 			// but Enter is still acted on below.
-			if (((int)e.KeyData >= 48 && (int)e.KeyData <= 57) ||		//上段キー数値
-				((int)e.KeyData >= 96 && (int)e.KeyData <= 105) ||		//テンキー数値
+			if ((e.KeyData >= Keys.D0 && e.KeyData <= Keys.D9) ||		//上段キー数値
+				(e.KeyData >= Keys.NumPad0 && e.KeyData <= Keys.NumPad9) ||		//テンキー数値
 				e.KeyData == Keys.Back || e.KeyData == Keys.Delete ||	//Backspace, Delete
 				e.KeyData == Keys.OemPeriod ||							//.
 				e.KeyData == Keys.Left || e.KeyData == Keys.Right ||	//矢印キー

@@ -1454,9 +1454,9 @@ namespace Alvelio.PropSheet {
 						// The angle comes out in 0..π, and the sign of the height is kept
 						// separately. For the 30 by 40 line at length 100, dx is 60 and dy is 80.
 						// The start point, which the position boxes show, stays fixed.
-						double tan = Math.Acos(bf.Width / Math.Sqrt( Math.Pow(bf.Width, 2) + Math.Pow(bf.Height, 2) ));
-						float fDx = Convert.ToSingle(Math.Cos(tan) * bSz.Width);
-						float fDy = Convert.ToSingle(Math.Sin(tan) * bSz.Width);
+						double angle = Math.Acos(bf.Width / Math.Sqrt( Math.Pow(bf.Width, 2) + Math.Pow(bf.Height, 2) ));
+						float fDx = Convert.ToSingle(Math.Cos(angle) * bSz.Width);
+						float fDy = Convert.ToSingle(Math.Sin(angle) * bSz.Width);
 						
 						obj.Region = new RectangleF(new PointF(bf.Location.X,
 														bf.Location.Y),

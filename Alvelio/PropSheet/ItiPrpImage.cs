@@ -199,7 +199,7 @@ namespace Alvelio.PropSheet {
 				// Other files are decoded straight from the chosen path.
 				if ((strPreviousImagePath.ToLower().EndsWith(".pdf"))) {
 					bmp = ImageCodec.Decode( filePath );
-					bmp.SetResolution( (float)ItiRegistry.AutoValue.PDFFileDPI, (float)ItiRegistry.AutoValue.PDFFileDPI );
+					bmp.SetResolution( ItiRegistry.AutoValue.PDFFileDPI, ItiRegistry.AutoValue.PDFFileDPI );
 				}
 				else {
 					bmp = ImageCodec.Decode( strPreviousImagePath );
@@ -217,7 +217,7 @@ namespace Alvelio.PropSheet {
 				// The preview takes the decoded bitmap itself, which no document image holds.
 				this.m_itiImageForDrawing.Image = bmp;
 				// Reloads every control from the selection so it reflects the new image.
-				this.tabControl1_VisibleChanged( null, new EventArgs() );
+				this.tabShape_VisibleChanged( null, new EventArgs() );
 				
 				ItiApp.MainFrame.m_itiDoc.m_bIsModified = true;
 				ItiApp.MainFrame.UpdateToolStrip();
@@ -307,7 +307,7 @@ namespace Alvelio.PropSheet {
 			foreach ( ItiImage img in this.m_listitiImage ) {
                 // The combo index is offset by 2. Item 0 maps to ItiKindShape value 2, so the item
                 // order must follow the enum from there. The reverse mapping is in
-                // tabControl1_VisibleChanged.
+                // tabShape_VisibleChanged.
                 img.m_shapClip = (ItiKindShape)( this.cmbClipStyle.SelectedIndex + 2 );
                 regionInvalidate.Union( img.ClipRegion() );
 			}
@@ -411,7 +411,7 @@ namespace Alvelio.PropSheet {
 		/// Rebuilds the image list from the current selection each time the tabs become visible.
 		/// bIsLoad stays set until all controls are filled.
 		/// </summary>
-		private void tabControl1_VisibleChanged( object sender, EventArgs e ) {
+		private void tabShape_VisibleChanged( object sender, EventArgs e ) {
 			try
 			{
 			  if ( this.tabShape.Visible ) {
@@ -572,8 +572,7 @@ namespace Alvelio.PropSheet {
 			bIsSame = true;
 			for (int i = 1; i < m_listObj.Count; ++i)
 			{
-				RectangleF rectTmp = m_listObj[i - 1].Region;
-				if (rectTmp.X != m_listObj[i].Region.X)
+				if (m_listObj[i - 1].Region.X != m_listObj[i].Region.X)
 				{
 					bIsSame = false;
 				}
@@ -590,8 +589,7 @@ namespace Alvelio.PropSheet {
 			bIsSame = true;
 			for (int i = 1; i < m_listObj.Count; ++i)
 			{
-				RectangleF rectTmp = m_listObj[i - 1].Region;
-				if (rectTmp.Y != m_listObj[i].Region.Y)
+				if (m_listObj[i - 1].Region.Y != m_listObj[i].Region.Y)
 				{
 					bIsSame = false;
 				}
@@ -625,8 +623,7 @@ namespace Alvelio.PropSheet {
 			bIsSame = true;
 			for (int i = 1; i < m_listObj.Count; ++i)
 			{
-				RectangleF rectTmp = m_listObj[i - 1].Region;
-				if (LengthIfLine(m_listObj[i - 1], rectTmp.Width) != LengthIfLine(m_listObj[i], m_listObj[i].Region.Width))
+				if (LengthIfLine(m_listObj[i - 1], m_listObj[i - 1].Region.Width) != LengthIfLine(m_listObj[i], m_listObj[i].Region.Width))
 				{
 					bIsSame = false;
 				}
@@ -681,7 +678,7 @@ namespace Alvelio.PropSheet {
 			if (ItiApp.MainFrame.ReloadProperty == true)
 			{
 				ItiApp.MainFrame.ReloadProperty = false;
-				this.tabControl1_VisibleChanged( sender, e );
+				this.tabShape_VisibleChanged( sender, e );
 			}
 			
 			if (ItiApp.MainFrame.ModifiedProperty == false)
@@ -850,7 +847,7 @@ namespace Alvelio.PropSheet {
 			this.tabShape.SelectedIndex = 0;
 			this.tabShape.Size = new System.Drawing.Size(604, 166);
 			this.tabShape.TabIndex = 1;
-			this.tabShape.VisibleChanged += new System.EventHandler(this.tabControl1_VisibleChanged);
+			this.tabShape.VisibleChanged += new System.EventHandler(this.tabShape_VisibleChanged);
 			// 
 			// tabPage1
 			// 
@@ -1150,8 +1147,8 @@ namespace Alvelio.PropSheet {
 			// Allows digits on the main row (48–57) and on the numpad (96–105), editing keys, the
 			// period, and any Shift combination. All other keys, Enter included, are suppressed,
 			// but Enter is still acted on below.
-			if (((int)e.KeyData >= 48 && (int)e.KeyData <= 57) ||		//上段キー数値
-				((int)e.KeyData >= 96 && (int)e.KeyData <= 105) ||		//テンキー数値
+			if ((e.KeyData >= Keys.D0 && e.KeyData <= Keys.D9) ||		//上段キー数値
+				(e.KeyData >= Keys.NumPad0 && e.KeyData <= Keys.NumPad9) ||		//テンキー数値
 				e.KeyData == Keys.Back || e.KeyData == Keys.Delete ||	//Backspace, Delete
 				e.KeyData == Keys.OemPeriod ||							//.
 				e.KeyData == Keys.Left || e.KeyData == Keys.Right ||	//矢印キー
@@ -1330,7 +1327,7 @@ namespace Alvelio.PropSheet {
 			if (ItiApp.MainFrame.ReloadProperty == true)
 			{
 				ItiApp.MainFrame.ReloadProperty = false;
-				this.tabControl1_VisibleChanged( sender, e );
+				this.tabShape_VisibleChanged( sender, e );
 				
 				return;
 			}
@@ -1457,9 +1454,9 @@ namespace Alvelio.PropSheet {
 						// The angle comes out in 0..π, and the sign of the height is kept
 						// separately. For the 30 by 40 line at length 100, dx is 60 and dy is 80.
 						// The start point, which the position boxes show, stays fixed.
-						double tan = Math.Acos(bf.Width / Math.Sqrt( Math.Pow(bf.Width, 2) + Math.Pow(bf.Height, 2) ));
-						float fDx = Convert.ToSingle(Math.Cos(tan) * bSz.Width);
-						float fDy = Convert.ToSingle(Math.Sin(tan) * bSz.Width);
+						double angle = Math.Acos(bf.Width / Math.Sqrt( Math.Pow(bf.Width, 2) + Math.Pow(bf.Height, 2) ));
+						float fDx = Convert.ToSingle(Math.Cos(angle) * bSz.Width);
+						float fDy = Convert.ToSingle(Math.Sin(angle) * bSz.Width);
 						
 						obj.Region = new RectangleF(new PointF(bf.Location.X,
 														bf.Location.Y),

@@ -207,8 +207,8 @@ namespace Alvelio.PropSheet
             this.numericSizeOfEndArrow.Size = new System.Drawing.Size(40, 20);
             this.numericSizeOfEndArrow.TabIndex = 7;
             this.numericSizeOfEndArrow.ValueChanged += new System.EventHandler(this.numericSizeOfEndArrow_ValueChanged);
-            this.numericSizeOfEndArrow.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericNumberOfBorn_KeyUp);
-            this.numericSizeOfEndArrow.LostFocus += new System.EventHandler(this.numericSizeOfEndArrow_LostFocus);
+            this.numericSizeOfEndArrow.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numericSizeOfEndArrow.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // numericSizeOfBeginArrow
             // 
@@ -223,8 +223,8 @@ namespace Alvelio.PropSheet
             this.numericSizeOfBeginArrow.Size = new System.Drawing.Size(40, 20);
             this.numericSizeOfBeginArrow.TabIndex = 5;
             this.numericSizeOfBeginArrow.ValueChanged += new System.EventHandler(this.numericSizeOfBeginArrow_ValueChanged);
-            this.numericSizeOfBeginArrow.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericNumberOfBorn_KeyUp);
-            this.numericSizeOfBeginArrow.LostFocus += new System.EventHandler(this.numericSizeOfEndArrow_LostFocus);
+            this.numericSizeOfBeginArrow.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numericSizeOfBeginArrow.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // label18
             // 
@@ -407,8 +407,8 @@ namespace Alvelio.PropSheet
             0,
             0});
             this.numericDistance.ValueChanged += new System.EventHandler(this.numericDistance_ValueChanged);
-            this.numericDistance.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericNumberOfBorn_KeyUp);
-            this.numericDistance.LostFocus += new System.EventHandler(this.numericSizeOfEndArrow_LostFocus);
+            this.numericDistance.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numericDistance.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // numericLengthOfBreakLine
             // 
@@ -432,8 +432,8 @@ namespace Alvelio.PropSheet
             0,
             0});
             this.numericLengthOfBreakLine.ValueChanged += new System.EventHandler(this.numericLengthOfBreakLine_ValueChanged);
-            this.numericLengthOfBreakLine.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericNumberOfBorn_KeyUp);
-            this.numericLengthOfBreakLine.LostFocus += new System.EventHandler(this.numericSizeOfEndArrow_LostFocus);
+            this.numericLengthOfBreakLine.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numericLengthOfBreakLine.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // checkBoxBreakLine
             // 
@@ -486,8 +486,8 @@ namespace Alvelio.PropSheet
             0,
             65536});
             this.numericSizeOfPen.ValueChanged += new System.EventHandler(this.numericSizeOfPen_ValueChanged);
-            this.numericSizeOfPen.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericNumberOfBorn_KeyUp);
-            this.numericSizeOfPen.LostFocus += new System.EventHandler(this.numericSizeOfEndArrow_LostFocus);
+            this.numericSizeOfPen.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numericSizeOfPen.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // label7
             // 
@@ -652,8 +652,8 @@ namespace Alvelio.PropSheet
             0,
             0});
             this.numRoundRectSize.ValueChanged += new System.EventHandler(this.numRoundRectSize_ValueChanged);
-            this.numRoundRectSize.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericNumberOfBorn_KeyUp);
-            this.numRoundRectSize.LostFocus += new System.EventHandler(this.numericSizeOfEndArrow_LostFocus);
+            this.numRoundRectSize.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numRoundRectSize.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // numericAngle
             // 
@@ -672,8 +672,8 @@ namespace Alvelio.PropSheet
             this.numericAngle.Size = new System.Drawing.Size(40, 20);
             this.numericAngle.TabIndex = 6;
             this.numericAngle.ValueChanged += new System.EventHandler(this.numericAngle_ValueChanged);
-            this.numericAngle.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericNumberOfBorn_KeyUp);
-            this.numericAngle.LostFocus += new System.EventHandler(this.numericSizeOfEndArrow_LostFocus);
+            this.numericAngle.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numericAngle.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // numericNumberOfBorn
             // 
@@ -697,8 +697,8 @@ namespace Alvelio.PropSheet
             0,
             0});
             this.numericNumberOfBorn.ValueChanged += new System.EventHandler(this.numericNumberOfBorn_ValueChanged);
-            this.numericNumberOfBorn.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericNumberOfBorn_KeyUp);
-            this.numericNumberOfBorn.LostFocus += new System.EventHandler(this.numericSizeOfEndArrow_LostFocus);
+            this.numericNumberOfBorn.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numericNumberOfBorn.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // pictureBoxPreViewShape
             // 
@@ -949,7 +949,7 @@ namespace Alvelio.PropSheet
             if (e.Index < 0)
                 return;
 
-            switch ((int)e.Index)
+            switch (e.Index)
             {
                 case (1):
                     widthScale = 2.3f;
@@ -970,7 +970,7 @@ namespace Alvelio.PropSheet
             Pen drawingPen = new Pen(Color.Black, 3.0F);
             Point[] myArrow;
             // 矢印の線端用筆記具を設定
-            switch ((int)e.Index)
+            switch (e.Index)
             {
                 case (1): // 矢尻はオープン
                     myArrow = new Point[] { new Point(-1, -2), new Point(0, 0), new Point(1, -2), new Point(-1, -2), };
@@ -1044,7 +1044,7 @@ namespace Alvelio.PropSheet
             if (e.Index < 0)
                 return;
             float widthScale = 1;
-            switch ((int)e.Index)
+            switch (e.Index)
             {
                 case (1):
                     widthScale = 2.3f;
@@ -1066,7 +1066,7 @@ namespace Alvelio.PropSheet
             Pen drawingPen = new Pen(Color.Black, 3.0F);
             Point[] myArrow;
             // 矢印の線端用筆記具を設定
-            switch ((int)e.Index)
+            switch (e.Index)
             {
                 case (1): // 矢尻はオープン
                     myArrow = new Point[] { new Point(-1, -2), new Point(0, 0), new Point(1, -2), new Point(-1, -2), };
@@ -1774,8 +1774,7 @@ namespace Alvelio.PropSheet
                     // gives (5, 40, 20, -30). LoadSizeInfo shows Y + Height (here 10), and
                     // SetChangedToObject subtracts Height again when a line is moved, so these
                     // three places must stay in step.
-                    RectangleF newrec = new RectangleF((float)Math.Min(r.Left, shape.Region.Right), (float)(Math.Abs(shape.Region.Height) + Math.Min(shape.Region.Top, shape.Region.Bottom)), Math.Abs(shape.Region.Width), -Math.Abs(shape.Region.Height));
-                    shape.Region = newrec;
+                    shape.Region = new RectangleF(Math.Min(r.Left, shape.Region.Right), Math.Abs(shape.Region.Height) + Math.Min(shape.Region.Top, shape.Region.Bottom), Math.Abs(shape.Region.Width), -Math.Abs(shape.Region.Height));
                 }
             }
 
@@ -2348,11 +2347,9 @@ namespace Alvelio.PropSheet
             // rcf.Size and the real location is converted. After this, rcf is the first selected
             // object's Region in the current unit.
             RectangleF rcf = list[0].Region;
-            SizeF szF = rcf.Size;
-            rcf.Location = ItiDocument.GetValueInCurrentUnit(szF.ToPointF(), true);
+            rcf.Location = ItiDocument.GetValueInCurrentUnit(rcf.Size.ToPointF(), true);
             rcf.Size = new SizeF(rcf.X, rcf.Y);
-            RectangleF firstRcf = list[0].Region;
-            rcf.Location = ItiDocument.GetValueInCurrentUnit(firstRcf.Location, true);
+            rcf.Location = ItiDocument.GetValueInCurrentUnit(list[0].Region.Location, true);
 
             szOldSize = rcf.Size; // for viewing multi-arry values
 
@@ -2375,9 +2372,7 @@ namespace Alvelio.PropSheet
             bAgree = true;
             for (int i = 1; i < list.Count; i++)
             {
-                float prevX = list[i - 1].Region.X;
-                float curX = list[i].Region.X;
-                if (prevX != curX)
+                if (list[i - 1].Region.X != list[i].Region.X)
                     bAgree = false;
             }
             if (bAgree)
@@ -2392,9 +2387,7 @@ namespace Alvelio.PropSheet
             bAgree = true;
             for (int i = 1; i < list.Count; i++)
             {
-                float prevY = list[i - 1].Region.Y;
-                float curY = list[i].Region.Y;
-                if (prevY != curY)
+                if (list[i - 1].Region.Y != list[i].Region.Y)
                     bAgree = false;
             }
             if (bAgree)
@@ -2425,9 +2418,7 @@ namespace Alvelio.PropSheet
             for (int i = 1; i < list.Count; i++)
             {
                 // For shapes the compared size is ShapeSize rather than Region.
-                float prevZ = (list[i - 1] is ItiShape) ? ((ItiShape)list[i - 1]).ShapeSize.Width : list[i - 1].Region.Width;
-                float curZ = (list[i] is ItiShape) ? ((ItiShape)list[i]).ShapeSize.Width : list[i].Region.Width;
-                if (prevZ != curZ)
+                if (((list[i - 1] is ItiShape) ? ((ItiShape)list[i - 1]).ShapeSize.Width : list[i - 1].Region.Width) != ((list[i] is ItiShape) ? ((ItiShape)list[i]).ShapeSize.Width : list[i].Region.Width))
                     bAgree = false;
             }
             if (bAgree)
@@ -2442,9 +2433,7 @@ namespace Alvelio.PropSheet
             bAgree = true;
             for (int i = 1; i < list.Count; i++)
             {
-                float prevZ = (list[i - 1] is ItiShape) ? ((ItiShape)list[i - 1]).ShapeSize.Height : list[i - 1].Region.Height;
-                float curZ = (list[i] is ItiShape) ? ((ItiShape)list[i]).ShapeSize.Height : list[i].Region.Height;
-                if (prevZ != curZ)
+                if (((list[i - 1] is ItiShape) ? ((ItiShape)list[i - 1]).ShapeSize.Height : list[i - 1].Region.Height) != ((list[i] is ItiShape) ? ((ItiShape)list[i]).ShapeSize.Height : list[i].Region.Height))
                     bAgree = false;
             }
             if (bAgree)
@@ -2468,7 +2457,7 @@ namespace Alvelio.PropSheet
                     // For a line the width box shows its length and the height box stays blank.
                     // With Width 3 and Height -4 in the current unit the length is 5. Y is shown
                     // as Y + Height, the upper end of the normalised line.
-                    numericWidth.Text = Convert.ToString(Math.Sqrt(Math.Pow((Double)rcf.Width, 2) + Math.Pow((Double)rcf.Height, 2)));
+                    numericWidth.Text = Convert.ToString(Math.Sqrt(Math.Pow(rcf.Width, 2) + Math.Pow(rcf.Height, 2)));
                     numericY.Text = Convert.ToString(rcf.Y + rcf.Height);
                 }
                 if (list[i] is ItiShape)
@@ -2588,7 +2577,7 @@ namespace Alvelio.PropSheet
         /// Shared KeyUp for all spin boxes: Enter on a box left blank for mixed values refills it
         /// from its unchanged Value.
         /// </summary>
-        private void numericNumberOfBorn_KeyUp(object sender, KeyEventArgs e)
+        private void numericUpDown_KeyUp(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Enter) // Enterキー
             {
@@ -2600,7 +2589,7 @@ namespace Alvelio.PropSheet
         /// <summary>
         /// Shared LostFocus for all spin boxes, with the same refill when the text is blank.
         /// </summary>
-        private void numericSizeOfEndArrow_LostFocus(object sender, EventArgs e)
+        private void numericUpDown_LostFocus(object sender, EventArgs e)
         {
             if (((NumericUpDown)sender).Text == "")
                 ((NumericUpDown)sender).Text = Convert.ToString(((NumericUpDown)sender).Value);

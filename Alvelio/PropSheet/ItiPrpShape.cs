@@ -2418,7 +2418,9 @@ namespace Alvelio.PropSheet
             for (int i = 1; i < list.Count; i++)
             {
                 // For shapes the compared size is ShapeSize rather than Region.
-                if (((list[i - 1] is ItiShape) ? ((ItiShape)list[i - 1]).ShapeSize.Width : list[i - 1].Region.Width) != ((list[i] is ItiShape) ? ((ItiShape)list[i]).ShapeSize.Width : list[i].Region.Width))
+                float prevZ = (list[i - 1] is ItiShape) ? ((ItiShape)list[i - 1]).ShapeSize.Width : list[i - 1].Region.Width;
+                float curZ = (list[i] is ItiShape) ? ((ItiShape)list[i]).ShapeSize.Width : list[i].Region.Width;
+                if (prevZ != curZ)
                     bAgree = false;
             }
             if (bAgree)
@@ -2433,7 +2435,9 @@ namespace Alvelio.PropSheet
             bAgree = true;
             for (int i = 1; i < list.Count; i++)
             {
-                if (((list[i - 1] is ItiShape) ? ((ItiShape)list[i - 1]).ShapeSize.Height : list[i - 1].Region.Height) != ((list[i] is ItiShape) ? ((ItiShape)list[i]).ShapeSize.Height : list[i].Region.Height))
+                float prevZ = (list[i - 1] is ItiShape) ? ((ItiShape)list[i - 1]).ShapeSize.Height : list[i - 1].Region.Height;
+                float curZ = (list[i] is ItiShape) ? ((ItiShape)list[i]).ShapeSize.Height : list[i].Region.Height;
+                if (prevZ != curZ)
                     bAgree = false;
             }
             if (bAgree)

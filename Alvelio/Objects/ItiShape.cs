@@ -618,7 +618,7 @@ namespace Alvelio.Objects
 			}
 			PointF ptIndentCenter = new PointF(_centre.X * ScreenZoom.Width, _centre.Y * ScreenZoom.Height);
 			SizeF szfIndent = new SizeF(_sizeShape.Width * ScreenZoom.Width, _sizeShape.Height * ScreenZoom.Height);
-			float fPointSize = (float)ItiDrawObject.m_nTrackPointOffset;
+			float fPointSize = ItiDrawObject.m_nTrackPointOffset;
 			SizeF szfPointReal = new SizeF(2f * fPointSize, 2f * fPointSize);
 			RectangleF rtReal = new RectangleF(_Position.Left * ScreenZoom.Width, _Position.Top * ScreenZoom.Height, _Position.Width * ScreenZoom.Width, _Position.Height * ScreenZoom.Height);
 			RectangleF[] trackpoint = null;
@@ -630,13 +630,13 @@ namespace Alvelio.Objects
 				ptIndentCenter = new PointF((rtReal.Left + rtReal.Right) / 2f, (rtReal.Top + rtReal.Bottom) / 2f);
 				// Direction at right angles to the line, in radians; the rotate handle sits 17
 				// units from the midpoint along it.
-				fAngle = Convert.ToSingle((double)(Convert.ToSingle((Math.Atan2(rtReal.Bottom - rtReal.Top, rtReal.Right - rtReal.Left) * 180.0 / Math.PI + 360.0) % 360.0) + 90f) * Math.PI / 180.0);
+				fAngle = Convert.ToSingle((Convert.ToSingle((Math.Atan2(rtReal.Bottom - rtReal.Top, rtReal.Right - rtReal.Left) * 180.0 / Math.PI + 360.0) % 360.0) + 90f) * Math.PI / 180.0);
 				trackpoint = new RectangleF[4]
 				{
 					new RectangleF(new PointF(rtReal.Left - fPointSize, rtReal.Top - fPointSize), szfPointReal),
 					new RectangleF(new PointF(rtReal.Right - fPointSize, rtReal.Bottom - fPointSize), szfPointReal),
 					new RectangleF(new PointF(ptIndentCenter.X - fPointSize, ptIndentCenter.Y - fPointSize), szfPointReal),
-					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle((double)(ScreenZoom.Width * 17f / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Cos(fAngle)) - 1.5f * fPointSize, ptIndentCenter.Y - Convert.ToSingle((double)(ScreenZoom.Height * 17f / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Sin(fAngle)) - 1.5f * fPointSize), new SizeF(3f * fPointSize, 3f * fPointSize))
+					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle((ScreenZoom.Width * 17f / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Cos(fAngle)) - 1.5f * fPointSize, ptIndentCenter.Y - Convert.ToSingle((ScreenZoom.Height * 17f / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Sin(fAngle)) - 1.5f * fPointSize), new SizeF(3f * fPointSize, 3f * fPointSize))
 				};
 			}
 			else
@@ -645,15 +645,15 @@ namespace Alvelio.Objects
 				// index 8 is the rotate handle; IsMouseOnHandle depends on this order.
 				trackpoint = new RectangleF[9]
 				{
-					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle((double)fSize * Math.Cos((double)(fAng + fAngle))) - fPointSize, ptIndentCenter.Y - Convert.ToSingle((double)fSize * Math.Sin((double)(fAng + fAngle))) - fPointSize), szfPointReal),
-					new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((double)szfIndent.Height * Math.Sin(fAngle) / 2.0) - fPointSize, ptIndentCenter.Y - Convert.ToSingle((double)szfIndent.Height * Math.Cos(fAngle) / 2.0) - fPointSize), szfPointReal),
-					new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((double)fSize * Math.Cos((double)(fAng - fAngle))) - fPointSize, ptIndentCenter.Y - Convert.ToSingle((double)fSize * Math.Sin((double)(fAng - fAngle))) - fPointSize), szfPointReal),
-					new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((double)szfIndent.Width * Math.Cos(fAngle) / 2.0) - fPointSize, ptIndentCenter.Y + Convert.ToSingle((double)szfIndent.Width * Math.Sin(fAngle) / 2.0) - fPointSize), szfPointReal),
-					new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((double)fSize * Math.Cos((double)(fAng + fAngle))) - fPointSize, ptIndentCenter.Y + Convert.ToSingle((double)fSize * Math.Sin((double)(fAng + fAngle))) - fPointSize), szfPointReal),
-					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle((double)szfIndent.Height * Math.Sin(fAngle) / 2.0) - fPointSize, ptIndentCenter.Y + Convert.ToSingle((double)szfIndent.Height * Math.Cos(fAngle) / 2.0) - fPointSize), szfPointReal),
-					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle((double)fSize * Math.Cos((double)(fAng - fAngle))) - fPointSize, ptIndentCenter.Y + Convert.ToSingle((double)fSize * Math.Sin((double)(fAng - fAngle))) - fPointSize), szfPointReal),
-					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle((double)szfIndent.Width * Math.Cos(fAngle) / 2.0) - fPointSize, ptIndentCenter.Y - Convert.ToSingle((double)szfIndent.Width * Math.Sin(fAngle) / 2.0) - fPointSize), szfPointReal),
-					new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((double)(szfIndent.Height / 2f + ScreenZoom.Width * 17f / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Sin(fAngle)) - 1.5f * fPointSize, ptIndentCenter.Y - Convert.ToSingle((double)(szfIndent.Height / 2f + ScreenZoom.Height * 17f / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Cos(fAngle)) - 1.5f * fPointSize), new SizeF(3f * fPointSize, 3f * fPointSize))
+					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle(fSize * Math.Cos(fAng + fAngle)) - fPointSize, ptIndentCenter.Y - Convert.ToSingle(fSize * Math.Sin(fAng + fAngle)) - fPointSize), szfPointReal),
+					new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle(szfIndent.Height * Math.Sin(fAngle) / 2.0) - fPointSize, ptIndentCenter.Y - Convert.ToSingle(szfIndent.Height * Math.Cos(fAngle) / 2.0) - fPointSize), szfPointReal),
+					new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle(fSize * Math.Cos(fAng - fAngle)) - fPointSize, ptIndentCenter.Y - Convert.ToSingle(fSize * Math.Sin(fAng - fAngle)) - fPointSize), szfPointReal),
+					new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle(szfIndent.Width * Math.Cos(fAngle) / 2.0) - fPointSize, ptIndentCenter.Y + Convert.ToSingle(szfIndent.Width * Math.Sin(fAngle) / 2.0) - fPointSize), szfPointReal),
+					new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle(fSize * Math.Cos(fAng + fAngle)) - fPointSize, ptIndentCenter.Y + Convert.ToSingle(fSize * Math.Sin(fAng + fAngle)) - fPointSize), szfPointReal),
+					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle(szfIndent.Height * Math.Sin(fAngle) / 2.0) - fPointSize, ptIndentCenter.Y + Convert.ToSingle(szfIndent.Height * Math.Cos(fAngle) / 2.0) - fPointSize), szfPointReal),
+					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle(fSize * Math.Cos(fAng - fAngle)) - fPointSize, ptIndentCenter.Y + Convert.ToSingle(fSize * Math.Sin(fAng - fAngle)) - fPointSize), szfPointReal),
+					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle(szfIndent.Width * Math.Cos(fAngle) / 2.0) - fPointSize, ptIndentCenter.Y - Convert.ToSingle(szfIndent.Width * Math.Sin(fAngle) / 2.0) - fPointSize), szfPointReal),
+					new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((szfIndent.Height / 2f + ScreenZoom.Width * 17f / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Sin(fAngle)) - 1.5f * fPointSize, ptIndentCenter.Y - Convert.ToSingle((szfIndent.Height / 2f + ScreenZoom.Height * 17f / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Cos(fAngle)) - 1.5f * fPointSize), new SizeF(3f * fPointSize, 3f * fPointSize))
 				};
 			}
 			if (SetCopying)
@@ -739,7 +739,7 @@ namespace Alvelio.Objects
 			ItiDrawObject.rtLast = rtShape;
 			if (m_shape == ItiKindShape.line)
 			{
-				g.DrawLine(pen, ptShape.X - Convert.ToInt32((double)szfShape.Width * Math.Cos((double)fAngle * Math.PI / 180.0) / 2.0), ptShape.Y - Convert.ToInt32((double)szfShape.Width * Math.Sin((double)fAngle * Math.PI / 180.0) / 2.0), ptShape.X + Convert.ToInt32((double)szfShape.Width * Math.Cos((double)fAngle * Math.PI / 180.0) / 2.0), ptShape.Y + Convert.ToInt32((double)szfShape.Width * Math.Sin((double)fAngle * Math.PI / 180.0) / 2.0));
+				g.DrawLine(pen, ptShape.X - Convert.ToInt32(szfShape.Width * Math.Cos(fAngle * Math.PI / 180.0) / 2.0), ptShape.Y - Convert.ToInt32(szfShape.Width * Math.Sin(fAngle * Math.PI / 180.0) / 2.0), ptShape.X + Convert.ToInt32(szfShape.Width * Math.Cos(fAngle * Math.PI / 180.0) / 2.0), ptShape.Y + Convert.ToInt32(szfShape.Width * Math.Sin(fAngle * Math.PI / 180.0) / 2.0));
 				pen.Dispose();
 				g.Dispose();
 				return;
@@ -825,9 +825,9 @@ namespace Alvelio.Objects
 					{
 						ptsPoly[i * 2].X = fOuter * Convert.ToSingle(Math.Cos(fAng));
 						ptsPoly[i * 2].Y = (0f - fHifOuter) * Convert.ToSingle(Math.Sin(fAng));
-						ptsPoly[i * 2 + 1].X = fInner * Convert.ToSingle(Math.Cos(fAng + Math.PI / (double)nNumberOfBorn));
-						ptsPoly[i * 2 + 1].Y = (0f - fHifInner) * Convert.ToSingle(Math.Sin(fAng + Math.PI / (double)nNumberOfBorn));
-						fAng += Convert.ToSingle(Math.PI * 2.0 / (double)nNumberOfBorn);
+						ptsPoly[i * 2 + 1].X = fInner * Convert.ToSingle(Math.Cos(fAng + Math.PI / nNumberOfBorn));
+						ptsPoly[i * 2 + 1].Y = (0f - fHifInner) * Convert.ToSingle(Math.Sin(fAng + Math.PI / nNumberOfBorn));
+						fAng += Convert.ToSingle(Math.PI * 2.0 / nNumberOfBorn);
 						i++;
 					}
 					gpShape.AddPolygon(ptsPoly);
@@ -913,20 +913,20 @@ namespace Alvelio.Objects
 				{
 					new RectangleF(new PointF(rtShape.Left - fPoint, rtShape.Top - fPoint), szfPointHandle),
 					new RectangleF(new PointF(rtShape.Right - fPoint, rtShape.Bottom - fPoint), szfPointHandle),
-					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle((double)(RotateHeight / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Cos(fAngle)) - 1.5f * fPoint, ptIndentCenter.Y - Convert.ToSingle((double)(RotateHeight / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Sin(fAngle)) - 1.5f * fPoint), new SizeF(6f * fPoint, 6f * fPoint))
+					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle((RotateHeight / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Cos(fAngle)) - 1.5f * fPoint, ptIndentCenter.Y - Convert.ToSingle((RotateHeight / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Sin(fAngle)) - 1.5f * fPoint), new SizeF(6f * fPoint, 6f * fPoint))
 				};
 			}
 			return new RectangleF[9]
 			{
-				new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle((double)fSize * Math.Cos((double)(fAng + fAngle))) - fPoint, ptIndentCenter.Y - Convert.ToSingle((double)fSize * Math.Sin((double)(fAng + fAngle))) - fPoint), szfPointHandle),
-				new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((double)szfIndent.Height * Math.Sin(fAngle) / 2.0) - fPoint, ptIndentCenter.Y - Convert.ToSingle((double)szfIndent.Height * Math.Cos(fAngle) / 2.0) - fPoint), szfPointHandle),
-				new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((double)fSize * Math.Cos((double)(fAng - fAngle))) - fPoint, ptIndentCenter.Y - Convert.ToSingle((double)fSize * Math.Sin((double)(fAng - fAngle))) - fPoint), szfPointHandle),
-				new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((double)szfIndent.Width * Math.Cos(fAngle) / 2.0) - fPoint, ptIndentCenter.Y + Convert.ToSingle((double)szfIndent.Width * Math.Sin(fAngle) / 2.0) - fPoint), szfPointHandle),
-				new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((double)fSize * Math.Cos((double)(fAng + fAngle))) - fPoint, ptIndentCenter.Y + Convert.ToSingle((double)fSize * Math.Sin((double)(fAng + fAngle))) - fPoint), szfPointHandle),
-				new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle((double)szfIndent.Height * Math.Sin(fAngle) / 2.0) - fPoint, ptIndentCenter.Y + Convert.ToSingle((double)szfIndent.Height * Math.Cos(fAngle) / 2.0) - fPoint), szfPointHandle),
-				new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle((double)fSize * Math.Cos((double)(fAng - fAngle))) - fPoint, ptIndentCenter.Y + Convert.ToSingle((double)fSize * Math.Sin((double)(fAng - fAngle))) - fPoint), szfPointHandle),
-				new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle((double)szfIndent.Width * Math.Cos(fAngle) / 2.0) - fPoint, ptIndentCenter.Y - Convert.ToSingle((double)szfIndent.Width * Math.Sin(fAngle) / 2.0) - fPoint), szfPointHandle),
-				new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((double)(szfIndent.Height / 2f + 17f / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Sin(fAngle)) - 1.5f * fPoint, ptIndentCenter.Y - Convert.ToSingle((double)(szfIndent.Height / 2f + 17f / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Cos(fAngle)) - 1.5f * fPoint), new SizeF(3f * fPoint, 3f * fPoint))
+				new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle(fSize * Math.Cos(fAng + fAngle)) - fPoint, ptIndentCenter.Y - Convert.ToSingle(fSize * Math.Sin(fAng + fAngle)) - fPoint), szfPointHandle),
+				new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle(szfIndent.Height * Math.Sin(fAngle) / 2.0) - fPoint, ptIndentCenter.Y - Convert.ToSingle(szfIndent.Height * Math.Cos(fAngle) / 2.0) - fPoint), szfPointHandle),
+				new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle(fSize * Math.Cos(fAng - fAngle)) - fPoint, ptIndentCenter.Y - Convert.ToSingle(fSize * Math.Sin(fAng - fAngle)) - fPoint), szfPointHandle),
+				new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle(szfIndent.Width * Math.Cos(fAngle) / 2.0) - fPoint, ptIndentCenter.Y + Convert.ToSingle(szfIndent.Width * Math.Sin(fAngle) / 2.0) - fPoint), szfPointHandle),
+				new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle(fSize * Math.Cos(fAng + fAngle)) - fPoint, ptIndentCenter.Y + Convert.ToSingle(fSize * Math.Sin(fAng + fAngle)) - fPoint), szfPointHandle),
+				new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle(szfIndent.Height * Math.Sin(fAngle) / 2.0) - fPoint, ptIndentCenter.Y + Convert.ToSingle(szfIndent.Height * Math.Cos(fAngle) / 2.0) - fPoint), szfPointHandle),
+				new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle(fSize * Math.Cos(fAng - fAngle)) - fPoint, ptIndentCenter.Y + Convert.ToSingle(fSize * Math.Sin(fAng - fAngle)) - fPoint), szfPointHandle),
+				new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle(szfIndent.Width * Math.Cos(fAngle) / 2.0) - fPoint, ptIndentCenter.Y - Convert.ToSingle(szfIndent.Width * Math.Sin(fAngle) / 2.0) - fPoint), szfPointHandle),
+				new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((szfIndent.Height / 2f + 17f / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Sin(fAngle)) - 1.5f * fPoint, ptIndentCenter.Y - Convert.ToSingle((szfIndent.Height / 2f + 17f / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Cos(fAngle)) - 1.5f * fPoint), new SizeF(3f * fPoint, 3f * fPoint))
 			};
 		}
 
@@ -1323,12 +1323,12 @@ namespace Alvelio.Objects
 							{
 								if (rateOld != 0f)
 								{
-									newPos.Width = Math.Abs(newPos.Height) / rateOld * (float)Math.Sign(newPos.Width);
+									newPos.Width = Math.Abs(newPos.Height) / rateOld * Math.Sign(newPos.Width);
 								}
 							}
 							else
 							{
-								newPos.Height = Math.Abs(newPos.Width) * rateOld * (float)Math.Sign(newPos.Height);
+								newPos.Height = Math.Abs(newPos.Width) * rateOld * Math.Sign(newPos.Height);
 							}
 							// With Shift the size is corrected to the old slope, then the start
 							// point is placed again from the fixed far end.
@@ -1347,12 +1347,12 @@ namespace Alvelio.Objects
 							{
 								if (rateOld != 0f)
 								{
-									newPos.Width = Math.Abs(newPos.Height) / rateOld * (float)Math.Sign(newPos.Width);
+									newPos.Width = Math.Abs(newPos.Height) / rateOld * Math.Sign(newPos.Width);
 								}
 							}
 							else
 							{
-								newPos.Height = Math.Abs(newPos.Width) * rateOld * (float)Math.Sign(newPos.Height);
+								newPos.Height = Math.Abs(newPos.Width) * rateOld * Math.Sign(newPos.Height);
 							}
 							newPos.Location = new PointF(rtOldRegion.Left, rtOldRegion.Top);
 						}
@@ -1388,8 +1388,8 @@ namespace Alvelio.Objects
 					// grows the width and height along the shape rather than along the screen.
 					// Example: at 90 degrees a pure downward drag of 10 becomes X 10, Y 0 in shape
 					// space.
-					ptRotated.X = Convert.ToSingle(Math.Sqrt(xy.X * xy.X + xy.Y * xy.Y) * Math.Cos(Math.Atan2(xy.Y, xy.X) - (double)_fAngle * Math.PI / 180.0));
-					ptRotated.Y = Convert.ToSingle(Math.Sqrt(xy.X * xy.X + xy.Y * xy.Y) * Math.Sin(Math.Atan2(xy.Y, xy.X) - (double)_fAngle * Math.PI / 180.0));
+					ptRotated.X = Convert.ToSingle(Math.Sqrt(xy.X * xy.X + xy.Y * xy.Y) * Math.Cos(Math.Atan2(xy.Y, xy.X) - _fAngle * Math.PI / 180.0));
+					ptRotated.Y = Convert.ToSingle(Math.Sqrt(xy.X * xy.X + xy.Y * xy.Y) * Math.Sin(Math.Atan2(xy.Y, xy.X) - _fAngle * Math.PI / 180.0));
 					// The centre and size taken when the drag began are used as the base for every
 					// mouse move, so the change does not add up from step to step.
 					newPos.Location = new PointF(rtOldPos.X, rtOldPos.Y);
@@ -1431,13 +1431,13 @@ namespace Alvelio.Objects
 								// Direction along the old diagonal, taking the rotation into
 								// account, used to shift the centre after the size is changed to
 								// keep the ratio.
-								double fOldSlope9 = Math.PI / 2.0 - (0.0 - (double)_fAngle * Math.PI / 180.0 + Math.Atan2(rtOldPos.Width, rtOldPos.Height));
+								double fOldSlope9 = Math.PI / 2.0 - (0.0 - _fAngle * Math.PI / 180.0 + Math.Atan2(rtOldPos.Width, rtOldPos.Height));
 								// Distance between the old and the new size once the ratio is
 								// held; the centre is moved by half of it along the diagonal.
 								double fTemp9 = Math.Sqrt((double)(newPos.Width - rtOldPos.Width) * (double)(newPos.Width - rtOldPos.Width) + (double)(newPos.Height - rtOldPos.Height) * (double)(newPos.Height - rtOldPos.Height));
 								xy.X = (float)(fTemp9 * Math.Cos(fOldSlope9));
 								xy.Y = (float)(fTemp9 * Math.Sin(fOldSlope9));
-								newPos.Location = new PointF(rtOldPos.X + (float)Math.Sign(rtOldPos.Width - newPos.Width) * xy.X / 2f, rtOldPos.Y + (float)Math.Sign(rtOldPos.Height - newPos.Height) * xy.Y / 2f);
+								newPos.Location = new PointF(rtOldPos.X + Math.Sign(rtOldPos.Width - newPos.Width) * xy.X / 2f, rtOldPos.Y + Math.Sign(rtOldPos.Height - newPos.Height) * xy.Y / 2f);
 							}
 						}
 						break;
@@ -1460,11 +1460,11 @@ namespace Alvelio.Objects
 								{
 									newPos.Height = newPos.Width * rateOld2;
 								}
-								double fOldSlope7 = Math.PI / 2.0 - (0.0 - (double)_fAngle * Math.PI / 180.0 + Math.Atan2(rtOldPos.Width, rtOldPos.Height));
+								double fOldSlope7 = Math.PI / 2.0 - (0.0 - _fAngle * Math.PI / 180.0 + Math.Atan2(rtOldPos.Width, rtOldPos.Height));
 								double fTemp7 = Math.Sqrt((double)(newPos.Width - rtOldPos.Width) * (double)(newPos.Width - rtOldPos.Width) + (double)(newPos.Height - rtOldPos.Height) * (double)(newPos.Height - rtOldPos.Height));
 								xy.X = (float)(fTemp7 * Math.Cos(fOldSlope7));
 								xy.Y = (float)(fTemp7 * Math.Sin(fOldSlope7));
-								newPos.Location = new PointF(rtOldPos.X - (float)Math.Sign(rtOldPos.Width - newPos.Width) * xy.X / 2f, rtOldPos.Y - (float)Math.Sign(rtOldPos.Height - newPos.Height) * xy.Y / 2f);
+								newPos.Location = new PointF(rtOldPos.X - Math.Sign(rtOldPos.Width - newPos.Width) * xy.X / 2f, rtOldPos.Y - Math.Sign(rtOldPos.Height - newPos.Height) * xy.Y / 2f);
 							}
 						}
 						break;
@@ -1487,11 +1487,11 @@ namespace Alvelio.Objects
 								{
 									newPos.Height = newPos.Width * rateOld2;
 								}
-								double fOldSlope3 = Math.PI / 2.0 - Math.Atan2(rtOldPos.Width, rtOldPos.Height) - (double)_fAngle * Math.PI / 180.0;
+								double fOldSlope3 = Math.PI / 2.0 - Math.Atan2(rtOldPos.Width, rtOldPos.Height) - _fAngle * Math.PI / 180.0;
 								double fTemp3 = Math.Sqrt((double)(newPos.Width - rtOldPos.Width) * (double)(newPos.Width - rtOldPos.Width) + (double)(newPos.Height - rtOldPos.Height) * (double)(newPos.Height - rtOldPos.Height));
 								xy.X = (float)(fTemp3 * Math.Cos(fOldSlope3));
 								xy.Y = (float)(fTemp3 * Math.Sin(fOldSlope3));
-								newPos.Location = new PointF(rtOldPos.X + (float)Math.Sign(rtOldPos.Width - newPos.Width) * xy.X / 2f, rtOldPos.Y - (float)Math.Sign(rtOldPos.Height - newPos.Height) * xy.Y / 2f);
+								newPos.Location = new PointF(rtOldPos.X + Math.Sign(rtOldPos.Width - newPos.Width) * xy.X / 2f, rtOldPos.Y - Math.Sign(rtOldPos.Height - newPos.Height) * xy.Y / 2f);
 							}
 						}
 						break;
@@ -1514,30 +1514,30 @@ namespace Alvelio.Objects
 								{
 									newPos.Height = newPos.Width * rateOld2;
 								}
-								double fOldSlope = Math.PI / 2.0 - Math.Atan2(rtOldPos.Width, rtOldPos.Height) - (double)_fAngle * Math.PI / 180.0;
+								double fOldSlope = Math.PI / 2.0 - Math.Atan2(rtOldPos.Width, rtOldPos.Height) - _fAngle * Math.PI / 180.0;
 								double fTemp = Math.Sqrt((double)(newPos.Width - rtOldPos.Width) * (double)(newPos.Width - rtOldPos.Width) + (double)(newPos.Height - rtOldPos.Height) * (double)(newPos.Height - rtOldPos.Height));
 								xy.X = (float)(fTemp * Math.Cos(fOldSlope));
 								xy.Y = (float)(fTemp * Math.Sin(fOldSlope));
-								newPos.Location = new PointF(rtOldPos.X - (float)Math.Sign(rtOldPos.Width - newPos.Width) * xy.X / 2f, rtOldPos.Y + (float)Math.Sign(rtOldPos.Height - newPos.Height) * xy.Y / 2f);
+								newPos.Location = new PointF(rtOldPos.X - Math.Sign(rtOldPos.Width - newPos.Width) * xy.X / 2f, rtOldPos.Y + Math.Sign(rtOldPos.Height - newPos.Height) * xy.Y / 2f);
 							}
 						}
 						break;
 					case ItiEnumResize.resizeTop:
 						// An edge drag moves the centre by half the change along the rotated axis,
 						// so the opposite edge stays where it is.
-						newPos.Location = new PointF(newPos.Location.X - Convert.ToSingle(Math.Sin((double)_fAngle * Math.PI / 180.0) * (double)ptRotated.Y / 2.0), newPos.Location.Y + Convert.ToSingle(Math.Cos((double)_fAngle * Math.PI / 180.0) * (double)ptRotated.Y / 2.0));
+						newPos.Location = new PointF(newPos.Location.X - Convert.ToSingle(Math.Sin(_fAngle * Math.PI / 180.0) * ptRotated.Y / 2.0), newPos.Location.Y + Convert.ToSingle(Math.Cos(_fAngle * Math.PI / 180.0) * ptRotated.Y / 2.0));
 						newPos.Size = new SizeF(newPos.Width, newPos.Size.Height - ptRotated.Y);
 						break;
 					case ItiEnumResize.resizeBottom:
-						newPos.Location = new PointF(newPos.Location.X - Convert.ToSingle(Math.Sin((double)_fAngle * Math.PI / 180.0) * (double)ptRotated.Y / 2.0), newPos.Location.Y + Convert.ToSingle(Math.Cos((double)_fAngle * Math.PI / 180.0) * (double)ptRotated.Y / 2.0));
+						newPos.Location = new PointF(newPos.Location.X - Convert.ToSingle(Math.Sin(_fAngle * Math.PI / 180.0) * ptRotated.Y / 2.0), newPos.Location.Y + Convert.ToSingle(Math.Cos(_fAngle * Math.PI / 180.0) * ptRotated.Y / 2.0));
 						newPos.Size = new SizeF(newPos.Width, newPos.Size.Height + ptRotated.Y);
 						break;
 					case ItiEnumResize.resizeLeft:
-						newPos.Location = new PointF(newPos.Location.X + Convert.ToSingle(Math.Cos((double)_fAngle * Math.PI / 180.0) * (double)ptRotated.X / 2.0), newPos.Location.Y + Convert.ToSingle(Math.Sin((double)_fAngle * Math.PI / 180.0) * (double)ptRotated.X / 2.0));
+						newPos.Location = new PointF(newPos.Location.X + Convert.ToSingle(Math.Cos(_fAngle * Math.PI / 180.0) * ptRotated.X / 2.0), newPos.Location.Y + Convert.ToSingle(Math.Sin(_fAngle * Math.PI / 180.0) * ptRotated.X / 2.0));
 						newPos.Size = new SizeF(newPos.Width - ptRotated.X, newPos.Size.Height);
 						break;
 					case ItiEnumResize.resizeRight:
-						newPos.Location = new PointF(newPos.Location.X + Convert.ToSingle(Math.Cos((double)_fAngle * Math.PI / 180.0) * (double)ptRotated.X / 2.0), newPos.Location.Y + Convert.ToSingle(Math.Sin((double)_fAngle * Math.PI / 180.0) * (double)ptRotated.X / 2.0));
+						newPos.Location = new PointF(newPos.Location.X + Convert.ToSingle(Math.Cos(_fAngle * Math.PI / 180.0) * ptRotated.X / 2.0), newPos.Location.Y + Convert.ToSingle(Math.Sin(_fAngle * Math.PI / 180.0) * ptRotated.X / 2.0));
 						newPos.Size = new SizeF(newPos.Width + ptRotated.X, newPos.Size.Height);
 						break;
 					default:
@@ -1637,10 +1637,10 @@ namespace Alvelio.Objects
 			float fAngle = Convert.ToSingle(_fAngle * Math.PI / 180.0);
 			PointF[] pterect = new PointF[4]
 			{
-				new PointF(center.X - Convert.ToSingle((double)size * Math.Cos((double)(fAng + fAngle))), center.Y - Convert.ToSingle((double)size * Math.Sin((double)(fAng + fAngle)))),
-				new PointF(center.X + Convert.ToSingle((double)size * Math.Cos((double)(fAng - fAngle))), center.Y - Convert.ToSingle((double)size * Math.Sin((double)(fAng - fAngle)))),
-				new PointF(center.X + Convert.ToSingle((double)size * Math.Cos((double)(fAng + fAngle))), center.Y + Convert.ToSingle((double)size * Math.Sin((double)(fAng + fAngle)))),
-				new PointF(center.X - Convert.ToSingle((double)size * Math.Cos((double)(fAng - fAngle))), center.Y + Convert.ToSingle((double)size * Math.Sin((double)(fAng - fAngle))))
+				new PointF(center.X - Convert.ToSingle(size * Math.Cos(fAng + fAngle)), center.Y - Convert.ToSingle(size * Math.Sin(fAng + fAngle))),
+				new PointF(center.X + Convert.ToSingle(size * Math.Cos(fAng - fAngle)), center.Y - Convert.ToSingle(size * Math.Sin(fAng - fAngle))),
+				new PointF(center.X + Convert.ToSingle(size * Math.Cos(fAng + fAngle)), center.Y + Convert.ToSingle(size * Math.Sin(fAng + fAngle))),
+				new PointF(center.X - Convert.ToSingle(size * Math.Cos(fAng - fAngle)), center.Y + Convert.ToSingle(size * Math.Sin(fAng - fAngle)))
 			};
 			// Builds the axis-aligned bounding box of the four rotated corners; the third and
 			// fourth arguments temporarily hold max X and max Y, not width and height.

@@ -347,8 +347,7 @@ namespace Alvelio.Objects
 				float right = float.MinValue;
 				float top = float.MaxValue;
 				float bottom = float.MinValue;
-				PointF[] array = points;
-				foreach (PointF pont in array)
+				foreach (PointF pont in points)
 				{
 					left = Math.Min(pont.X, left);
 					right = Math.Max(pont.X, right);
@@ -733,7 +732,7 @@ namespace Alvelio.Objects
 			pen.Alignment = PenAlignment.Outset;
 			// The drag rectangle's Location is the shape centre, since the shape is drawn around
 			// its origin after the move.
-			RectangleF rtShape = (!ItiDocument.DisplaySystemPixelUnit) ? ((RectangleF)ItiObjectView.ConvertToLogicPixel(rtRect)) : ItiObjectView.ConvertToUnitPoint(rtRect);
+			RectangleF rtShape = (!ItiDocument.DisplaySystemPixelUnit) ? ItiObjectView.ConvertToLogicPixel(rtRect) : ItiObjectView.ConvertToUnitPoint(rtRect);
 			PointF ptShape = rtShape.Location;
 			SizeF szfShape = rtShape.Size;
 			ItiDrawObject.rtLast = rtShape;
@@ -1192,7 +1191,7 @@ namespace Alvelio.Objects
 						m_colorPen = Color.FromArgb(255, nRed, nGreen, nBlue);
 						// The pen width is at least 1.
 						m_fPenWidth = Math.Max(1f, Math.Max(fLineWidth, fLineWidth));
-						m_bDashLine = Convert.ToInt32(nLineStyle) != 0;
+						m_bDashLine = nLineStyle != 0;
 						break;
 					}
 					case "m_logbrush":

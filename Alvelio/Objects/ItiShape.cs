@@ -97,9 +97,9 @@ namespace Alvelio.Objects
 					PointF center = new PointF((_Position.Left + _Position.Right) / 2f, (_Position.Top + _Position.Bottom) / 2f);
 					PointF xy = new PointF(_Position.Width, _Position.Height);
 					// Half the line's length, the distance from the midpoint to each end.
-					float num = Convert.ToSingle(Math.Sqrt(xy.X * xy.X + xy.Y * xy.Y) / 2.0);
-					xy.X = num * Convert.ToSingle(Math.Cos(value * Math.PI / 180.0));
-					xy.Y = num * Convert.ToSingle(Math.Sin(value * Math.PI / 180.0));
+					float fHalfLength = Convert.ToSingle(Math.Sqrt(xy.X * xy.X + xy.Y * xy.Y) / 2.0);
+					xy.X = fHalfLength * Convert.ToSingle(Math.Cos(value * Math.PI / 180.0));
+					xy.Y = fHalfLength * Convert.ToSingle(Math.Sin(value * Math.PI / 180.0));
 					_Position = new RectangleF(center.X - xy.X, center.Y - xy.Y, 2f * xy.X, 2f * xy.Y);
 				}
 				else
@@ -808,12 +808,12 @@ namespace Alvelio.Objects
 				{
 					gpShape.StartFigure();
 					Rectangle rtArea = new Rectangle(Convert.ToInt32((0f - sizeShape.Width) / 2f), Convert.ToInt32((0f - sizeShape.Height) / 2f), Convert.ToInt32(sizeShape.Width), Convert.ToInt32(sizeShape.Height));
-					float VV = 0.4f;
+					float fInnerRate = 0.4f;
 					// Whole-number division: the outer radii drop any half from odd sizes.
 					float fOuter = rtArea.Width / 2;
 					float fHifOuter = rtArea.Height / 2;
-					float fInner = fOuter * VV;
-					float fHifInner = fHifOuter * VV;
+					float fInner = fOuter * fInnerRate;
+					float fHifInner = fHifOuter * fInnerRate;
 					// Points alternate outer and inner, starting at the top. The inner points sit
 					// halfway between outer points at 0.4 of the radius. A count of 0 or less
 					// gives an empty or failing path.
@@ -993,16 +993,16 @@ namespace Alvelio.Objects
 			// its direction on screen. Example: at 90 degrees a top handle shows a left-right
 			// cursor.
 			int index = Convert.ToInt32(_fAngle / 45f);
-			int rInt = 0;
+			int nHandle = 0;
 			while (true)
 			{
-				if (rInt < rectArray.GetLength(0))
+				if (nHandle < rectArray.GetLength(0))
 				{
-					if (rtRead.IntersectsWith(rectArray[rInt]))
+					if (rtRead.IntersectsWith(rectArray[nHandle]))
 					{
 						break;
 					}
-					rInt++;
+					nHandle++;
 					continue;
 				}
 				cursor = Cursors.Default;
@@ -1010,7 +1010,7 @@ namespace Alvelio.Objects
 			}
 			// Handle index plus one gives the ItiEnumResize value, so the enum order must match
 			// the handle order.
-			itiResizeState = (ItiEnumResize)(rInt + 1);
+			itiResizeState = (ItiEnumResize)(nHandle + 1);
 			if (itiResizeState == ItiEnumResize.resizeRotate)
 			{
 				cursor = ((MainFrame.m_cursorRotate != null) ? MainFrame.m_cursorRotate : Cursors.SizeAll);
@@ -1430,12 +1430,12 @@ namespace Alvelio.Objects
 								// Direction along the old diagonal, taking the rotation into
 								// account, used to shift the centre after the size is changed to
 								// keep the ratio.
-								double fOldSlope9 = Math.PI / 2.0 - (0.0 - _fAngle * Math.PI / 180.0 + Math.Atan2(rtOldPos.Width, rtOldPos.Height));
+								double fOldSlope = Math.PI / 2.0 - (0.0 - _fAngle * Math.PI / 180.0 + Math.Atan2(rtOldPos.Width, rtOldPos.Height));
 								// Distance between the old and the new size once the ratio is
 								// held; the centre is moved by half of it along the diagonal.
-								double fTemp9 = Math.Sqrt((double)(newPos.Width - rtOldPos.Width) * (double)(newPos.Width - rtOldPos.Width) + (double)(newPos.Height - rtOldPos.Height) * (double)(newPos.Height - rtOldPos.Height));
-								xy.X = (float)(fTemp9 * Math.Cos(fOldSlope9));
-								xy.Y = (float)(fTemp9 * Math.Sin(fOldSlope9));
+								double fDistance = Math.Sqrt((double)(newPos.Width - rtOldPos.Width) * (double)(newPos.Width - rtOldPos.Width) + (double)(newPos.Height - rtOldPos.Height) * (double)(newPos.Height - rtOldPos.Height));
+								xy.X = (float)(fDistance * Math.Cos(fOldSlope));
+								xy.Y = (float)(fDistance * Math.Sin(fOldSlope));
 								newPos.Location = new PointF(rtOldPos.X + Math.Sign(rtOldPos.Width - newPos.Width) * xy.X / 2f, rtOldPos.Y + Math.Sign(rtOldPos.Height - newPos.Height) * xy.Y / 2f);
 							}
 						}
@@ -1459,10 +1459,10 @@ namespace Alvelio.Objects
 								{
 									newPos.Height = newPos.Width * rateOld2;
 								}
-								double fOldSlope7 = Math.PI / 2.0 - (0.0 - _fAngle * Math.PI / 180.0 + Math.Atan2(rtOldPos.Width, rtOldPos.Height));
-								double fTemp7 = Math.Sqrt((double)(newPos.Width - rtOldPos.Width) * (double)(newPos.Width - rtOldPos.Width) + (double)(newPos.Height - rtOldPos.Height) * (double)(newPos.Height - rtOldPos.Height));
-								xy.X = (float)(fTemp7 * Math.Cos(fOldSlope7));
-								xy.Y = (float)(fTemp7 * Math.Sin(fOldSlope7));
+								double fOldSlope = Math.PI / 2.0 - (0.0 - _fAngle * Math.PI / 180.0 + Math.Atan2(rtOldPos.Width, rtOldPos.Height));
+								double fDistance = Math.Sqrt((double)(newPos.Width - rtOldPos.Width) * (double)(newPos.Width - rtOldPos.Width) + (double)(newPos.Height - rtOldPos.Height) * (double)(newPos.Height - rtOldPos.Height));
+								xy.X = (float)(fDistance * Math.Cos(fOldSlope));
+								xy.Y = (float)(fDistance * Math.Sin(fOldSlope));
 								newPos.Location = new PointF(rtOldPos.X - Math.Sign(rtOldPos.Width - newPos.Width) * xy.X / 2f, rtOldPos.Y - Math.Sign(rtOldPos.Height - newPos.Height) * xy.Y / 2f);
 							}
 						}
@@ -1486,10 +1486,10 @@ namespace Alvelio.Objects
 								{
 									newPos.Height = newPos.Width * rateOld2;
 								}
-								double fOldSlope3 = Math.PI / 2.0 - Math.Atan2(rtOldPos.Width, rtOldPos.Height) - _fAngle * Math.PI / 180.0;
-								double fTemp3 = Math.Sqrt((double)(newPos.Width - rtOldPos.Width) * (double)(newPos.Width - rtOldPos.Width) + (double)(newPos.Height - rtOldPos.Height) * (double)(newPos.Height - rtOldPos.Height));
-								xy.X = (float)(fTemp3 * Math.Cos(fOldSlope3));
-								xy.Y = (float)(fTemp3 * Math.Sin(fOldSlope3));
+								double fOldSlope = Math.PI / 2.0 - Math.Atan2(rtOldPos.Width, rtOldPos.Height) - _fAngle * Math.PI / 180.0;
+								double fDistance = Math.Sqrt((double)(newPos.Width - rtOldPos.Width) * (double)(newPos.Width - rtOldPos.Width) + (double)(newPos.Height - rtOldPos.Height) * (double)(newPos.Height - rtOldPos.Height));
+								xy.X = (float)(fDistance * Math.Cos(fOldSlope));
+								xy.Y = (float)(fDistance * Math.Sin(fOldSlope));
 								newPos.Location = new PointF(rtOldPos.X + Math.Sign(rtOldPos.Width - newPos.Width) * xy.X / 2f, rtOldPos.Y - Math.Sign(rtOldPos.Height - newPos.Height) * xy.Y / 2f);
 							}
 						}
@@ -1514,9 +1514,9 @@ namespace Alvelio.Objects
 									newPos.Height = newPos.Width * rateOld2;
 								}
 								double fOldSlope = Math.PI / 2.0 - Math.Atan2(rtOldPos.Width, rtOldPos.Height) - _fAngle * Math.PI / 180.0;
-								double fTemp = Math.Sqrt((double)(newPos.Width - rtOldPos.Width) * (double)(newPos.Width - rtOldPos.Width) + (double)(newPos.Height - rtOldPos.Height) * (double)(newPos.Height - rtOldPos.Height));
-								xy.X = (float)(fTemp * Math.Cos(fOldSlope));
-								xy.Y = (float)(fTemp * Math.Sin(fOldSlope));
+								double fDistance = Math.Sqrt((double)(newPos.Width - rtOldPos.Width) * (double)(newPos.Width - rtOldPos.Width) + (double)(newPos.Height - rtOldPos.Height) * (double)(newPos.Height - rtOldPos.Height));
+								xy.X = (float)(fDistance * Math.Cos(fOldSlope));
+								xy.Y = (float)(fDistance * Math.Sin(fOldSlope));
 								newPos.Location = new PointF(rtOldPos.X - Math.Sign(rtOldPos.Width - newPos.Width) * xy.X / 2f, rtOldPos.Y + Math.Sign(rtOldPos.Height - newPos.Height) * xy.Y / 2f);
 							}
 						}

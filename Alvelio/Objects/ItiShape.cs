@@ -430,24 +430,24 @@ namespace Alvelio.Objects
 				}
 				case 2:
 				{
-					PointF[] pts2 = new PointF[3]
+					PointF[] pts = new PointF[3]
 					{
 						new PointF(-2f, -4f),
 						new PointF(0f, -0.75f),
 						new PointF(2f, -4f)
 					};
-					GraphicsPath path2 = new GraphicsPath();
-					path2.AddLines(pts2);
-					CustomLineCap start2 = new CustomLineCap(null, path2, LineCap.Triangle, 0f);
+					GraphicsPath path = new GraphicsPath();
+					path.AddLines(pts);
+					CustomLineCap start = new CustomLineCap(null, path, LineCap.Triangle, 0f);
 					// The open arrow is drawn as a stroke path and is scaled down by 2.2 against
 					// the filled caps.
-					start2.WidthScale = m_fSizeBeginPt / 2.2f;
-					pen.CustomStartCap = start2;
+					start.WidthScale = m_fSizeBeginPt / 2.2f;
+					pen.CustomStartCap = start;
 					break;
 				}
 				case 3:
 				{
-					Point[] pts3 = new Point[5]
+					Point[] pts = new Point[5]
 					{
 						new Point(-1, -2),
 						new Point(0, 0),
@@ -455,19 +455,19 @@ namespace Alvelio.Objects
 						new Point(0, -1),
 						new Point(-1, -2)
 					};
-					GraphicsPath path3 = new GraphicsPath();
-					path3.AddPolygon(pts3);
+					GraphicsPath path = new GraphicsPath();
+					path.AddPolygon(pts);
 					// The same polygon is added twice on purpose; the cap is built from this
 					// doubled path.
-					path3.AddPolygon(pts3);
-					CustomLineCap start3 = new CustomLineCap(path3, null, LineCap.Custom, 1f);
-					start3.WidthScale = m_fSizeBeginPt;
-					pen.CustomStartCap = start3;
+					path.AddPolygon(pts);
+					CustomLineCap start = new CustomLineCap(path, null, LineCap.Custom, 1f);
+					start.WidthScale = m_fSizeBeginPt;
+					pen.CustomStartCap = start;
 					break;
 				}
 				case 4:
 				{
-					Point[] pts4 = new Point[5]
+					Point[] pts = new Point[5]
 					{
 						new Point(-1, -1),
 						new Point(0, 0),
@@ -475,21 +475,21 @@ namespace Alvelio.Objects
 						new Point(0, -2),
 						new Point(-1, -1)
 					};
-					GraphicsPath path4 = new GraphicsPath();
-					path4.AddPolygon(pts4);
-					path4.AddPolygon(pts4);
-					CustomLineCap start4 = new CustomLineCap(path4, null, LineCap.Custom, 1f);
-					start4.WidthScale = m_fSizeBeginPt;
-					pen.CustomStartCap = start4;
+					GraphicsPath path = new GraphicsPath();
+					path.AddPolygon(pts);
+					path.AddPolygon(pts);
+					CustomLineCap start = new CustomLineCap(path, null, LineCap.Custom, 1f);
+					start.WidthScale = m_fSizeBeginPt;
+					pen.CustomStartCap = start;
 					break;
 				}
 				case 5:
 				{
-					GraphicsPath path5 = new GraphicsPath();
-					path5.AddEllipse(-1, -2, 2, 2);
-					CustomLineCap start5 = new CustomLineCap(path5, null, LineCap.Custom, 1f);
-					start5.WidthScale = m_fSizeBeginPt;
-					pen.CustomStartCap = start5;
+					GraphicsPath path = new GraphicsPath();
+					path.AddEllipse(-1, -2, 2, 2);
+					CustomLineCap start = new CustomLineCap(path, null, LineCap.Custom, 1f);
+					start.WidthScale = m_fSizeBeginPt;
+					pen.CustomStartCap = start;
 					break;
 				}
 				default:
@@ -501,38 +501,38 @@ namespace Alvelio.Objects
 				{
 				case 1:
 				{
-					Point[] pts12 = new Point[4]
+					Point[] pts = new Point[4]
 					{
 						new Point(-1, -2),
 						new Point(0, 0),
 						new Point(1, -2),
 						new Point(-1, -2)
 					};
-					GraphicsPath path12 = new GraphicsPath();
-					path12.AddPolygon(pts12);
-					CustomLineCap end = new CustomLineCap(path12, null, LineCap.Custom, 2f);
+					GraphicsPath path = new GraphicsPath();
+					path.AddPolygon(pts);
+					CustomLineCap end = new CustomLineCap(path, null, LineCap.Custom, 2f);
 					end.WidthScale = m_fSizeEndPt;
 					pen.CustomEndCap = end;
 					break;
 				}
 				case 2:
 				{
-					PointF[] pts13 = new PointF[3]
+					PointF[] pts = new PointF[3]
 					{
 						new PointF(-2f, -4f),
 						new PointF(0f, -0.75f),
 						new PointF(2f, -4f)
 					};
-					GraphicsPath path13 = new GraphicsPath();
-					path13.AddLines(pts13);
-					CustomLineCap end2 = new CustomLineCap(null, path13, LineCap.Triangle, 0f);
-					end2.WidthScale = m_fSizeEndPt / 2.2f;
-					pen.CustomEndCap = end2;
+					GraphicsPath path = new GraphicsPath();
+					path.AddLines(pts);
+					CustomLineCap end = new CustomLineCap(null, path, LineCap.Triangle, 0f);
+					end.WidthScale = m_fSizeEndPt / 2.2f;
+					pen.CustomEndCap = end;
 					break;
 				}
 				case 3:
 				{
-					Point[] pts14 = new Point[5]
+					Point[] pts = new Point[5]
 					{
 						new Point(-1, -2),
 						new Point(0, 0),
@@ -540,17 +540,17 @@ namespace Alvelio.Objects
 						new Point(0, -1),
 						new Point(-1, -2)
 					};
-					GraphicsPath path14 = new GraphicsPath();
-					path14.AddPolygon(pts14);
-					path14.AddPolygon(pts14);
-					CustomLineCap end3 = new CustomLineCap(path14, null, LineCap.Custom, 1f);
-					end3.WidthScale = m_fSizeEndPt;
-					pen.CustomEndCap = end3;
+					GraphicsPath path = new GraphicsPath();
+					path.AddPolygon(pts);
+					path.AddPolygon(pts);
+					CustomLineCap end = new CustomLineCap(path, null, LineCap.Custom, 1f);
+					end.WidthScale = m_fSizeEndPt;
+					pen.CustomEndCap = end;
 					break;
 				}
 				case 4:
 				{
-					Point[] pts15 = new Point[5]
+					Point[] pts = new Point[5]
 					{
 						new Point(-1, -1),
 						new Point(0, 0),
@@ -558,21 +558,21 @@ namespace Alvelio.Objects
 						new Point(0, -2),
 						new Point(-1, -1)
 					};
-					GraphicsPath path15 = new GraphicsPath();
-					path15.AddPolygon(pts15);
-					path15.AddPolygon(pts15);
-					CustomLineCap end4 = new CustomLineCap(path15, null, LineCap.Custom, 1f);
-					end4.WidthScale = m_fSizeEndPt;
-					pen.CustomEndCap = end4;
+					GraphicsPath path = new GraphicsPath();
+					path.AddPolygon(pts);
+					path.AddPolygon(pts);
+					CustomLineCap end = new CustomLineCap(path, null, LineCap.Custom, 1f);
+					end.WidthScale = m_fSizeEndPt;
+					pen.CustomEndCap = end;
 					break;
 				}
 				case 5:
 				{
-					GraphicsPath path16 = new GraphicsPath();
-					path16.AddEllipse(-1, -2, 2, 2);
-					CustomLineCap end5 = new CustomLineCap(path16, null, LineCap.Custom, 1f);
-					end5.WidthScale = m_fSizeEndPt;
-					pen.CustomEndCap = end5;
+					GraphicsPath path = new GraphicsPath();
+					path.AddEllipse(-1, -2, 2, 2);
+					CustomLineCap end = new CustomLineCap(path, null, LineCap.Custom, 1f);
+					end.WidthScale = m_fSizeEndPt;
+					pen.CustomEndCap = end;
 					break;
 				}
 				default:

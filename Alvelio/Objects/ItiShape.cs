@@ -635,7 +635,7 @@ namespace Alvelio.Objects
 					new RectangleF(new PointF(rtReal.Left - fPointSize, rtReal.Top - fPointSize), szfPointReal),
 					new RectangleF(new PointF(rtReal.Right - fPointSize, rtReal.Bottom - fPointSize), szfPointReal),
 					new RectangleF(new PointF(ptIndentCenter.X - fPointSize, ptIndentCenter.Y - fPointSize), szfPointReal),
-					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle((ScreenZoom.Width * 17f / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Cos(fAngle)) - 1.5f * fPointSize, ptIndentCenter.Y - Convert.ToSingle((ScreenZoom.Height * 17f / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Sin(fAngle)) - 1.5f * fPointSize), new SizeF(3f * fPointSize, 3f * fPointSize))
+					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle((ScreenZoom.Width * RotateHeight / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Cos(fAngle)) - 1.5f * fPointSize, ptIndentCenter.Y - Convert.ToSingle((ScreenZoom.Height * RotateHeight / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Sin(fAngle)) - 1.5f * fPointSize), new SizeF(3f * fPointSize, 3f * fPointSize))
 				};
 			}
 			else
@@ -652,7 +652,7 @@ namespace Alvelio.Objects
 					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle(szfIndent.Height * Math.Sin(fAngle) / 2.0) - fPointSize, ptIndentCenter.Y + Convert.ToSingle(szfIndent.Height * Math.Cos(fAngle) / 2.0) - fPointSize), szfPointReal),
 					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle(fSize * Math.Cos(fAng - fAngle)) - fPointSize, ptIndentCenter.Y + Convert.ToSingle(fSize * Math.Sin(fAng - fAngle)) - fPointSize), szfPointReal),
 					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle(szfIndent.Width * Math.Cos(fAngle) / 2.0) - fPointSize, ptIndentCenter.Y - Convert.ToSingle(szfIndent.Width * Math.Sin(fAngle) / 2.0) - fPointSize), szfPointReal),
-					new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((szfIndent.Height / 2f + ScreenZoom.Width * 17f / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Sin(fAngle)) - 1.5f * fPointSize, ptIndentCenter.Y - Convert.ToSingle((szfIndent.Height / 2f + ScreenZoom.Height * 17f / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Cos(fAngle)) - 1.5f * fPointSize), new SizeF(3f * fPointSize, 3f * fPointSize))
+					new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((szfIndent.Height / 2f + ScreenZoom.Width * RotateHeight / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Sin(fAngle)) - 1.5f * fPointSize, ptIndentCenter.Y - Convert.ToSingle((szfIndent.Height / 2f + ScreenZoom.Height * RotateHeight / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Cos(fAngle)) - 1.5f * fPointSize), new SizeF(3f * fPointSize, 3f * fPointSize))
 				};
 			}
 			if (SetCopying)
@@ -925,7 +925,7 @@ namespace Alvelio.Objects
 				new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle(szfIndent.Height * Math.Sin(fAngle) / 2.0) - fPoint, ptIndentCenter.Y + Convert.ToSingle(szfIndent.Height * Math.Cos(fAngle) / 2.0) - fPoint), szfPointHandle),
 				new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle(fSize * Math.Cos(fAng - fAngle)) - fPoint, ptIndentCenter.Y + Convert.ToSingle(fSize * Math.Sin(fAng - fAngle)) - fPoint), szfPointHandle),
 				new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle(szfIndent.Width * Math.Cos(fAngle) / 2.0) - fPoint, ptIndentCenter.Y - Convert.ToSingle(szfIndent.Width * Math.Sin(fAngle) / 2.0) - fPoint), szfPointHandle),
-				new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((szfIndent.Height / 2f + 17f / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Sin(fAngle)) - 1.5f * fPoint, ptIndentCenter.Y - Convert.ToSingle((szfIndent.Height / 2f + 17f / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Cos(fAngle)) - 1.5f * fPoint), new SizeF(3f * fPoint, 3f * fPoint))
+				new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((szfIndent.Height / 2f + RotateHeight / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Sin(fAngle)) - 1.5f * fPoint, ptIndentCenter.Y - Convert.ToSingle((szfIndent.Height / 2f + RotateHeight / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Cos(fAngle)) - 1.5f * fPoint), new SizeF(3f * fPoint, 3f * fPoint))
 			};
 		}
 

@@ -723,12 +723,11 @@ namespace Alvelio.Objects
 			}
 			g.ScaleTransform(ItiApp.MainFrame.m_itiDoc.m_fZoom, ItiApp.MainFrame.m_itiDoc.m_fZoom, MatrixOrder.Append);
 			Pen pen = new Pen(Color.Black, 2f);
-			float[] dash = new float[2]
+			pen.DashPattern = new float[2]
 			{
 				1f,
 				1f
 			};
-			pen.DashPattern = dash;
 			pen.Alignment = PenAlignment.Outset;
 			// The drag rectangle's Location is the shape centre, since the shape is drawn around
 			// its origin after the move.

@@ -97,9 +97,9 @@ namespace Alvelio.Objects
 					PointF center = new PointF((_Position.Left + _Position.Right) / 2f, (_Position.Top + _Position.Bottom) / 2f);
 					PointF xy = new PointF(_Position.Width, _Position.Height);
 					// Half the line's length, the distance from the midpoint to each end.
-					float num = Convert.ToSingle(Math.Sqrt(xy.X * xy.X + xy.Y * xy.Y) / 2.0);
-					xy.X = num * Convert.ToSingle(Math.Cos(value * Math.PI / 180.0));
-					xy.Y = num * Convert.ToSingle(Math.Sin(value * Math.PI / 180.0));
+					float fHalfLength = Convert.ToSingle(Math.Sqrt(xy.X * xy.X + xy.Y * xy.Y) / 2.0);
+					xy.X = fHalfLength * Convert.ToSingle(Math.Cos(value * Math.PI / 180.0));
+					xy.Y = fHalfLength * Convert.ToSingle(Math.Sin(value * Math.PI / 180.0));
 					_Position = new RectangleF(center.X - xy.X, center.Y - xy.Y, 2f * xy.X, 2f * xy.Y);
 				}
 				else
@@ -347,8 +347,7 @@ namespace Alvelio.Objects
 				float right = float.MinValue;
 				float top = float.MaxValue;
 				float bottom = float.MinValue;
-				PointF[] array = points;
-				foreach (PointF pont in array)
+				foreach (PointF pont in points)
 				{
 					left = Math.Min(pont.X, left);
 					right = Math.Max(pont.X, right);
@@ -431,24 +430,24 @@ namespace Alvelio.Objects
 				}
 				case 2:
 				{
-					PointF[] pts2 = new PointF[3]
+					PointF[] pts = new PointF[3]
 					{
 						new PointF(-2f, -4f),
 						new PointF(0f, -0.75f),
 						new PointF(2f, -4f)
 					};
-					GraphicsPath path2 = new GraphicsPath();
-					path2.AddLines(pts2);
-					CustomLineCap start2 = new CustomLineCap(null, path2, LineCap.Triangle, 0f);
+					GraphicsPath path = new GraphicsPath();
+					path.AddLines(pts);
+					CustomLineCap start = new CustomLineCap(null, path, LineCap.Triangle, 0f);
 					// The open arrow is drawn as a stroke path and is scaled down by 2.2 against
 					// the filled caps.
-					start2.WidthScale = m_fSizeBeginPt / 2.2f;
-					pen.CustomStartCap = start2;
+					start.WidthScale = m_fSizeBeginPt / 2.2f;
+					pen.CustomStartCap = start;
 					break;
 				}
 				case 3:
 				{
-					Point[] pts3 = new Point[5]
+					Point[] pts = new Point[5]
 					{
 						new Point(-1, -2),
 						new Point(0, 0),
@@ -456,19 +455,19 @@ namespace Alvelio.Objects
 						new Point(0, -1),
 						new Point(-1, -2)
 					};
-					GraphicsPath path3 = new GraphicsPath();
-					path3.AddPolygon(pts3);
+					GraphicsPath path = new GraphicsPath();
+					path.AddPolygon(pts);
 					// The same polygon is added twice on purpose; the cap is built from this
 					// doubled path.
-					path3.AddPolygon(pts3);
-					CustomLineCap start3 = new CustomLineCap(path3, null, LineCap.Custom, 1f);
-					start3.WidthScale = m_fSizeBeginPt;
-					pen.CustomStartCap = start3;
+					path.AddPolygon(pts);
+					CustomLineCap start = new CustomLineCap(path, null, LineCap.Custom, 1f);
+					start.WidthScale = m_fSizeBeginPt;
+					pen.CustomStartCap = start;
 					break;
 				}
 				case 4:
 				{
-					Point[] pts4 = new Point[5]
+					Point[] pts = new Point[5]
 					{
 						new Point(-1, -1),
 						new Point(0, 0),
@@ -476,21 +475,21 @@ namespace Alvelio.Objects
 						new Point(0, -2),
 						new Point(-1, -1)
 					};
-					GraphicsPath path4 = new GraphicsPath();
-					path4.AddPolygon(pts4);
-					path4.AddPolygon(pts4);
-					CustomLineCap start4 = new CustomLineCap(path4, null, LineCap.Custom, 1f);
-					start4.WidthScale = m_fSizeBeginPt;
-					pen.CustomStartCap = start4;
+					GraphicsPath path = new GraphicsPath();
+					path.AddPolygon(pts);
+					path.AddPolygon(pts);
+					CustomLineCap start = new CustomLineCap(path, null, LineCap.Custom, 1f);
+					start.WidthScale = m_fSizeBeginPt;
+					pen.CustomStartCap = start;
 					break;
 				}
 				case 5:
 				{
-					GraphicsPath path5 = new GraphicsPath();
-					path5.AddEllipse(-1, -2, 2, 2);
-					CustomLineCap start5 = new CustomLineCap(path5, null, LineCap.Custom, 1f);
-					start5.WidthScale = m_fSizeBeginPt;
-					pen.CustomStartCap = start5;
+					GraphicsPath path = new GraphicsPath();
+					path.AddEllipse(-1, -2, 2, 2);
+					CustomLineCap start = new CustomLineCap(path, null, LineCap.Custom, 1f);
+					start.WidthScale = m_fSizeBeginPt;
+					pen.CustomStartCap = start;
 					break;
 				}
 				default:
@@ -502,38 +501,38 @@ namespace Alvelio.Objects
 				{
 				case 1:
 				{
-					Point[] pts12 = new Point[4]
+					Point[] pts = new Point[4]
 					{
 						new Point(-1, -2),
 						new Point(0, 0),
 						new Point(1, -2),
 						new Point(-1, -2)
 					};
-					GraphicsPath path12 = new GraphicsPath();
-					path12.AddPolygon(pts12);
-					CustomLineCap end = new CustomLineCap(path12, null, LineCap.Custom, 2f);
+					GraphicsPath path = new GraphicsPath();
+					path.AddPolygon(pts);
+					CustomLineCap end = new CustomLineCap(path, null, LineCap.Custom, 2f);
 					end.WidthScale = m_fSizeEndPt;
 					pen.CustomEndCap = end;
 					break;
 				}
 				case 2:
 				{
-					PointF[] pts13 = new PointF[3]
+					PointF[] pts = new PointF[3]
 					{
 						new PointF(-2f, -4f),
 						new PointF(0f, -0.75f),
 						new PointF(2f, -4f)
 					};
-					GraphicsPath path13 = new GraphicsPath();
-					path13.AddLines(pts13);
-					CustomLineCap end2 = new CustomLineCap(null, path13, LineCap.Triangle, 0f);
-					end2.WidthScale = m_fSizeEndPt / 2.2f;
-					pen.CustomEndCap = end2;
+					GraphicsPath path = new GraphicsPath();
+					path.AddLines(pts);
+					CustomLineCap end = new CustomLineCap(null, path, LineCap.Triangle, 0f);
+					end.WidthScale = m_fSizeEndPt / 2.2f;
+					pen.CustomEndCap = end;
 					break;
 				}
 				case 3:
 				{
-					Point[] pts14 = new Point[5]
+					Point[] pts = new Point[5]
 					{
 						new Point(-1, -2),
 						new Point(0, 0),
@@ -541,17 +540,17 @@ namespace Alvelio.Objects
 						new Point(0, -1),
 						new Point(-1, -2)
 					};
-					GraphicsPath path14 = new GraphicsPath();
-					path14.AddPolygon(pts14);
-					path14.AddPolygon(pts14);
-					CustomLineCap end3 = new CustomLineCap(path14, null, LineCap.Custom, 1f);
-					end3.WidthScale = m_fSizeEndPt;
-					pen.CustomEndCap = end3;
+					GraphicsPath path = new GraphicsPath();
+					path.AddPolygon(pts);
+					path.AddPolygon(pts);
+					CustomLineCap end = new CustomLineCap(path, null, LineCap.Custom, 1f);
+					end.WidthScale = m_fSizeEndPt;
+					pen.CustomEndCap = end;
 					break;
 				}
 				case 4:
 				{
-					Point[] pts15 = new Point[5]
+					Point[] pts = new Point[5]
 					{
 						new Point(-1, -1),
 						new Point(0, 0),
@@ -559,21 +558,21 @@ namespace Alvelio.Objects
 						new Point(0, -2),
 						new Point(-1, -1)
 					};
-					GraphicsPath path15 = new GraphicsPath();
-					path15.AddPolygon(pts15);
-					path15.AddPolygon(pts15);
-					CustomLineCap end4 = new CustomLineCap(path15, null, LineCap.Custom, 1f);
-					end4.WidthScale = m_fSizeEndPt;
-					pen.CustomEndCap = end4;
+					GraphicsPath path = new GraphicsPath();
+					path.AddPolygon(pts);
+					path.AddPolygon(pts);
+					CustomLineCap end = new CustomLineCap(path, null, LineCap.Custom, 1f);
+					end.WidthScale = m_fSizeEndPt;
+					pen.CustomEndCap = end;
 					break;
 				}
 				case 5:
 				{
-					GraphicsPath path16 = new GraphicsPath();
-					path16.AddEllipse(-1, -2, 2, 2);
-					CustomLineCap end5 = new CustomLineCap(path16, null, LineCap.Custom, 1f);
-					end5.WidthScale = m_fSizeEndPt;
-					pen.CustomEndCap = end5;
+					GraphicsPath path = new GraphicsPath();
+					path.AddEllipse(-1, -2, 2, 2);
+					CustomLineCap end = new CustomLineCap(path, null, LineCap.Custom, 1f);
+					end.WidthScale = m_fSizeEndPt;
+					pen.CustomEndCap = end;
 					break;
 				}
 				default:
@@ -618,7 +617,7 @@ namespace Alvelio.Objects
 			}
 			PointF ptIndentCenter = new PointF(_centre.X * ScreenZoom.Width, _centre.Y * ScreenZoom.Height);
 			SizeF szfIndent = new SizeF(_sizeShape.Width * ScreenZoom.Width, _sizeShape.Height * ScreenZoom.Height);
-			float fPointSize = (float)ItiDrawObject.m_nTrackPointOffset;
+			float fPointSize = ItiDrawObject.m_nTrackPointOffset;
 			SizeF szfPointReal = new SizeF(2f * fPointSize, 2f * fPointSize);
 			RectangleF rtReal = new RectangleF(_Position.Left * ScreenZoom.Width, _Position.Top * ScreenZoom.Height, _Position.Width * ScreenZoom.Width, _Position.Height * ScreenZoom.Height);
 			RectangleF[] trackpoint = null;
@@ -630,13 +629,13 @@ namespace Alvelio.Objects
 				ptIndentCenter = new PointF((rtReal.Left + rtReal.Right) / 2f, (rtReal.Top + rtReal.Bottom) / 2f);
 				// Direction at right angles to the line, in radians; the rotate handle sits 17
 				// units from the midpoint along it.
-				fAngle = Convert.ToSingle((double)(Convert.ToSingle((Math.Atan2(rtReal.Bottom - rtReal.Top, rtReal.Right - rtReal.Left) * 180.0 / Math.PI + 360.0) % 360.0) + 90f) * Math.PI / 180.0);
+				fAngle = Convert.ToSingle((Convert.ToSingle((Math.Atan2(rtReal.Bottom - rtReal.Top, rtReal.Right - rtReal.Left) * 180.0 / Math.PI + 360.0) % 360.0) + 90f) * Math.PI / 180.0);
 				trackpoint = new RectangleF[4]
 				{
 					new RectangleF(new PointF(rtReal.Left - fPointSize, rtReal.Top - fPointSize), szfPointReal),
 					new RectangleF(new PointF(rtReal.Right - fPointSize, rtReal.Bottom - fPointSize), szfPointReal),
 					new RectangleF(new PointF(ptIndentCenter.X - fPointSize, ptIndentCenter.Y - fPointSize), szfPointReal),
-					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle((double)(ScreenZoom.Width * 17f / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Cos(fAngle)) - 1.5f * fPointSize, ptIndentCenter.Y - Convert.ToSingle((double)(ScreenZoom.Height * 17f / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Sin(fAngle)) - 1.5f * fPointSize), new SizeF(3f * fPointSize, 3f * fPointSize))
+					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle((ScreenZoom.Width * RotateHeight / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Cos(fAngle)) - 1.5f * fPointSize, ptIndentCenter.Y - Convert.ToSingle((ScreenZoom.Height * RotateHeight / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Sin(fAngle)) - 1.5f * fPointSize), new SizeF(3f * fPointSize, 3f * fPointSize))
 				};
 			}
 			else
@@ -645,15 +644,15 @@ namespace Alvelio.Objects
 				// index 8 is the rotate handle; IsMouseOnHandle depends on this order.
 				trackpoint = new RectangleF[9]
 				{
-					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle((double)fSize * Math.Cos((double)(fAng + fAngle))) - fPointSize, ptIndentCenter.Y - Convert.ToSingle((double)fSize * Math.Sin((double)(fAng + fAngle))) - fPointSize), szfPointReal),
-					new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((double)szfIndent.Height * Math.Sin(fAngle) / 2.0) - fPointSize, ptIndentCenter.Y - Convert.ToSingle((double)szfIndent.Height * Math.Cos(fAngle) / 2.0) - fPointSize), szfPointReal),
-					new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((double)fSize * Math.Cos((double)(fAng - fAngle))) - fPointSize, ptIndentCenter.Y - Convert.ToSingle((double)fSize * Math.Sin((double)(fAng - fAngle))) - fPointSize), szfPointReal),
-					new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((double)szfIndent.Width * Math.Cos(fAngle) / 2.0) - fPointSize, ptIndentCenter.Y + Convert.ToSingle((double)szfIndent.Width * Math.Sin(fAngle) / 2.0) - fPointSize), szfPointReal),
-					new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((double)fSize * Math.Cos((double)(fAng + fAngle))) - fPointSize, ptIndentCenter.Y + Convert.ToSingle((double)fSize * Math.Sin((double)(fAng + fAngle))) - fPointSize), szfPointReal),
-					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle((double)szfIndent.Height * Math.Sin(fAngle) / 2.0) - fPointSize, ptIndentCenter.Y + Convert.ToSingle((double)szfIndent.Height * Math.Cos(fAngle) / 2.0) - fPointSize), szfPointReal),
-					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle((double)fSize * Math.Cos((double)(fAng - fAngle))) - fPointSize, ptIndentCenter.Y + Convert.ToSingle((double)fSize * Math.Sin((double)(fAng - fAngle))) - fPointSize), szfPointReal),
-					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle((double)szfIndent.Width * Math.Cos(fAngle) / 2.0) - fPointSize, ptIndentCenter.Y - Convert.ToSingle((double)szfIndent.Width * Math.Sin(fAngle) / 2.0) - fPointSize), szfPointReal),
-					new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((double)(szfIndent.Height / 2f + ScreenZoom.Width * 17f / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Sin(fAngle)) - 1.5f * fPointSize, ptIndentCenter.Y - Convert.ToSingle((double)(szfIndent.Height / 2f + ScreenZoom.Height * 17f / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Cos(fAngle)) - 1.5f * fPointSize), new SizeF(3f * fPointSize, 3f * fPointSize))
+					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle(fSize * Math.Cos(fAng + fAngle)) - fPointSize, ptIndentCenter.Y - Convert.ToSingle(fSize * Math.Sin(fAng + fAngle)) - fPointSize), szfPointReal),
+					new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle(szfIndent.Height * Math.Sin(fAngle) / 2.0) - fPointSize, ptIndentCenter.Y - Convert.ToSingle(szfIndent.Height * Math.Cos(fAngle) / 2.0) - fPointSize), szfPointReal),
+					new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle(fSize * Math.Cos(fAng - fAngle)) - fPointSize, ptIndentCenter.Y - Convert.ToSingle(fSize * Math.Sin(fAng - fAngle)) - fPointSize), szfPointReal),
+					new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle(szfIndent.Width * Math.Cos(fAngle) / 2.0) - fPointSize, ptIndentCenter.Y + Convert.ToSingle(szfIndent.Width * Math.Sin(fAngle) / 2.0) - fPointSize), szfPointReal),
+					new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle(fSize * Math.Cos(fAng + fAngle)) - fPointSize, ptIndentCenter.Y + Convert.ToSingle(fSize * Math.Sin(fAng + fAngle)) - fPointSize), szfPointReal),
+					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle(szfIndent.Height * Math.Sin(fAngle) / 2.0) - fPointSize, ptIndentCenter.Y + Convert.ToSingle(szfIndent.Height * Math.Cos(fAngle) / 2.0) - fPointSize), szfPointReal),
+					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle(fSize * Math.Cos(fAng - fAngle)) - fPointSize, ptIndentCenter.Y + Convert.ToSingle(fSize * Math.Sin(fAng - fAngle)) - fPointSize), szfPointReal),
+					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle(szfIndent.Width * Math.Cos(fAngle) / 2.0) - fPointSize, ptIndentCenter.Y - Convert.ToSingle(szfIndent.Width * Math.Sin(fAngle) / 2.0) - fPointSize), szfPointReal),
+					new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((szfIndent.Height / 2f + ScreenZoom.Width * RotateHeight / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Sin(fAngle)) - 1.5f * fPointSize, ptIndentCenter.Y - Convert.ToSingle((szfIndent.Height / 2f + ScreenZoom.Height * RotateHeight / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Cos(fAngle)) - 1.5f * fPointSize), new SizeF(3f * fPointSize, 3f * fPointSize))
 				};
 			}
 			if (SetCopying)
@@ -724,22 +723,21 @@ namespace Alvelio.Objects
 			}
 			g.ScaleTransform(ItiApp.MainFrame.m_itiDoc.m_fZoom, ItiApp.MainFrame.m_itiDoc.m_fZoom, MatrixOrder.Append);
 			Pen pen = new Pen(Color.Black, 2f);
-			float[] dash = new float[2]
+			pen.DashPattern = new float[2]
 			{
 				1f,
 				1f
 			};
-			pen.DashPattern = dash;
 			pen.Alignment = PenAlignment.Outset;
 			// The drag rectangle's Location is the shape centre, since the shape is drawn around
 			// its origin after the move.
-			RectangleF rtShape = (!ItiDocument.DisplaySystemPixelUnit) ? ((RectangleF)ItiObjectView.ConvertToLogicPixel(rtRect)) : ItiObjectView.ConvertToUnitPoint(rtRect);
+			RectangleF rtShape = (!ItiDocument.DisplaySystemPixelUnit) ? ItiObjectView.ConvertToLogicPixel(rtRect) : ItiObjectView.ConvertToUnitPoint(rtRect);
 			PointF ptShape = rtShape.Location;
 			SizeF szfShape = rtShape.Size;
 			ItiDrawObject.rtLast = rtShape;
 			if (m_shape == ItiKindShape.line)
 			{
-				g.DrawLine(pen, ptShape.X - Convert.ToInt32((double)szfShape.Width * Math.Cos((double)fAngle * Math.PI / 180.0) / 2.0), ptShape.Y - Convert.ToInt32((double)szfShape.Width * Math.Sin((double)fAngle * Math.PI / 180.0) / 2.0), ptShape.X + Convert.ToInt32((double)szfShape.Width * Math.Cos((double)fAngle * Math.PI / 180.0) / 2.0), ptShape.Y + Convert.ToInt32((double)szfShape.Width * Math.Sin((double)fAngle * Math.PI / 180.0) / 2.0));
+				g.DrawLine(pen, ptShape.X - Convert.ToInt32(szfShape.Width * Math.Cos(fAngle * Math.PI / 180.0) / 2.0), ptShape.Y - Convert.ToInt32(szfShape.Width * Math.Sin(fAngle * Math.PI / 180.0) / 2.0), ptShape.X + Convert.ToInt32(szfShape.Width * Math.Cos(fAngle * Math.PI / 180.0) / 2.0), ptShape.Y + Convert.ToInt32(szfShape.Width * Math.Sin(fAngle * Math.PI / 180.0) / 2.0));
 				pen.Dispose();
 				g.Dispose();
 				return;
@@ -809,12 +807,12 @@ namespace Alvelio.Objects
 				{
 					gpShape.StartFigure();
 					Rectangle rtArea = new Rectangle(Convert.ToInt32((0f - sizeShape.Width) / 2f), Convert.ToInt32((0f - sizeShape.Height) / 2f), Convert.ToInt32(sizeShape.Width), Convert.ToInt32(sizeShape.Height));
-					float VV = 0.4f;
+					float fInnerRate = 0.4f;
 					// Whole-number division: the outer radii drop any half from odd sizes.
 					float fOuter = rtArea.Width / 2;
 					float fHifOuter = rtArea.Height / 2;
-					float fInner = fOuter * VV;
-					float fHifInner = fHifOuter * VV;
+					float fInner = fOuter * fInnerRate;
+					float fHifInner = fHifOuter * fInnerRate;
 					// Points alternate outer and inner, starting at the top. The inner points sit
 					// halfway between outer points at 0.4 of the radius. A count of 0 or less
 					// gives an empty or failing path.
@@ -825,9 +823,9 @@ namespace Alvelio.Objects
 					{
 						ptsPoly[i * 2].X = fOuter * Convert.ToSingle(Math.Cos(fAng));
 						ptsPoly[i * 2].Y = (0f - fHifOuter) * Convert.ToSingle(Math.Sin(fAng));
-						ptsPoly[i * 2 + 1].X = fInner * Convert.ToSingle(Math.Cos(fAng + Math.PI / (double)nNumberOfBorn));
-						ptsPoly[i * 2 + 1].Y = (0f - fHifInner) * Convert.ToSingle(Math.Sin(fAng + Math.PI / (double)nNumberOfBorn));
-						fAng += Convert.ToSingle(Math.PI * 2.0 / (double)nNumberOfBorn);
+						ptsPoly[i * 2 + 1].X = fInner * Convert.ToSingle(Math.Cos(fAng + Math.PI / nNumberOfBorn));
+						ptsPoly[i * 2 + 1].Y = (0f - fHifInner) * Convert.ToSingle(Math.Sin(fAng + Math.PI / nNumberOfBorn));
+						fAng += Convert.ToSingle(Math.PI * 2.0 / nNumberOfBorn);
 						i++;
 					}
 					gpShape.AddPolygon(ptsPoly);
@@ -913,20 +911,20 @@ namespace Alvelio.Objects
 				{
 					new RectangleF(new PointF(rtShape.Left - fPoint, rtShape.Top - fPoint), szfPointHandle),
 					new RectangleF(new PointF(rtShape.Right - fPoint, rtShape.Bottom - fPoint), szfPointHandle),
-					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle((double)(RotateHeight / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Cos(fAngle)) - 1.5f * fPoint, ptIndentCenter.Y - Convert.ToSingle((double)(RotateHeight / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Sin(fAngle)) - 1.5f * fPoint), new SizeF(6f * fPoint, 6f * fPoint))
+					new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle((RotateHeight / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Cos(fAngle)) - 1.5f * fPoint, ptIndentCenter.Y - Convert.ToSingle((RotateHeight / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Sin(fAngle)) - 1.5f * fPoint), new SizeF(6f * fPoint, 6f * fPoint))
 				};
 			}
 			return new RectangleF[9]
 			{
-				new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle((double)fSize * Math.Cos((double)(fAng + fAngle))) - fPoint, ptIndentCenter.Y - Convert.ToSingle((double)fSize * Math.Sin((double)(fAng + fAngle))) - fPoint), szfPointHandle),
-				new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((double)szfIndent.Height * Math.Sin(fAngle) / 2.0) - fPoint, ptIndentCenter.Y - Convert.ToSingle((double)szfIndent.Height * Math.Cos(fAngle) / 2.0) - fPoint), szfPointHandle),
-				new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((double)fSize * Math.Cos((double)(fAng - fAngle))) - fPoint, ptIndentCenter.Y - Convert.ToSingle((double)fSize * Math.Sin((double)(fAng - fAngle))) - fPoint), szfPointHandle),
-				new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((double)szfIndent.Width * Math.Cos(fAngle) / 2.0) - fPoint, ptIndentCenter.Y + Convert.ToSingle((double)szfIndent.Width * Math.Sin(fAngle) / 2.0) - fPoint), szfPointHandle),
-				new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((double)fSize * Math.Cos((double)(fAng + fAngle))) - fPoint, ptIndentCenter.Y + Convert.ToSingle((double)fSize * Math.Sin((double)(fAng + fAngle))) - fPoint), szfPointHandle),
-				new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle((double)szfIndent.Height * Math.Sin(fAngle) / 2.0) - fPoint, ptIndentCenter.Y + Convert.ToSingle((double)szfIndent.Height * Math.Cos(fAngle) / 2.0) - fPoint), szfPointHandle),
-				new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle((double)fSize * Math.Cos((double)(fAng - fAngle))) - fPoint, ptIndentCenter.Y + Convert.ToSingle((double)fSize * Math.Sin((double)(fAng - fAngle))) - fPoint), szfPointHandle),
-				new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle((double)szfIndent.Width * Math.Cos(fAngle) / 2.0) - fPoint, ptIndentCenter.Y - Convert.ToSingle((double)szfIndent.Width * Math.Sin(fAngle) / 2.0) - fPoint), szfPointHandle),
-				new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((double)(szfIndent.Height / 2f + 17f / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Sin(fAngle)) - 1.5f * fPoint, ptIndentCenter.Y - Convert.ToSingle((double)(szfIndent.Height / 2f + 17f / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Cos(fAngle)) - 1.5f * fPoint), new SizeF(3f * fPoint, 3f * fPoint))
+				new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle(fSize * Math.Cos(fAng + fAngle)) - fPoint, ptIndentCenter.Y - Convert.ToSingle(fSize * Math.Sin(fAng + fAngle)) - fPoint), szfPointHandle),
+				new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle(szfIndent.Height * Math.Sin(fAngle) / 2.0) - fPoint, ptIndentCenter.Y - Convert.ToSingle(szfIndent.Height * Math.Cos(fAngle) / 2.0) - fPoint), szfPointHandle),
+				new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle(fSize * Math.Cos(fAng - fAngle)) - fPoint, ptIndentCenter.Y - Convert.ToSingle(fSize * Math.Sin(fAng - fAngle)) - fPoint), szfPointHandle),
+				new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle(szfIndent.Width * Math.Cos(fAngle) / 2.0) - fPoint, ptIndentCenter.Y + Convert.ToSingle(szfIndent.Width * Math.Sin(fAngle) / 2.0) - fPoint), szfPointHandle),
+				new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle(fSize * Math.Cos(fAng + fAngle)) - fPoint, ptIndentCenter.Y + Convert.ToSingle(fSize * Math.Sin(fAng + fAngle)) - fPoint), szfPointHandle),
+				new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle(szfIndent.Height * Math.Sin(fAngle) / 2.0) - fPoint, ptIndentCenter.Y + Convert.ToSingle(szfIndent.Height * Math.Cos(fAngle) / 2.0) - fPoint), szfPointHandle),
+				new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle(fSize * Math.Cos(fAng - fAngle)) - fPoint, ptIndentCenter.Y + Convert.ToSingle(fSize * Math.Sin(fAng - fAngle)) - fPoint), szfPointHandle),
+				new RectangleF(new PointF(ptIndentCenter.X - Convert.ToSingle(szfIndent.Width * Math.Cos(fAngle) / 2.0) - fPoint, ptIndentCenter.Y - Convert.ToSingle(szfIndent.Width * Math.Sin(fAngle) / 2.0) - fPoint), szfPointHandle),
+				new RectangleF(new PointF(ptIndentCenter.X + Convert.ToSingle((szfIndent.Height / 2f + RotateHeight / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Sin(fAngle)) - 1.5f * fPoint, ptIndentCenter.Y - Convert.ToSingle((szfIndent.Height / 2f + RotateHeight / ItiApp.MainFrame.m_itiDoc.m_fZoom) * Math.Cos(fAngle)) - 1.5f * fPoint), new SizeF(3f * fPoint, 3f * fPoint))
 			};
 		}
 
@@ -994,16 +992,16 @@ namespace Alvelio.Objects
 			// its direction on screen. Example: at 90 degrees a top handle shows a left-right
 			// cursor.
 			int index = Convert.ToInt32(_fAngle / 45f);
-			int rInt = 0;
+			int nHandle = 0;
 			while (true)
 			{
-				if (rInt < rectArray.GetLength(0))
+				if (nHandle < rectArray.GetLength(0))
 				{
-					if (rtRead.IntersectsWith(rectArray[rInt]))
+					if (rtRead.IntersectsWith(rectArray[nHandle]))
 					{
 						break;
 					}
-					rInt++;
+					nHandle++;
 					continue;
 				}
 				cursor = Cursors.Default;
@@ -1011,7 +1009,7 @@ namespace Alvelio.Objects
 			}
 			// Handle index plus one gives the ItiEnumResize value, so the enum order must match
 			// the handle order.
-			itiResizeState = (ItiEnumResize)(rInt + 1);
+			itiResizeState = (ItiEnumResize)(nHandle + 1);
 			if (itiResizeState == ItiEnumResize.resizeRotate)
 			{
 				cursor = ((MainFrame.m_cursorRotate != null) ? MainFrame.m_cursorRotate : Cursors.SizeAll);
@@ -1192,7 +1190,7 @@ namespace Alvelio.Objects
 						m_colorPen = Color.FromArgb(255, nRed, nGreen, nBlue);
 						// The pen width is at least 1.
 						m_fPenWidth = Math.Max(1f, Math.Max(fLineWidth, fLineWidth));
-						m_bDashLine = Convert.ToInt32(nLineStyle) != 0;
+						m_bDashLine = nLineStyle != 0;
 						break;
 					}
 					case "m_logbrush":
@@ -1323,12 +1321,12 @@ namespace Alvelio.Objects
 							{
 								if (rateOld != 0f)
 								{
-									newPos.Width = Math.Abs(newPos.Height) / rateOld * (float)Math.Sign(newPos.Width);
+									newPos.Width = Math.Abs(newPos.Height) / rateOld * Math.Sign(newPos.Width);
 								}
 							}
 							else
 							{
-								newPos.Height = Math.Abs(newPos.Width) * rateOld * (float)Math.Sign(newPos.Height);
+								newPos.Height = Math.Abs(newPos.Width) * rateOld * Math.Sign(newPos.Height);
 							}
 							// With Shift the size is corrected to the old slope, then the start
 							// point is placed again from the fixed far end.
@@ -1347,12 +1345,12 @@ namespace Alvelio.Objects
 							{
 								if (rateOld != 0f)
 								{
-									newPos.Width = Math.Abs(newPos.Height) / rateOld * (float)Math.Sign(newPos.Width);
+									newPos.Width = Math.Abs(newPos.Height) / rateOld * Math.Sign(newPos.Width);
 								}
 							}
 							else
 							{
-								newPos.Height = Math.Abs(newPos.Width) * rateOld * (float)Math.Sign(newPos.Height);
+								newPos.Height = Math.Abs(newPos.Width) * rateOld * Math.Sign(newPos.Height);
 							}
 							newPos.Location = new PointF(rtOldRegion.Left, rtOldRegion.Top);
 						}
@@ -1388,8 +1386,8 @@ namespace Alvelio.Objects
 					// grows the width and height along the shape rather than along the screen.
 					// Example: at 90 degrees a pure downward drag of 10 becomes X 10, Y 0 in shape
 					// space.
-					ptRotated.X = Convert.ToSingle(Math.Sqrt(xy.X * xy.X + xy.Y * xy.Y) * Math.Cos(Math.Atan2(xy.Y, xy.X) - (double)_fAngle * Math.PI / 180.0));
-					ptRotated.Y = Convert.ToSingle(Math.Sqrt(xy.X * xy.X + xy.Y * xy.Y) * Math.Sin(Math.Atan2(xy.Y, xy.X) - (double)_fAngle * Math.PI / 180.0));
+					ptRotated.X = Convert.ToSingle(Math.Sqrt(xy.X * xy.X + xy.Y * xy.Y) * Math.Cos(Math.Atan2(xy.Y, xy.X) - _fAngle * Math.PI / 180.0));
+					ptRotated.Y = Convert.ToSingle(Math.Sqrt(xy.X * xy.X + xy.Y * xy.Y) * Math.Sin(Math.Atan2(xy.Y, xy.X) - _fAngle * Math.PI / 180.0));
 					// The centre and size taken when the drag began are used as the base for every
 					// mouse move, so the change does not add up from step to step.
 					newPos.Location = new PointF(rtOldPos.X, rtOldPos.Y);
@@ -1431,13 +1429,13 @@ namespace Alvelio.Objects
 								// Direction along the old diagonal, taking the rotation into
 								// account, used to shift the centre after the size is changed to
 								// keep the ratio.
-								double fOldSlope9 = Math.PI / 2.0 - (0.0 - (double)_fAngle * Math.PI / 180.0 + Math.Atan2(rtOldPos.Width, rtOldPos.Height));
+								double fOldSlope = Math.PI / 2.0 - (0.0 - _fAngle * Math.PI / 180.0 + Math.Atan2(rtOldPos.Width, rtOldPos.Height));
 								// Distance between the old and the new size once the ratio is
 								// held; the centre is moved by half of it along the diagonal.
-								double fTemp9 = Math.Sqrt((double)(newPos.Width - rtOldPos.Width) * (double)(newPos.Width - rtOldPos.Width) + (double)(newPos.Height - rtOldPos.Height) * (double)(newPos.Height - rtOldPos.Height));
-								xy.X = (float)(fTemp9 * Math.Cos(fOldSlope9));
-								xy.Y = (float)(fTemp9 * Math.Sin(fOldSlope9));
-								newPos.Location = new PointF(rtOldPos.X + (float)Math.Sign(rtOldPos.Width - newPos.Width) * xy.X / 2f, rtOldPos.Y + (float)Math.Sign(rtOldPos.Height - newPos.Height) * xy.Y / 2f);
+								double fDistance = Math.Sqrt((double)(newPos.Width - rtOldPos.Width) * (double)(newPos.Width - rtOldPos.Width) + (double)(newPos.Height - rtOldPos.Height) * (double)(newPos.Height - rtOldPos.Height));
+								xy.X = (float)(fDistance * Math.Cos(fOldSlope));
+								xy.Y = (float)(fDistance * Math.Sin(fOldSlope));
+								newPos.Location = new PointF(rtOldPos.X + Math.Sign(rtOldPos.Width - newPos.Width) * xy.X / 2f, rtOldPos.Y + Math.Sign(rtOldPos.Height - newPos.Height) * xy.Y / 2f);
 							}
 						}
 						break;
@@ -1460,11 +1458,11 @@ namespace Alvelio.Objects
 								{
 									newPos.Height = newPos.Width * rateOld2;
 								}
-								double fOldSlope7 = Math.PI / 2.0 - (0.0 - (double)_fAngle * Math.PI / 180.0 + Math.Atan2(rtOldPos.Width, rtOldPos.Height));
-								double fTemp7 = Math.Sqrt((double)(newPos.Width - rtOldPos.Width) * (double)(newPos.Width - rtOldPos.Width) + (double)(newPos.Height - rtOldPos.Height) * (double)(newPos.Height - rtOldPos.Height));
-								xy.X = (float)(fTemp7 * Math.Cos(fOldSlope7));
-								xy.Y = (float)(fTemp7 * Math.Sin(fOldSlope7));
-								newPos.Location = new PointF(rtOldPos.X - (float)Math.Sign(rtOldPos.Width - newPos.Width) * xy.X / 2f, rtOldPos.Y - (float)Math.Sign(rtOldPos.Height - newPos.Height) * xy.Y / 2f);
+								double fOldSlope = Math.PI / 2.0 - (0.0 - _fAngle * Math.PI / 180.0 + Math.Atan2(rtOldPos.Width, rtOldPos.Height));
+								double fDistance = Math.Sqrt((double)(newPos.Width - rtOldPos.Width) * (double)(newPos.Width - rtOldPos.Width) + (double)(newPos.Height - rtOldPos.Height) * (double)(newPos.Height - rtOldPos.Height));
+								xy.X = (float)(fDistance * Math.Cos(fOldSlope));
+								xy.Y = (float)(fDistance * Math.Sin(fOldSlope));
+								newPos.Location = new PointF(rtOldPos.X - Math.Sign(rtOldPos.Width - newPos.Width) * xy.X / 2f, rtOldPos.Y - Math.Sign(rtOldPos.Height - newPos.Height) * xy.Y / 2f);
 							}
 						}
 						break;
@@ -1487,11 +1485,11 @@ namespace Alvelio.Objects
 								{
 									newPos.Height = newPos.Width * rateOld2;
 								}
-								double fOldSlope3 = Math.PI / 2.0 - Math.Atan2(rtOldPos.Width, rtOldPos.Height) - (double)_fAngle * Math.PI / 180.0;
-								double fTemp3 = Math.Sqrt((double)(newPos.Width - rtOldPos.Width) * (double)(newPos.Width - rtOldPos.Width) + (double)(newPos.Height - rtOldPos.Height) * (double)(newPos.Height - rtOldPos.Height));
-								xy.X = (float)(fTemp3 * Math.Cos(fOldSlope3));
-								xy.Y = (float)(fTemp3 * Math.Sin(fOldSlope3));
-								newPos.Location = new PointF(rtOldPos.X + (float)Math.Sign(rtOldPos.Width - newPos.Width) * xy.X / 2f, rtOldPos.Y - (float)Math.Sign(rtOldPos.Height - newPos.Height) * xy.Y / 2f);
+								double fOldSlope = Math.PI / 2.0 - Math.Atan2(rtOldPos.Width, rtOldPos.Height) - _fAngle * Math.PI / 180.0;
+								double fDistance = Math.Sqrt((double)(newPos.Width - rtOldPos.Width) * (double)(newPos.Width - rtOldPos.Width) + (double)(newPos.Height - rtOldPos.Height) * (double)(newPos.Height - rtOldPos.Height));
+								xy.X = (float)(fDistance * Math.Cos(fOldSlope));
+								xy.Y = (float)(fDistance * Math.Sin(fOldSlope));
+								newPos.Location = new PointF(rtOldPos.X + Math.Sign(rtOldPos.Width - newPos.Width) * xy.X / 2f, rtOldPos.Y - Math.Sign(rtOldPos.Height - newPos.Height) * xy.Y / 2f);
 							}
 						}
 						break;
@@ -1514,30 +1512,30 @@ namespace Alvelio.Objects
 								{
 									newPos.Height = newPos.Width * rateOld2;
 								}
-								double fOldSlope = Math.PI / 2.0 - Math.Atan2(rtOldPos.Width, rtOldPos.Height) - (double)_fAngle * Math.PI / 180.0;
-								double fTemp = Math.Sqrt((double)(newPos.Width - rtOldPos.Width) * (double)(newPos.Width - rtOldPos.Width) + (double)(newPos.Height - rtOldPos.Height) * (double)(newPos.Height - rtOldPos.Height));
-								xy.X = (float)(fTemp * Math.Cos(fOldSlope));
-								xy.Y = (float)(fTemp * Math.Sin(fOldSlope));
-								newPos.Location = new PointF(rtOldPos.X - (float)Math.Sign(rtOldPos.Width - newPos.Width) * xy.X / 2f, rtOldPos.Y + (float)Math.Sign(rtOldPos.Height - newPos.Height) * xy.Y / 2f);
+								double fOldSlope = Math.PI / 2.0 - Math.Atan2(rtOldPos.Width, rtOldPos.Height) - _fAngle * Math.PI / 180.0;
+								double fDistance = Math.Sqrt((double)(newPos.Width - rtOldPos.Width) * (double)(newPos.Width - rtOldPos.Width) + (double)(newPos.Height - rtOldPos.Height) * (double)(newPos.Height - rtOldPos.Height));
+								xy.X = (float)(fDistance * Math.Cos(fOldSlope));
+								xy.Y = (float)(fDistance * Math.Sin(fOldSlope));
+								newPos.Location = new PointF(rtOldPos.X - Math.Sign(rtOldPos.Width - newPos.Width) * xy.X / 2f, rtOldPos.Y + Math.Sign(rtOldPos.Height - newPos.Height) * xy.Y / 2f);
 							}
 						}
 						break;
 					case ItiEnumResize.resizeTop:
 						// An edge drag moves the centre by half the change along the rotated axis,
 						// so the opposite edge stays where it is.
-						newPos.Location = new PointF(newPos.Location.X - Convert.ToSingle(Math.Sin((double)_fAngle * Math.PI / 180.0) * (double)ptRotated.Y / 2.0), newPos.Location.Y + Convert.ToSingle(Math.Cos((double)_fAngle * Math.PI / 180.0) * (double)ptRotated.Y / 2.0));
+						newPos.Location = new PointF(newPos.Location.X - Convert.ToSingle(Math.Sin(_fAngle * Math.PI / 180.0) * ptRotated.Y / 2.0), newPos.Location.Y + Convert.ToSingle(Math.Cos(_fAngle * Math.PI / 180.0) * ptRotated.Y / 2.0));
 						newPos.Size = new SizeF(newPos.Width, newPos.Size.Height - ptRotated.Y);
 						break;
 					case ItiEnumResize.resizeBottom:
-						newPos.Location = new PointF(newPos.Location.X - Convert.ToSingle(Math.Sin((double)_fAngle * Math.PI / 180.0) * (double)ptRotated.Y / 2.0), newPos.Location.Y + Convert.ToSingle(Math.Cos((double)_fAngle * Math.PI / 180.0) * (double)ptRotated.Y / 2.0));
+						newPos.Location = new PointF(newPos.Location.X - Convert.ToSingle(Math.Sin(_fAngle * Math.PI / 180.0) * ptRotated.Y / 2.0), newPos.Location.Y + Convert.ToSingle(Math.Cos(_fAngle * Math.PI / 180.0) * ptRotated.Y / 2.0));
 						newPos.Size = new SizeF(newPos.Width, newPos.Size.Height + ptRotated.Y);
 						break;
 					case ItiEnumResize.resizeLeft:
-						newPos.Location = new PointF(newPos.Location.X + Convert.ToSingle(Math.Cos((double)_fAngle * Math.PI / 180.0) * (double)ptRotated.X / 2.0), newPos.Location.Y + Convert.ToSingle(Math.Sin((double)_fAngle * Math.PI / 180.0) * (double)ptRotated.X / 2.0));
+						newPos.Location = new PointF(newPos.Location.X + Convert.ToSingle(Math.Cos(_fAngle * Math.PI / 180.0) * ptRotated.X / 2.0), newPos.Location.Y + Convert.ToSingle(Math.Sin(_fAngle * Math.PI / 180.0) * ptRotated.X / 2.0));
 						newPos.Size = new SizeF(newPos.Width - ptRotated.X, newPos.Size.Height);
 						break;
 					case ItiEnumResize.resizeRight:
-						newPos.Location = new PointF(newPos.Location.X + Convert.ToSingle(Math.Cos((double)_fAngle * Math.PI / 180.0) * (double)ptRotated.X / 2.0), newPos.Location.Y + Convert.ToSingle(Math.Sin((double)_fAngle * Math.PI / 180.0) * (double)ptRotated.X / 2.0));
+						newPos.Location = new PointF(newPos.Location.X + Convert.ToSingle(Math.Cos(_fAngle * Math.PI / 180.0) * ptRotated.X / 2.0), newPos.Location.Y + Convert.ToSingle(Math.Sin(_fAngle * Math.PI / 180.0) * ptRotated.X / 2.0));
 						newPos.Size = new SizeF(newPos.Width + ptRotated.X, newPos.Size.Height);
 						break;
 					default:
@@ -1637,10 +1635,10 @@ namespace Alvelio.Objects
 			float fAngle = Convert.ToSingle(_fAngle * Math.PI / 180.0);
 			PointF[] pterect = new PointF[4]
 			{
-				new PointF(center.X - Convert.ToSingle((double)size * Math.Cos((double)(fAng + fAngle))), center.Y - Convert.ToSingle((double)size * Math.Sin((double)(fAng + fAngle)))),
-				new PointF(center.X + Convert.ToSingle((double)size * Math.Cos((double)(fAng - fAngle))), center.Y - Convert.ToSingle((double)size * Math.Sin((double)(fAng - fAngle)))),
-				new PointF(center.X + Convert.ToSingle((double)size * Math.Cos((double)(fAng + fAngle))), center.Y + Convert.ToSingle((double)size * Math.Sin((double)(fAng + fAngle)))),
-				new PointF(center.X - Convert.ToSingle((double)size * Math.Cos((double)(fAng - fAngle))), center.Y + Convert.ToSingle((double)size * Math.Sin((double)(fAng - fAngle))))
+				new PointF(center.X - Convert.ToSingle(size * Math.Cos(fAng + fAngle)), center.Y - Convert.ToSingle(size * Math.Sin(fAng + fAngle))),
+				new PointF(center.X + Convert.ToSingle(size * Math.Cos(fAng - fAngle)), center.Y - Convert.ToSingle(size * Math.Sin(fAng - fAngle))),
+				new PointF(center.X + Convert.ToSingle(size * Math.Cos(fAng + fAngle)), center.Y + Convert.ToSingle(size * Math.Sin(fAng + fAngle))),
+				new PointF(center.X - Convert.ToSingle(size * Math.Cos(fAng - fAngle)), center.Y + Convert.ToSingle(size * Math.Sin(fAng - fAngle)))
 			};
 			// Builds the axis-aligned bounding box of the four rotated corners; the third and
 			// fourth arguments temporarily hold max X and max Y, not width and height.

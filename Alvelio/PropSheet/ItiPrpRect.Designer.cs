@@ -878,7 +878,7 @@ namespace Alvelio.PropSheet
             this.btnNumPoint.TabIndex = 21;
             this.btnNumPoint.Text = ".";
             this.btnNumPoint.UseVisualStyleBackColor = true;
-            this.btnNumPoint.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnNumPoint.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnNum0
             // 
@@ -889,7 +889,7 @@ namespace Alvelio.PropSheet
             this.btnNum0.TabIndex = 20;
             this.btnNum0.Text = "０";
             this.btnNum0.UseVisualStyleBackColor = true;
-            this.btnNum0.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnNum0.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnBack
             // 
@@ -911,7 +911,7 @@ namespace Alvelio.PropSheet
             this.btnNum3.TabIndex = 18;
             this.btnNum3.Text = "３";
             this.btnNum3.UseVisualStyleBackColor = true;
-            this.btnNum3.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnNum3.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnNum2
             // 
@@ -922,7 +922,7 @@ namespace Alvelio.PropSheet
             this.btnNum2.TabIndex = 17;
             this.btnNum2.Text = "２";
             this.btnNum2.UseVisualStyleBackColor = true;
-            this.btnNum2.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnNum2.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnNum1
             // 
@@ -933,7 +933,7 @@ namespace Alvelio.PropSheet
             this.btnNum1.TabIndex = 16;
             this.btnNum1.Text = "１";
             this.btnNum1.UseVisualStyleBackColor = true;
-            this.btnNum1.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnNum1.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnRightBraket
             // 
@@ -944,7 +944,7 @@ namespace Alvelio.PropSheet
             this.btnRightBraket.TabIndex = 15;
             this.btnRightBraket.Text = "）";
             this.btnRightBraket.UseVisualStyleBackColor = true;
-            this.btnRightBraket.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnRightBraket.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnNum6
             // 
@@ -955,7 +955,7 @@ namespace Alvelio.PropSheet
             this.btnNum6.TabIndex = 14;
             this.btnNum6.Text = "６";
             this.btnNum6.UseVisualStyleBackColor = true;
-            this.btnNum6.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnNum6.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnNum5
             // 
@@ -966,7 +966,7 @@ namespace Alvelio.PropSheet
             this.btnNum5.TabIndex = 13;
             this.btnNum5.Text = "５";
             this.btnNum5.UseVisualStyleBackColor = true;
-            this.btnNum5.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnNum5.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnNum4
             // 
@@ -977,7 +977,7 @@ namespace Alvelio.PropSheet
             this.btnNum4.TabIndex = 12;
             this.btnNum4.Text = "４";
             this.btnNum4.UseVisualStyleBackColor = true;
-            this.btnNum4.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnNum4.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnLeftBraket
             // 
@@ -988,7 +988,7 @@ namespace Alvelio.PropSheet
             this.btnLeftBraket.TabIndex = 11;
             this.btnLeftBraket.Text = "（";
             this.btnLeftBraket.UseVisualStyleBackColor = true;
-            this.btnLeftBraket.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnLeftBraket.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnPlus
             // 
@@ -999,7 +999,7 @@ namespace Alvelio.PropSheet
             this.btnPlus.TabIndex = 7;
             this.btnPlus.Text = "＋";
             this.btnPlus.UseVisualStyleBackColor = true;
-            this.btnPlus.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnPlus.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnNum9
             // 
@@ -1010,7 +1010,7 @@ namespace Alvelio.PropSheet
             this.btnNum9.TabIndex = 10;
             this.btnNum9.Text = "９";
             this.btnNum9.UseVisualStyleBackColor = true;
-            this.btnNum9.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnNum9.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnMinus
             // 
@@ -1021,7 +1021,7 @@ namespace Alvelio.PropSheet
             this.btnMinus.TabIndex = 6;
             this.btnMinus.Text = "－";
             this.btnMinus.UseVisualStyleBackColor = true;
-            this.btnMinus.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnMinus.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnNum8
             // 
@@ -1032,7 +1032,7 @@ namespace Alvelio.PropSheet
             this.btnNum8.TabIndex = 9;
             this.btnNum8.Text = "８";
             this.btnNum8.UseVisualStyleBackColor = true;
-            this.btnNum8.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnNum8.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnMultiply
             // 
@@ -1043,7 +1043,7 @@ namespace Alvelio.PropSheet
             this.btnMultiply.TabIndex = 5;
             this.btnMultiply.Text = "×";
             this.btnMultiply.UseVisualStyleBackColor = true;
-            this.btnMultiply.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnMultiply.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnNum7
             // 
@@ -1054,7 +1054,7 @@ namespace Alvelio.PropSheet
             this.btnNum7.TabIndex = 8;
             this.btnNum7.Text = "７";
             this.btnNum7.UseVisualStyleBackColor = true;
-            this.btnNum7.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnNum7.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnDivide
             // 
@@ -1065,7 +1065,7 @@ namespace Alvelio.PropSheet
             this.btnDivide.TabIndex = 4;
             this.btnDivide.Text = "÷";
             this.btnDivide.UseVisualStyleBackColor = true;
-            this.btnDivide.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnDivide.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnClear
             // 

@@ -19,7 +19,7 @@ namespace Alvelio.PropSheet
         /// to insert. Plus and minus are the full-width characters, so the formula text matches the
         /// operator set used by the parser.
         /// </summary>
-        private void btnMultiply_Click(object sender, EventArgs e)
+        private void btnCalculator_Click(object sender, EventArgs e)
         {
             char cOp = '0';
             switch(((Button)sender).Name)

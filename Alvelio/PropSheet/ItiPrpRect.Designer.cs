@@ -442,8 +442,8 @@ namespace Alvelio.PropSheet
             this.numericUpDownLetterDistance.Size = new System.Drawing.Size(54, 20);
             this.numericUpDownLetterDistance.TabIndex = 8;
             this.numericUpDownLetterDistance.ValueChanged += new System.EventHandler(this.numericUpDownLetterDistance_ValueChanged);
-            this.numericUpDownLetterDistance.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDownLineSpace_KeyUp);
-            this.numericUpDownLetterDistance.LostFocus += new System.EventHandler(this.numRight_LostFocus);
+            this.numericUpDownLetterDistance.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numericUpDownLetterDistance.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // numericUpDownLineSpace
             // 
@@ -452,8 +452,8 @@ namespace Alvelio.PropSheet
             this.numericUpDownLineSpace.Size = new System.Drawing.Size(54, 20);
             this.numericUpDownLineSpace.TabIndex = 6;
             this.numericUpDownLineSpace.ValueChanged += new System.EventHandler(this.numericUpDownLineSpace_ValueChanged);
-            this.numericUpDownLineSpace.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDownLineSpace_KeyUp);
-            this.numericUpDownLineSpace.LostFocus += new System.EventHandler(this.numRight_LostFocus);
+            this.numericUpDownLineSpace.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numericUpDownLineSpace.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // comboBoxAlignVer
             // 
@@ -547,8 +547,8 @@ namespace Alvelio.PropSheet
             this.numBottom.Size = new System.Drawing.Size(50, 20);
             this.numBottom.TabIndex = 7;
             this.numBottom.ValueChanged += new System.EventHandler(this.numBottom_ValueChanged);
-            this.numBottom.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDownLineSpace_KeyUp);
-            this.numBottom.LostFocus += new System.EventHandler(this.numRight_LostFocus);
+            this.numBottom.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numBottom.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // numTop
             // 
@@ -557,8 +557,8 @@ namespace Alvelio.PropSheet
             this.numTop.Size = new System.Drawing.Size(50, 20);
             this.numTop.TabIndex = 5;
             this.numTop.ValueChanged += new System.EventHandler(this.numTop_ValueChanged);
-            this.numTop.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDownLineSpace_KeyUp);
-            this.numTop.LostFocus += new System.EventHandler(this.numRight_LostFocus);
+            this.numTop.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numTop.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // numRight
             // 
@@ -567,8 +567,8 @@ namespace Alvelio.PropSheet
             this.numRight.Size = new System.Drawing.Size(50, 20);
             this.numRight.TabIndex = 3;
             this.numRight.ValueChanged += new System.EventHandler(this.numRight_ValueChanged);
-            this.numRight.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDownLineSpace_KeyUp);
-            this.numRight.LostFocus += new System.EventHandler(this.numRight_LostFocus);
+            this.numRight.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numRight.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // numLeft
             // 
@@ -577,8 +577,8 @@ namespace Alvelio.PropSheet
             this.numLeft.Size = new System.Drawing.Size(50, 20);
             this.numLeft.TabIndex = 1;
             this.numLeft.ValueChanged += new System.EventHandler(this.numLeft_ValueChanged);
-            this.numLeft.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDownLineSpace_KeyUp);
-            this.numLeft.LostFocus += new System.EventHandler(this.numRight_LostFocus);
+            this.numLeft.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numLeft.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // numericUpDownTransparent
             // 
@@ -587,8 +587,8 @@ namespace Alvelio.PropSheet
             this.numericUpDownTransparent.Size = new System.Drawing.Size(54, 20);
             this.numericUpDownTransparent.TabIndex = 13;
             this.numericUpDownTransparent.ValueChanged += new System.EventHandler(this.numericUpDownTransparent_ValueChanged);
-            this.numericUpDownTransparent.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDownLineSpace_KeyUp);
-            this.numericUpDownTransparent.LostFocus += new System.EventHandler(this.numRight_LostFocus);
+            this.numericUpDownTransparent.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numericUpDownTransparent.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // checkBoxLinkTable
             // 

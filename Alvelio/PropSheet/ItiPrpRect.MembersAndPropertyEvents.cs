@@ -532,7 +532,7 @@ namespace Alvelio.PropSheet
             }
         }
 
-        private void numericUpDownLineSpace_KeyUp(object sender, KeyEventArgs e)
+        private void numericUpDown_KeyUp(object sender, KeyEventArgs e)
         {
             // If Enter is pressed on an empty box, the box shows its last Value again instead of
             // staying blank.
@@ -542,7 +542,7 @@ namespace Alvelio.PropSheet
             }
         }
 
-        private void numRight_LostFocus(object sender, EventArgs e)
+        private void numericUpDown_LostFocus(object sender, EventArgs e)
         {
             // An empty box shows its stored Value again when it loses focus, because the control
             // keeps Value when its text is cleared.

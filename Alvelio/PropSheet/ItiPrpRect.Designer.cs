@@ -710,7 +710,7 @@ namespace Alvelio.PropSheet
             this.cmbCurrency.Size = new System.Drawing.Size(121, 21);
             this.cmbCurrency.TabIndex = 5;
             this.cmbCurrency.SelectedIndexChanged += new System.EventHandler(this.cmbCurrency_SelectedIndexChanged);
-            this.cmbCurrency.GotFocus += new System.EventHandler(this.btnModifyField_GotFocus);
+            this.cmbCurrency.GotFocus += new System.EventHandler(this.formulaControl_GotFocus);
             // 
             // chkZeroShow
             // 
@@ -721,7 +721,7 @@ namespace Alvelio.PropSheet
             this.chkZeroShow.TabIndex = 7;
             this.chkZeroShow.Text = "ゼロの場合に非表示にする";
             this.chkZeroShow.UseVisualStyleBackColor = true;
-            this.chkZeroShow.GotFocus += new System.EventHandler(this.btnModifyField_GotFocus);
+            this.chkZeroShow.GotFocus += new System.EventHandler(this.formulaControl_GotFocus);
             this.chkZeroShow.CheckedChanged += new System.EventHandler(this.chkZeroShow_CheckedChanged);
             // 
             // chk1000
@@ -733,7 +733,7 @@ namespace Alvelio.PropSheet
             this.chk1000.TabIndex = 6;
             this.chk1000.Text = "裄区切り記号を表示する";
             this.chk1000.UseVisualStyleBackColor = true;
-            this.chk1000.GotFocus += new System.EventHandler(this.btnModifyField_GotFocus);
+            this.chk1000.GotFocus += new System.EventHandler(this.formulaControl_GotFocus);
             this.chk1000.CheckedChanged += new System.EventHandler(this.chk1000_CheckedChanged);
             // 
             // chkCurrency
@@ -745,7 +745,7 @@ namespace Alvelio.PropSheet
             this.chkCurrency.TabIndex = 4;
             this.chkCurrency.Text = "通貨記号を表示する";
             this.chkCurrency.UseVisualStyleBackColor = true;
-            this.chkCurrency.GotFocus += new System.EventHandler(this.btnModifyField_GotFocus);
+            this.chkCurrency.GotFocus += new System.EventHandler(this.formulaControl_GotFocus);
             this.chkCurrency.CheckedChanged += new System.EventHandler(this.chkCurrency_CheckedChanged);
             // 
             // cmbRound
@@ -761,7 +761,7 @@ namespace Alvelio.PropSheet
             this.cmbRound.Size = new System.Drawing.Size(121, 21);
             this.cmbRound.TabIndex = 3;
             this.cmbRound.SelectedIndexChanged += new System.EventHandler(this.cmbRound_SelectedIndexChanged);
-            this.cmbRound.GotFocus += new System.EventHandler(this.btnModifyField_GotFocus);
+            this.cmbRound.GotFocus += new System.EventHandler(this.formulaControl_GotFocus);
             // 
             // cmbDecimalNum
             // 
@@ -778,7 +778,7 @@ namespace Alvelio.PropSheet
             this.cmbDecimalNum.Size = new System.Drawing.Size(121, 21);
             this.cmbDecimalNum.TabIndex = 1;
             this.cmbDecimalNum.SelectedIndexChanged += new System.EventHandler(this.cmbDecimalNum_SelectedIndexChanged);
-            this.cmbDecimalNum.GotFocus += new System.EventHandler(this.btnModifyField_GotFocus);
+            this.cmbDecimalNum.GotFocus += new System.EventHandler(this.formulaControl_GotFocus);
             // 
             // groupBox8
             // 
@@ -834,7 +834,7 @@ namespace Alvelio.PropSheet
             this.txtFormula.Size = new System.Drawing.Size(210, 69);
             this.txtFormula.TabIndex = 0;
             this.txtFormula.TextChanged += new System.EventHandler(this.txtFormula_TextChanged);
-            this.txtFormula.GotFocus += new System.EventHandler(this.btnModifyField_GotFocus);
+            this.txtFormula.GotFocus += new System.EventHandler(this.formulaControl_GotFocus);
             this.txtFormula.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtFormula_KeyDown);
             // 
             // chkSelectFromBkGround
@@ -1086,7 +1086,7 @@ namespace Alvelio.PropSheet
             this.btnModifyField.Text = "フィールド番号の変更";
             this.btnModifyField.UseVisualStyleBackColor = true;
             this.btnModifyField.Click += new System.EventHandler(this.btnModifyField_Click);
-            this.btnModifyField.GotFocus += new System.EventHandler(this.btnModifyField_GotFocus);
+            this.btnModifyField.GotFocus += new System.EventHandler(this.formulaControl_GotFocus);
             // 
             // lblFieldNumber
             // 

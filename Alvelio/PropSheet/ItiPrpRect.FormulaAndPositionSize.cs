@@ -95,7 +95,7 @@ namespace Alvelio.PropSheet
                 txtFormula.SelectionStart = nSelectionIndex + 1;
                 txtFormula.SelectionLength = 0;
             }
-            // Marks the formula as edited but not yet committed. btnModifyField_GotFocus commits it
+            // Marks the formula as edited but not yet committed. formulaControl_GotFocus commits it
             // when focus moves on, and SetFormula sets this back to true.
             m_bInputSettle = false;
         }
@@ -820,10 +820,10 @@ namespace Alvelio.PropSheet
         }
 
         /// <summary>
-        /// Commits the edited formula the first time focus lands on the button after an edit. Focus
+        /// Commits the edited formula the first time focus lands on another formula control after an edit. Focus
         /// on the TextBox re-arms it, so each visit to the formula box allows one more commit.
         /// </summary>
-        private void btnModifyField_GotFocus(object sender, EventArgs e)
+        private void formulaControl_GotFocus(object sender, EventArgs e)
         {
             if(m_bInputSettle && !(sender is TextBox))
             {

@@ -248,9 +248,9 @@ namespace Alvelio.Tests
 				handler("btnBack_Click", null, EventArgs.Empty);
 				Assert.Equal("(n1+2", txtFormula.Text);
 				// an edited formula goes into the rect when the focus moves on to a format control
-				handler("btnModifyField_GotFocus", txtFormula, EventArgs.Empty);
+				handler("formulaControl_GotFocus", txtFormula, EventArgs.Empty);
 				txtFormula.Text = "n1+2";
-				handler("btnModifyField_GotFocus", field("chk1000"), EventArgs.Empty);
+				handler("formulaControl_GotFocus", field("chk1000"), EventArgs.Empty);
 				Assert.Equal("n1+2", rect.Formula);
 				Assert.Equal("7", rect.Text);
 

@@ -89,7 +89,7 @@ internal partial class ItiPrpRect : Form
                 objDraw.SetLockRate = checkMatainRate.Checked;
                 if (objDraw is ItiShape)
                 {
-                  ((ItiShape)(object)objDraw).ShapeSize = new SizeF(vSize.Width > 0.01 ? vSize.Width : ((ItiShape)(object)objDraw).ShapeSize.Width, vSize.Height > 0.01 ? vSize.Height : ((ItiShape)(object)objDraw).ShapeSize.Height);
+                  ((ItiShape)objDraw).ShapeSize = new SizeF(vSize.Width > 0.01 ? vSize.Width : ((ItiShape)objDraw).ShapeSize.Width, vSize.Height > 0.01 ? vSize.Height : ((ItiShape)objDraw).ShapeSize.Height);
                 }
                 else
 					objDraw.Region = new RectangleF(objDraw.Region.Location, new SizeF(vSize.Width > 0.01 ? vSize.Width : objDraw.Region.Width, vSize.Height > 0.01 ? vSize.Height : objDraw.Region.Height));
@@ -98,7 +98,7 @@ internal partial class ItiPrpRect : Form
 				// it.
 				if (objDraw.m_bIsGroupMember && objDraw.m_itiGroupParent != null)
 				{
-					itiGroup = (ItiGroup)(objDraw.m_itiGroupParent as ItiGroup);
+					itiGroup = objDraw.m_itiGroupParent as ItiGroup;
 					itiGroup.m_bChildResize = true;
 					itiGroup.Region = ItiApp.MainFrame.m_itiObjView.CalcGroupRegion(itiGroup.m_listGroupObject);
 					itiGroup.m_bChildResize = false;

@@ -540,7 +540,7 @@ namespace Alvelio.PropSheet
 					{
 						// The rect being renumbered is skipped, so keeping its own number passes
 						// this check. Only another rect with the same index counts as a clash.
-						if ((object)m_itiListRect[0] != (object)itiDrawObject && ((ItiRect)itiDrawObject).m_nIndex == nNewIdx)
+						if (m_itiListRect[0] != itiDrawObject && ((ItiRect)itiDrawObject).m_nIndex == nNewIdx)
 						{
 							MessageBox.Show(Resources.SameFieldNo, Application.ProductName);
                             // The dialog opens again so another number can be chosen. The return

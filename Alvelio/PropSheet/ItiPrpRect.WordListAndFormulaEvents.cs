@@ -569,8 +569,8 @@ namespace Alvelio.PropSheet
                         // A field's sheet cell is row m_nIndex - 1 in column 500, so field 12
                         // lives at row 11. The old row is cleared and set to "0" before m_nIndex
                         // changes, because afterwards the old row can no longer be found.
-                        sheet.SetFormula(nOldIndex - 1, 500, "");
-                        sheet.SetValue(nOldIndex - 1, 500, "0");
+                        sheet.SetFormula(nOldIndex - 1, ItiDocument.MaxColumns, "");
+                        sheet.SetValue(nOldIndex - 1, ItiDocument.MaxColumns, "0");
                     }
                     catch (Exception ex) { ItiApp.WriteBJYLogFile(ex.ToString()); }
 
@@ -581,18 +581,18 @@ namespace Alvelio.PropSheet
 						// "t" is removed. For example, "n3+n4" becomes "SG3+SG4".
 						string sNewFormula = itiRect.Formula.Replace("n", "SG");
 						sNewFormula = sNewFormula.Replace("t", "");
-						sheet.SetFormula(itiRect.m_nIndex - 1, 500, sNewFormula);
+						sheet.SetFormula(itiRect.m_nIndex - 1, ItiDocument.MaxColumns, sNewFormula);
 					}
 					else
 					{
-						sheet.SetFormula(itiRect.m_nIndex - 1, 500, "");
+						sheet.SetFormula(itiRect.m_nIndex - 1, ItiDocument.MaxColumns, "");
 
 						// Date fields and fields with no numeric value put their display text in
 						// the cell. Other fields put m_strNumerical there.
 						if (itiRect.TextMode == ItiRectTextMode.Date || itiRect.m_strNumerical == "")
-							sheet.SetValue(itiRect.m_nIndex - 1, 500, itiRect.Text);
+							sheet.SetValue(itiRect.m_nIndex - 1, ItiDocument.MaxColumns, itiRect.Text);
 						else
-							sheet.SetValue(itiRect.m_nIndex - 1, 500, itiRect.m_strNumerical);
+							sheet.SetValue(itiRect.m_nIndex - 1, ItiDocument.MaxColumns, itiRect.m_strNumerical);
 					}
 					if (itiRect.m_strNumerical != "")
 					{

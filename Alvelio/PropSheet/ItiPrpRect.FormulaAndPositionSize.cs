@@ -660,8 +660,7 @@ namespace Alvelio.PropSheet
             // open over the field.
             if(ItiApp.MainFrame.GetItiEditBox().Visible == true) // ItiEditBoxコントロールが表示されているなら、表示を消す
             {
-                Objects.ItiEditBox oEditBox = ItiApp.MainFrame.GetItiEditBox();
-                oEditBox.Visible = false;
+                ItiApp.MainFrame.GetItiEditBox().Visible = false;
             }
             // An empty formula is allowed here, and clears the formula of every selected field.
             if(SetFormula(true))
@@ -883,8 +882,7 @@ namespace Alvelio.PropSheet
             {
                 if(ItiApp.MainFrame.GetItiEditBox().Visible == true) // ItiEditBoxコントロールが表示されているなら、表示を消す
                 {
-                    Objects.ItiEditBox oEditBox = ItiApp.MainFrame.GetItiEditBox();
-                    oEditBox.Visible = false;
+                    ItiApp.MainFrame.GetItiEditBox().Visible = false;
                 }
                 // Pressing Enter on an empty box puts back the last good value instead of applying
                 // an empty one.

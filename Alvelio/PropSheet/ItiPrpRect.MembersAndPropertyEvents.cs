@@ -274,9 +274,7 @@ namespace Alvelio.PropSheet
                 return;
             ItiApp.MainFrame.ModifiedProperty = false;
 
-            var ctlControl = (Control) sender;
-
-            if (ctlControl.Visible == false)
+            if (((Control) sender).Visible == false)
                 return;
 
             // bIsLoad stays true while controls are filled, so their change handlers return early
@@ -305,8 +303,7 @@ namespace Alvelio.PropSheet
             var ptSize = ItiDocument.GetValueInCurrentUnit(objFirstRegion.Size.ToPointF(), true);
             var objRectSize = new RectangleF(0, 0, ptSize.X, ptSize.Y);
 
-            var loc = ItiDocument.GetValueInCurrentUnit(listSelectedObj[0].Region.Location, true);
-            objRectSize.Location = loc;
+            objRectSize.Location = ItiDocument.GetValueInCurrentUnit(listSelectedObj[0].Region.Location, true);
                 
             szOldSize = objRectSize.Size;
 
@@ -318,8 +315,7 @@ namespace Alvelio.PropSheet
             bool bIsSameObjCout = true;
             for (var i = 1; i < listSelectedObj.Count; i++)
             {
-                var prev = listSelectedObj[i - 1].SetLockRegion;
-                if (prev != listSelectedObj[i].SetLockRegion)
+                if (listSelectedObj[i - 1].SetLockRegion != listSelectedObj[i].SetLockRegion)
                 {
                     bIsSameObjCout = false;
                 }
@@ -333,8 +329,7 @@ namespace Alvelio.PropSheet
             bIsSameObjCout = true;
             for (var i = 1; i < listSelectedObj.Count; i++)
             {
-                var objPevRegion = listSelectedObj[i-1].Region;
-                if (objPevRegion.X != listSelectedObj[i].Region.X)
+                if (listSelectedObj[i-1].Region.X != listSelectedObj[i].Region.X)
                 {
                     bIsSameObjCout = false;
                 }
@@ -348,8 +343,7 @@ namespace Alvelio.PropSheet
             bIsSameObjCout = true;
             for (var i = 1; i < listSelectedObj.Count; i++)
             {
-                var objPevRegion = listSelectedObj[i-1].Region;
-                if (objPevRegion.Y != listSelectedObj[i].Region.Y)
+                if (listSelectedObj[i-1].Region.Y != listSelectedObj[i].Region.Y)
                 {
                     bIsSameObjCout = false;
                 }
@@ -363,8 +357,7 @@ namespace Alvelio.PropSheet
             bIsSameObjCout = true;
             for (var i = 1; i < listSelectedObj.Count; i++)
             {
-                var prev = listSelectedObj[i - 1].SetLockRate;
-                if (prev != listSelectedObj[i].SetLockRate)
+                if (listSelectedObj[i - 1].SetLockRate != listSelectedObj[i].SetLockRate)
                 {
                     bIsSameObjCout = false;
                 }
@@ -379,8 +372,7 @@ namespace Alvelio.PropSheet
             bIsSameObjCout = true;
             for (var i = 1; i < listSelectedObj.Count; i++)
             {
-                var objPevRegion = listSelectedObj[i-1].Region;
-                if (objPevRegion.Width != listSelectedObj[i].Region.Width)
+                if (listSelectedObj[i-1].Region.Width != listSelectedObj[i].Region.Width)
                 {
                     bIsSameObjCout = false;
                 }
@@ -406,8 +398,7 @@ namespace Alvelio.PropSheet
                 }
                 else
                 {
-                    var objPrevRegion = listSelectedObj[i-1].Region;
-                    fSizeHeight = objPrevRegion.Height;
+                    fSizeHeight = listSelectedObj[i-1].Region.Height;
                 }
 
                 if (listSelectedObj[i] is ItiShape)

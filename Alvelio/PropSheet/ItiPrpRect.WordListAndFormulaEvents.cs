@@ -359,8 +359,7 @@ namespace Alvelio.PropSheet
 					// This reads the character just before the caret. When the caret is at
 					// position 0, nPos is -1, Substring throws, and the empty catch leaves the
 					// text unchanged.
-					string sOneChar = txtFormula.Text.Substring(nPos, 1);
-					int nPosS = strD8Express.IndexOf(sOneChar, System.StringComparison.CurrentCulture);
+					int nPosS = strD8Express.IndexOf(txtFormula.Text.Substring(nPos, 1), System.StringComparison.CurrentCulture);
 					// Positions 0–1 of strD8Express map to the left-bracket button text, 2–3 to
 					// multiply, and 4–5 to right bracket. A character not found there gives -1 and
 					// is left as typed.
@@ -380,9 +379,7 @@ namespace Alvelio.PropSheet
 				}
 			}
 
-			string strFormula = txtFormula.Text;
-
-			if (bIsLoad) { txtFormula.Text = NomalizeFormula(strFormula, false); return; }//'ノーマライズ
+			if (bIsLoad) { txtFormula.Text = NomalizeFormula(txtFormula.Text, false); return; }//'ノーマライズ
 
 			bIsChanged = false;
 			ItiApp.MainFrame.m_itiDoc.m_bIsModified = true;
@@ -468,8 +465,7 @@ namespace Alvelio.PropSheet
 
 				if (ItiApp.MainFrame.GetItiEditBox().Visible == true)
 				{
-					ItiEditBox editBox = ItiApp.MainFrame.GetItiEditBox();
-					editBox.Visible = false;
+					ItiApp.MainFrame.GetItiEditBox().Visible = false;
 				}
 				bIsChanged = false;
 				txtFormula.Text = NomalizeFormula(txtFormula.Text, false);
@@ -503,7 +499,6 @@ namespace Alvelio.PropSheet
 
 		void chkSelectFromBkGround_CheckedChanged(object sender, EventArgs e)
 		{
-			int nPos = txtFormula.SelectionStart;
 			if (ItiApp.MainFrame.GetItiEditBox().Visible == true)
 			{
 				ItiApp.MainFrame.GetItiEditBox().Enabled = false;
@@ -914,8 +909,7 @@ namespace Alvelio.PropSheet
 			{
 				// When currency is unchecked, -1 is stored as the ItiCurrencySign value, whatever
 				// the combo shows.
-				int nTemp = (chkCurrency.Checked) ? cmbCurrency.SelectedIndex : -1;
-				itiRect.m_enumCurrencyIdx = (ItiCurrencySign)nTemp;
+				itiRect.m_enumCurrencyIdx = (ItiCurrencySign)((chkCurrency.Checked) ? cmbCurrency.SelectedIndex : -1);
 				itiRect.MakeFormatNumber();
 			}
 
@@ -931,7 +925,6 @@ namespace Alvelio.PropSheet
 		{
             try
             {
-                int nPos = txtFormula.SelectionStart + 1;
                 string strRect = (string)(this.lstRectObject.SelectedItem);
                 // An item such as "n3=120" yields "n3": the text from the first "n" (or "t" if
                 // there is no "n") up to the next "=". An item without "=" throws and is only

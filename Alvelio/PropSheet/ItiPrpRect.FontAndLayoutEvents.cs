@@ -494,18 +494,18 @@ namespace Alvelio.PropSheet
 
             try
             {
-                string f = comboBoxFontName.Text;
+                string strFontName = comboBoxFontName.Text;
 
                 // An empty name would be applied as a font name, so nothing changes until a name
                 // is chosen and at least one box is selected.
-                if (f == "" || m_itiListRect.Count == 0) return;
+                if (strFontName == "" || m_itiListRect.Count == 0) return;
 
                 if (ItiApp.MainFrame.GetItiEditBox().Visible)
                 {
                     // In edit mode both the box's default font and the current selection get the
                     // new name, so text typed afterwards also uses it.
-                    ItiApp.MainFrame.GetItiEditBox().SetFontName(f);
-                    ItiApp.MainFrame.GetItiEditBox().SetSelectionFontName(f);
+                    ItiApp.MainFrame.GetItiEditBox().SetFontName(strFontName);
+                    ItiApp.MainFrame.GetItiEditBox().SetSelectionFontName(strFontName);
                 }
                 else
                 {
@@ -515,7 +515,7 @@ namespace Alvelio.PropSheet
                     Region nRegion = new Region();
                     foreach (ItiRect r in m_itiListRect)
                     {
-                        r.fontName = f;
+                        r.fontName = strFontName;
                         nRegion.Union(r.ClipRegion());
                     }
 
@@ -528,7 +528,7 @@ namespace Alvelio.PropSheet
 
                 // Saved as the default in both branches, so new boxes start with the last chosen
                 // font name.
-                ItiRegistry.AutoValue.FontName = f;
+                ItiRegistry.AutoValue.FontName = strFontName;
             }
             catch (Exception ex)
             {

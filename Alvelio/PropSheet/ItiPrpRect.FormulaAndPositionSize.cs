@@ -159,11 +159,11 @@ namespace Alvelio.PropSheet
             return strParsing;
         }
 
-        private void ShowErrorMessage(object sender, string p)
+        private void ShowErrorMessage(object sender, string strMessage)
         {
             try
             {
-                toolTip.Show(p, (Control)sender);
+                toolTip.Show(strMessage, (Control)sender);
             }
             catch(Exception e)
             {
@@ -189,23 +189,23 @@ namespace Alvelio.PropSheet
         /// Classifies one token. The operator and bracket sets are checked first, then numbers,
         /// then sheet cell references.
         /// </summary>
-        private InputSign IsOperator(string p)
+        private InputSign IsOperator(string strInput)
         {
-            if(strOperator.IndexOf(p) != -1)
+            if(strOperator.IndexOf(strInput) != -1)
                 return InputSign.Operator;
-            if(strBracketOpen.IndexOf(p) != -1)
+            if(strBracketOpen.IndexOf(strInput) != -1)
                 return InputSign.OpenBracket;
-            if(strBracketClose.IndexOf(p) != -1)
+            if(strBracketClose.IndexOf(strInput) != -1)
                 return InputSign.CloseBracket;
             float fNumber = 0;
-            string strTemp = p;
+            string strTemp = strInput;
             // Each "n" becomes "1" so a field reference such as "n12" (read as "112") parses as a
             // number and is treated as an operand.
             strTemp = strTemp.ToLower().Replace("n", "1");
             if(float.TryParse(strTemp, out fNumber))
                 return InputSign.Number;
 
-            strTemp = p;
+            strTemp = strInput;
             SheetView spdSheet = ItiApp.MainFrame.fpSheetForFormula;
             Cell cell = null;
             try
@@ -230,23 +230,23 @@ namespace Alvelio.PropSheet
         /// before it and more opening than closing brackets so far. A number after an operand
         /// replaces that operand.
         /// </summary>
-        private ActionAdd CanInput(string strParsing, string p)
+        private ActionAdd CanInput(string strParsing, string strInput)
         {
             if(strParsing.Length < 1)
             {
-                if(IsOperator(p) != InputSign.Operator)
+                if(IsOperator(strInput) != InputSign.Operator)
                     return ActionAdd.Add;
                 else
                     return ActionAdd.Not;
             }
-            if(p.Length < 1)
+            if(strInput.Length < 1)
             {
                 return ActionAdd.Not;
             }
             try
             {
                 bool bIsLastOperator = IsLastOperator(strParsing);
-                switch(IsOperator(p))
+                switch(IsOperator(strInput))
                 {
                 case InputSign.Operator:
                     if(bIsLastOperator)

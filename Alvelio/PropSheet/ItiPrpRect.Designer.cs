@@ -442,8 +442,8 @@ namespace Alvelio.PropSheet
             this.numericUpDownLetterDistance.Size = new System.Drawing.Size(54, 20);
             this.numericUpDownLetterDistance.TabIndex = 8;
             this.numericUpDownLetterDistance.ValueChanged += new System.EventHandler(this.numericUpDownLetterDistance_ValueChanged);
-            this.numericUpDownLetterDistance.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDownLineSpace_KeyUp);
-            this.numericUpDownLetterDistance.LostFocus += new System.EventHandler(this.numRight_LostFocus);
+            this.numericUpDownLetterDistance.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numericUpDownLetterDistance.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // numericUpDownLineSpace
             // 
@@ -452,8 +452,8 @@ namespace Alvelio.PropSheet
             this.numericUpDownLineSpace.Size = new System.Drawing.Size(54, 20);
             this.numericUpDownLineSpace.TabIndex = 6;
             this.numericUpDownLineSpace.ValueChanged += new System.EventHandler(this.numericUpDownLineSpace_ValueChanged);
-            this.numericUpDownLineSpace.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDownLineSpace_KeyUp);
-            this.numericUpDownLineSpace.LostFocus += new System.EventHandler(this.numRight_LostFocus);
+            this.numericUpDownLineSpace.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numericUpDownLineSpace.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // comboBoxAlignVer
             // 
@@ -547,8 +547,8 @@ namespace Alvelio.PropSheet
             this.numBottom.Size = new System.Drawing.Size(50, 20);
             this.numBottom.TabIndex = 7;
             this.numBottom.ValueChanged += new System.EventHandler(this.numBottom_ValueChanged);
-            this.numBottom.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDownLineSpace_KeyUp);
-            this.numBottom.LostFocus += new System.EventHandler(this.numRight_LostFocus);
+            this.numBottom.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numBottom.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // numTop
             // 
@@ -557,8 +557,8 @@ namespace Alvelio.PropSheet
             this.numTop.Size = new System.Drawing.Size(50, 20);
             this.numTop.TabIndex = 5;
             this.numTop.ValueChanged += new System.EventHandler(this.numTop_ValueChanged);
-            this.numTop.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDownLineSpace_KeyUp);
-            this.numTop.LostFocus += new System.EventHandler(this.numRight_LostFocus);
+            this.numTop.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numTop.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // numRight
             // 
@@ -567,8 +567,8 @@ namespace Alvelio.PropSheet
             this.numRight.Size = new System.Drawing.Size(50, 20);
             this.numRight.TabIndex = 3;
             this.numRight.ValueChanged += new System.EventHandler(this.numRight_ValueChanged);
-            this.numRight.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDownLineSpace_KeyUp);
-            this.numRight.LostFocus += new System.EventHandler(this.numRight_LostFocus);
+            this.numRight.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numRight.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // numLeft
             // 
@@ -577,8 +577,8 @@ namespace Alvelio.PropSheet
             this.numLeft.Size = new System.Drawing.Size(50, 20);
             this.numLeft.TabIndex = 1;
             this.numLeft.ValueChanged += new System.EventHandler(this.numLeft_ValueChanged);
-            this.numLeft.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDownLineSpace_KeyUp);
-            this.numLeft.LostFocus += new System.EventHandler(this.numRight_LostFocus);
+            this.numLeft.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numLeft.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // numericUpDownTransparent
             // 
@@ -587,8 +587,8 @@ namespace Alvelio.PropSheet
             this.numericUpDownTransparent.Size = new System.Drawing.Size(54, 20);
             this.numericUpDownTransparent.TabIndex = 13;
             this.numericUpDownTransparent.ValueChanged += new System.EventHandler(this.numericUpDownTransparent_ValueChanged);
-            this.numericUpDownTransparent.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDownLineSpace_KeyUp);
-            this.numericUpDownTransparent.LostFocus += new System.EventHandler(this.numRight_LostFocus);
+            this.numericUpDownTransparent.KeyUp += new System.Windows.Forms.KeyEventHandler(this.numericUpDown_KeyUp);
+            this.numericUpDownTransparent.LostFocus += new System.EventHandler(this.numericUpDown_LostFocus);
             // 
             // checkBoxLinkTable
             // 
@@ -710,7 +710,7 @@ namespace Alvelio.PropSheet
             this.cmbCurrency.Size = new System.Drawing.Size(121, 21);
             this.cmbCurrency.TabIndex = 5;
             this.cmbCurrency.SelectedIndexChanged += new System.EventHandler(this.cmbCurrency_SelectedIndexChanged);
-            this.cmbCurrency.GotFocus += new System.EventHandler(this.btnModifyField_GotFocus);
+            this.cmbCurrency.GotFocus += new System.EventHandler(this.formulaControl_GotFocus);
             // 
             // chkZeroShow
             // 
@@ -721,7 +721,7 @@ namespace Alvelio.PropSheet
             this.chkZeroShow.TabIndex = 7;
             this.chkZeroShow.Text = "ゼロの場合に非表示にする";
             this.chkZeroShow.UseVisualStyleBackColor = true;
-            this.chkZeroShow.GotFocus += new System.EventHandler(this.btnModifyField_GotFocus);
+            this.chkZeroShow.GotFocus += new System.EventHandler(this.formulaControl_GotFocus);
             this.chkZeroShow.CheckedChanged += new System.EventHandler(this.chkZeroShow_CheckedChanged);
             // 
             // chk1000
@@ -733,7 +733,7 @@ namespace Alvelio.PropSheet
             this.chk1000.TabIndex = 6;
             this.chk1000.Text = "裄区切り記号を表示する";
             this.chk1000.UseVisualStyleBackColor = true;
-            this.chk1000.GotFocus += new System.EventHandler(this.btnModifyField_GotFocus);
+            this.chk1000.GotFocus += new System.EventHandler(this.formulaControl_GotFocus);
             this.chk1000.CheckedChanged += new System.EventHandler(this.chk1000_CheckedChanged);
             // 
             // chkCurrency
@@ -745,7 +745,7 @@ namespace Alvelio.PropSheet
             this.chkCurrency.TabIndex = 4;
             this.chkCurrency.Text = "通貨記号を表示する";
             this.chkCurrency.UseVisualStyleBackColor = true;
-            this.chkCurrency.GotFocus += new System.EventHandler(this.btnModifyField_GotFocus);
+            this.chkCurrency.GotFocus += new System.EventHandler(this.formulaControl_GotFocus);
             this.chkCurrency.CheckedChanged += new System.EventHandler(this.chkCurrency_CheckedChanged);
             // 
             // cmbRound
@@ -761,7 +761,7 @@ namespace Alvelio.PropSheet
             this.cmbRound.Size = new System.Drawing.Size(121, 21);
             this.cmbRound.TabIndex = 3;
             this.cmbRound.SelectedIndexChanged += new System.EventHandler(this.cmbRound_SelectedIndexChanged);
-            this.cmbRound.GotFocus += new System.EventHandler(this.btnModifyField_GotFocus);
+            this.cmbRound.GotFocus += new System.EventHandler(this.formulaControl_GotFocus);
             // 
             // cmbDecimalNum
             // 
@@ -778,7 +778,7 @@ namespace Alvelio.PropSheet
             this.cmbDecimalNum.Size = new System.Drawing.Size(121, 21);
             this.cmbDecimalNum.TabIndex = 1;
             this.cmbDecimalNum.SelectedIndexChanged += new System.EventHandler(this.cmbDecimalNum_SelectedIndexChanged);
-            this.cmbDecimalNum.GotFocus += new System.EventHandler(this.btnModifyField_GotFocus);
+            this.cmbDecimalNum.GotFocus += new System.EventHandler(this.formulaControl_GotFocus);
             // 
             // groupBox8
             // 
@@ -834,7 +834,7 @@ namespace Alvelio.PropSheet
             this.txtFormula.Size = new System.Drawing.Size(210, 69);
             this.txtFormula.TabIndex = 0;
             this.txtFormula.TextChanged += new System.EventHandler(this.txtFormula_TextChanged);
-            this.txtFormula.GotFocus += new System.EventHandler(this.btnModifyField_GotFocus);
+            this.txtFormula.GotFocus += new System.EventHandler(this.formulaControl_GotFocus);
             this.txtFormula.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtFormula_KeyDown);
             // 
             // chkSelectFromBkGround
@@ -878,7 +878,7 @@ namespace Alvelio.PropSheet
             this.btnNumPoint.TabIndex = 21;
             this.btnNumPoint.Text = ".";
             this.btnNumPoint.UseVisualStyleBackColor = true;
-            this.btnNumPoint.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnNumPoint.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnNum0
             // 
@@ -889,7 +889,7 @@ namespace Alvelio.PropSheet
             this.btnNum0.TabIndex = 20;
             this.btnNum0.Text = "０";
             this.btnNum0.UseVisualStyleBackColor = true;
-            this.btnNum0.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnNum0.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnBack
             // 
@@ -911,7 +911,7 @@ namespace Alvelio.PropSheet
             this.btnNum3.TabIndex = 18;
             this.btnNum3.Text = "３";
             this.btnNum3.UseVisualStyleBackColor = true;
-            this.btnNum3.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnNum3.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnNum2
             // 
@@ -922,7 +922,7 @@ namespace Alvelio.PropSheet
             this.btnNum2.TabIndex = 17;
             this.btnNum2.Text = "２";
             this.btnNum2.UseVisualStyleBackColor = true;
-            this.btnNum2.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnNum2.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnNum1
             // 
@@ -933,7 +933,7 @@ namespace Alvelio.PropSheet
             this.btnNum1.TabIndex = 16;
             this.btnNum1.Text = "１";
             this.btnNum1.UseVisualStyleBackColor = true;
-            this.btnNum1.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnNum1.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnRightBraket
             // 
@@ -944,7 +944,7 @@ namespace Alvelio.PropSheet
             this.btnRightBraket.TabIndex = 15;
             this.btnRightBraket.Text = "）";
             this.btnRightBraket.UseVisualStyleBackColor = true;
-            this.btnRightBraket.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnRightBraket.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnNum6
             // 
@@ -955,7 +955,7 @@ namespace Alvelio.PropSheet
             this.btnNum6.TabIndex = 14;
             this.btnNum6.Text = "６";
             this.btnNum6.UseVisualStyleBackColor = true;
-            this.btnNum6.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnNum6.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnNum5
             // 
@@ -966,7 +966,7 @@ namespace Alvelio.PropSheet
             this.btnNum5.TabIndex = 13;
             this.btnNum5.Text = "５";
             this.btnNum5.UseVisualStyleBackColor = true;
-            this.btnNum5.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnNum5.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnNum4
             // 
@@ -977,7 +977,7 @@ namespace Alvelio.PropSheet
             this.btnNum4.TabIndex = 12;
             this.btnNum4.Text = "４";
             this.btnNum4.UseVisualStyleBackColor = true;
-            this.btnNum4.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnNum4.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnLeftBraket
             // 
@@ -988,7 +988,7 @@ namespace Alvelio.PropSheet
             this.btnLeftBraket.TabIndex = 11;
             this.btnLeftBraket.Text = "（";
             this.btnLeftBraket.UseVisualStyleBackColor = true;
-            this.btnLeftBraket.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnLeftBraket.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnPlus
             // 
@@ -999,7 +999,7 @@ namespace Alvelio.PropSheet
             this.btnPlus.TabIndex = 7;
             this.btnPlus.Text = "＋";
             this.btnPlus.UseVisualStyleBackColor = true;
-            this.btnPlus.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnPlus.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnNum9
             // 
@@ -1010,7 +1010,7 @@ namespace Alvelio.PropSheet
             this.btnNum9.TabIndex = 10;
             this.btnNum9.Text = "９";
             this.btnNum9.UseVisualStyleBackColor = true;
-            this.btnNum9.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnNum9.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnMinus
             // 
@@ -1021,7 +1021,7 @@ namespace Alvelio.PropSheet
             this.btnMinus.TabIndex = 6;
             this.btnMinus.Text = "－";
             this.btnMinus.UseVisualStyleBackColor = true;
-            this.btnMinus.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnMinus.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnNum8
             // 
@@ -1032,7 +1032,7 @@ namespace Alvelio.PropSheet
             this.btnNum8.TabIndex = 9;
             this.btnNum8.Text = "８";
             this.btnNum8.UseVisualStyleBackColor = true;
-            this.btnNum8.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnNum8.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnMultiply
             // 
@@ -1043,7 +1043,7 @@ namespace Alvelio.PropSheet
             this.btnMultiply.TabIndex = 5;
             this.btnMultiply.Text = "×";
             this.btnMultiply.UseVisualStyleBackColor = true;
-            this.btnMultiply.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnMultiply.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnNum7
             // 
@@ -1054,7 +1054,7 @@ namespace Alvelio.PropSheet
             this.btnNum7.TabIndex = 8;
             this.btnNum7.Text = "７";
             this.btnNum7.UseVisualStyleBackColor = true;
-            this.btnNum7.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnNum7.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnDivide
             // 
@@ -1065,7 +1065,7 @@ namespace Alvelio.PropSheet
             this.btnDivide.TabIndex = 4;
             this.btnDivide.Text = "÷";
             this.btnDivide.UseVisualStyleBackColor = true;
-            this.btnDivide.Click += new System.EventHandler(this.btnMultiply_Click);
+            this.btnDivide.Click += new System.EventHandler(this.btnCalculator_Click);
             // 
             // btnClear
             // 
@@ -1086,7 +1086,7 @@ namespace Alvelio.PropSheet
             this.btnModifyField.Text = "フィールド番号の変更";
             this.btnModifyField.UseVisualStyleBackColor = true;
             this.btnModifyField.Click += new System.EventHandler(this.btnModifyField_Click);
-            this.btnModifyField.GotFocus += new System.EventHandler(this.btnModifyField_GotFocus);
+            this.btnModifyField.GotFocus += new System.EventHandler(this.formulaControl_GotFocus);
             // 
             // lblFieldNumber
             // 

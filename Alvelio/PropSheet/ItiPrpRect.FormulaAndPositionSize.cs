@@ -19,7 +19,7 @@ namespace Alvelio.PropSheet
         /// to insert. Plus and minus are the full-width characters, so the formula text matches the
         /// operator set used by the parser.
         /// </summary>
-        private void btnMultiply_Click(object sender, EventArgs e)
+        private void btnCalculator_Click(object sender, EventArgs e)
         {
             char cOp = '0';
             switch(((Button)sender).Name)
@@ -95,7 +95,7 @@ namespace Alvelio.PropSheet
                 txtFormula.SelectionStart = nSelectionIndex + 1;
                 txtFormula.SelectionLength = 0;
             }
-            // Marks the formula as edited but not yet committed. btnModifyField_GotFocus commits it
+            // Marks the formula as edited but not yet committed. formulaControl_GotFocus commits it
             // when focus moves on, and SetFormula sets this back to true.
             m_bInputSettle = false;
         }
@@ -159,11 +159,11 @@ namespace Alvelio.PropSheet
             return strParsing;
         }
 
-        private void ShowErrorMessage(object sender, string p)
+        private void ShowErrorMessage(object sender, string strMessage)
         {
             try
             {
-                toolTip.Show(p, (Control)sender);
+                toolTip.Show(strMessage, (Control)sender);
             }
             catch(Exception e)
             {
@@ -189,23 +189,23 @@ namespace Alvelio.PropSheet
         /// Classifies one token. The operator and bracket sets are checked first, then numbers,
         /// then sheet cell references.
         /// </summary>
-        private InputSign IsOperator(string p)
+        private InputSign IsOperator(string strInput)
         {
-            if(strOperator.IndexOf(p) != -1)
+            if(strOperator.IndexOf(strInput) != -1)
                 return InputSign.Operator;
-            if(strBracketOpen.IndexOf(p) != -1)
+            if(strBracketOpen.IndexOf(strInput) != -1)
                 return InputSign.OpenBracket;
-            if(strBracketClose.IndexOf(p) != -1)
+            if(strBracketClose.IndexOf(strInput) != -1)
                 return InputSign.CloseBracket;
             float fNumber = 0;
-            string strTemp = p;
+            string strTemp = strInput;
             // Each "n" becomes "1" so a field reference such as "n12" (read as "112") parses as a
             // number and is treated as an operand.
             strTemp = strTemp.ToLower().Replace("n", "1");
             if(float.TryParse(strTemp, out fNumber))
                 return InputSign.Number;
 
-            strTemp = p;
+            strTemp = strInput;
             SheetView spdSheet = ItiApp.MainFrame.fpSheetForFormula;
             Cell cell = null;
             try
@@ -230,23 +230,23 @@ namespace Alvelio.PropSheet
         /// before it and more opening than closing brackets so far. A number after an operand
         /// replaces that operand.
         /// </summary>
-        private ActionAdd CanInput(string strParsing, string p)
+        private ActionAdd CanInput(string strParsing, string strInput)
         {
             if(strParsing.Length < 1)
             {
-                if(IsOperator(p) != InputSign.Operator)
+                if(IsOperator(strInput) != InputSign.Operator)
                     return ActionAdd.Add;
                 else
                     return ActionAdd.Not;
             }
-            if(p.Length < 1)
+            if(strInput.Length < 1)
             {
                 return ActionAdd.Not;
             }
             try
             {
                 bool bIsLastOperator = IsLastOperator(strParsing);
-                switch(IsOperator(p))
+                switch(IsOperator(strInput))
                 {
                 case InputSign.Operator:
                     if(bIsLastOperator)
@@ -660,8 +660,7 @@ namespace Alvelio.PropSheet
             // open over the field.
             if(ItiApp.MainFrame.GetItiEditBox().Visible == true) // ItiEditBoxコントロールが表示されているなら、表示を消す
             {
-                Objects.ItiEditBox oEditBox = ItiApp.MainFrame.GetItiEditBox();
-                oEditBox.Visible = false;
+                ItiApp.MainFrame.GetItiEditBox().Visible = false;
             }
             // An empty formula is allowed here, and clears the formula of every selected field.
             if(SetFormula(true))
@@ -820,10 +819,10 @@ namespace Alvelio.PropSheet
         }
 
         /// <summary>
-        /// Commits the edited formula the first time focus lands on the button after an edit. Focus
+        /// Commits the edited formula the first time focus lands on another formula control after an edit. Focus
         /// on the TextBox re-arms it, so each visit to the formula box allows one more commit.
         /// </summary>
-        private void btnModifyField_GotFocus(object sender, EventArgs e)
+        private void formulaControl_GotFocus(object sender, EventArgs e)
         {
             if(m_bInputSettle && !(sender is TextBox))
             {
@@ -883,8 +882,7 @@ namespace Alvelio.PropSheet
             {
                 if(ItiApp.MainFrame.GetItiEditBox().Visible == true) // ItiEditBoxコントロールが表示されているなら、表示を消す
                 {
-                    Objects.ItiEditBox oEditBox = ItiApp.MainFrame.GetItiEditBox();
-                    oEditBox.Visible = false;
+                    ItiApp.MainFrame.GetItiEditBox().Visible = false;
                 }
                 // Pressing Enter on an empty box puts back the last good value instead of applying
                 // an empty one.

@@ -359,8 +359,7 @@ namespace Alvelio.PropSheet
 					// This reads the character just before the caret. When the caret is at
 					// position 0, nPos is -1, Substring throws, and the empty catch leaves the
 					// text unchanged.
-					string sOneChar = txtFormula.Text.Substring(nPos, 1);
-					int nPosS = strD8Express.IndexOf(sOneChar, System.StringComparison.CurrentCulture);
+					int nPosS = strD8Express.IndexOf(txtFormula.Text.Substring(nPos, 1), System.StringComparison.CurrentCulture);
 					// Positions 0–1 of strD8Express map to the left-bracket button text, 2–3 to
 					// multiply, and 4–5 to right bracket. A character not found there gives -1 and
 					// is left as typed.
@@ -380,9 +379,7 @@ namespace Alvelio.PropSheet
 				}
 			}
 
-			string strFormula = txtFormula.Text;
-
-			if (bIsLoad) { txtFormula.Text = NomalizeFormula(strFormula, false); return; }//'ノーマライズ
+			if (bIsLoad) { txtFormula.Text = NomalizeFormula(txtFormula.Text, false); return; }//'ノーマライズ
 
 			bIsChanged = false;
 			ItiApp.MainFrame.m_itiDoc.m_bIsModified = true;
@@ -468,8 +465,7 @@ namespace Alvelio.PropSheet
 
 				if (ItiApp.MainFrame.GetItiEditBox().Visible == true)
 				{
-					ItiEditBox editBox = ItiApp.MainFrame.GetItiEditBox();
-					editBox.Visible = false;
+					ItiApp.MainFrame.GetItiEditBox().Visible = false;
 				}
 				bIsChanged = false;
 				txtFormula.Text = NomalizeFormula(txtFormula.Text, false);
@@ -503,7 +499,6 @@ namespace Alvelio.PropSheet
 
 		void chkSelectFromBkGround_CheckedChanged(object sender, EventArgs e)
 		{
-			int nPos = txtFormula.SelectionStart;
 			if (ItiApp.MainFrame.GetItiEditBox().Visible == true)
 			{
 				ItiApp.MainFrame.GetItiEditBox().Enabled = false;
@@ -540,7 +535,7 @@ namespace Alvelio.PropSheet
 					{
 						// The rect being renumbered is skipped, so keeping its own number passes
 						// this check. Only another rect with the same index counts as a clash.
-						if ((object)m_itiListRect[0] != (object)itiDrawObject && ((ItiRect)itiDrawObject).m_nIndex == nNewIdx)
+						if (m_itiListRect[0] != itiDrawObject && ((ItiRect)itiDrawObject).m_nIndex == nNewIdx)
 						{
 							MessageBox.Show(Resources.SameFieldNo, Application.ProductName);
                             // The dialog opens again so another number can be chosen. The return
@@ -569,8 +564,8 @@ namespace Alvelio.PropSheet
                         // A field's sheet cell is row m_nIndex - 1 in column 500, so field 12
                         // lives at row 11. The old row is cleared and set to "0" before m_nIndex
                         // changes, because afterwards the old row can no longer be found.
-                        sheet.SetFormula(nOldIndex - 1, 500, "");
-                        sheet.SetValue(nOldIndex - 1, 500, "0");
+                        sheet.SetFormula(nOldIndex - 1, ItiDocument.MaxColumns, "");
+                        sheet.SetValue(nOldIndex - 1, ItiDocument.MaxColumns, "0");
                     }
                     catch (Exception ex) { ItiApp.WriteBJYLogFile(ex.ToString()); }
 
@@ -581,18 +576,18 @@ namespace Alvelio.PropSheet
 						// "t" is removed. For example, "n3+n4" becomes "SG3+SG4".
 						string sNewFormula = itiRect.Formula.Replace("n", "SG");
 						sNewFormula = sNewFormula.Replace("t", "");
-						sheet.SetFormula(itiRect.m_nIndex - 1, 500, sNewFormula);
+						sheet.SetFormula(itiRect.m_nIndex - 1, ItiDocument.MaxColumns, sNewFormula);
 					}
 					else
 					{
-						sheet.SetFormula(itiRect.m_nIndex - 1, 500, "");
+						sheet.SetFormula(itiRect.m_nIndex - 1, ItiDocument.MaxColumns, "");
 
 						// Date fields and fields with no numeric value put their display text in
 						// the cell. Other fields put m_strNumerical there.
 						if (itiRect.TextMode == ItiRectTextMode.Date || itiRect.m_strNumerical == "")
-							sheet.SetValue(itiRect.m_nIndex - 1, 500, itiRect.Text);
+							sheet.SetValue(itiRect.m_nIndex - 1, ItiDocument.MaxColumns, itiRect.Text);
 						else
-							sheet.SetValue(itiRect.m_nIndex - 1, 500, itiRect.m_strNumerical);
+							sheet.SetValue(itiRect.m_nIndex - 1, ItiDocument.MaxColumns, itiRect.m_strNumerical);
 					}
 					if (itiRect.m_strNumerical != "")
 					{
@@ -914,8 +909,7 @@ namespace Alvelio.PropSheet
 			{
 				// When currency is unchecked, -1 is stored as the ItiCurrencySign value, whatever
 				// the combo shows.
-				int nTemp = (chkCurrency.Checked) ? cmbCurrency.SelectedIndex : -1;
-				itiRect.m_enumCurrencyIdx = (ItiCurrencySign)nTemp;
+				itiRect.m_enumCurrencyIdx = (ItiCurrencySign)((chkCurrency.Checked) ? cmbCurrency.SelectedIndex : -1);
 				itiRect.MakeFormatNumber();
 			}
 
@@ -931,7 +925,6 @@ namespace Alvelio.PropSheet
 		{
             try
             {
-                int nPos = txtFormula.SelectionStart + 1;
                 string strRect = (string)(this.lstRectObject.SelectedItem);
                 // An item such as "n3=120" yields "n3": the text from the first "n" (or "t" if
                 // there is no "n") up to the next "=". An item without "=" throws and is only

@@ -955,10 +955,10 @@ namespace Alvelio.PropSheet {
 			this.numericWidth.Name = "numericWidth";
 			this.numericWidth.Size = new System.Drawing.Size(49, 20);
 			this.numericWidth.TabIndex = 1;
-			this.numericWidth.GotFocus += new System.EventHandler(this.numericX_GotFocus);
-			this.numericWidth.LostFocus += new System.EventHandler(this.numericX_LostFocus);
+			this.numericWidth.GotFocus += new System.EventHandler(this.numericLocationSize_GotFocus);
+			this.numericWidth.LostFocus += new System.EventHandler(this.numericLocationSize_LostFocus);
 			this.numericWidth.TextChanged += new System.EventHandler(this.numericWidth_TextChanged);
-			this.numericWidth.KeyDown += new System.Windows.Forms.KeyEventHandler(this.numericX_KeyDown);
+			this.numericWidth.KeyDown += new System.Windows.Forms.KeyEventHandler(this.numericLocationSize_KeyDown);
 			// 
 			// numericHeight
 			// 
@@ -966,10 +966,10 @@ namespace Alvelio.PropSheet {
 			this.numericHeight.Name = "numericHeight";
 			this.numericHeight.Size = new System.Drawing.Size(49, 20);
 			this.numericHeight.TabIndex = 4;
-			this.numericHeight.GotFocus += new System.EventHandler(this.numericX_GotFocus);
-			this.numericHeight.LostFocus += new System.EventHandler(this.numericX_LostFocus);
+			this.numericHeight.GotFocus += new System.EventHandler(this.numericLocationSize_GotFocus);
+			this.numericHeight.LostFocus += new System.EventHandler(this.numericLocationSize_LostFocus);
 			this.numericHeight.TextChanged += new System.EventHandler(this.numericHeight_TextChanged);
-			this.numericHeight.KeyDown += new System.Windows.Forms.KeyEventHandler(this.numericX_KeyDown);
+			this.numericHeight.KeyDown += new System.Windows.Forms.KeyEventHandler(this.numericLocationSize_KeyDown);
 			// 
 			// lblUnitHeight
 			// 
@@ -1028,9 +1028,9 @@ namespace Alvelio.PropSheet {
 			this.numericY.Name = "numericY";
 			this.numericY.Size = new System.Drawing.Size(49, 20);
 			this.numericY.TabIndex = 4;
-			this.numericY.GotFocus += new System.EventHandler(this.numericX_GotFocus);
-			this.numericY.LostFocus += new System.EventHandler(this.numericX_LostFocus);
-			this.numericY.KeyDown += new System.Windows.Forms.KeyEventHandler(this.numericX_KeyDown);
+			this.numericY.GotFocus += new System.EventHandler(this.numericLocationSize_GotFocus);
+			this.numericY.LostFocus += new System.EventHandler(this.numericLocationSize_LostFocus);
+			this.numericY.KeyDown += new System.Windows.Forms.KeyEventHandler(this.numericLocationSize_KeyDown);
 			// 
 			// numericX
 			// 
@@ -1038,9 +1038,9 @@ namespace Alvelio.PropSheet {
 			this.numericX.Name = "numericX";
 			this.numericX.Size = new System.Drawing.Size(49, 20);
 			this.numericX.TabIndex = 1;
-			this.numericX.GotFocus += new System.EventHandler(this.numericX_GotFocus);
-			this.numericX.LostFocus += new System.EventHandler(this.numericX_LostFocus);
-			this.numericX.KeyDown += new System.Windows.Forms.KeyEventHandler(this.numericX_KeyDown);
+			this.numericX.GotFocus += new System.EventHandler(this.numericLocationSize_GotFocus);
+			this.numericX.LostFocus += new System.EventHandler(this.numericLocationSize_LostFocus);
+			this.numericX.KeyDown += new System.Windows.Forms.KeyEventHandler(this.numericLocationSize_KeyDown);
 			// 
 			// lblUnitX
 			// 
@@ -1142,7 +1142,7 @@ namespace Alvelio.PropSheet {
 			ItiApp.MainFrame.UpdateToolStrip();
 		}
 
-		private void numericX_KeyDown(object sender, KeyEventArgs e)
+		private void numericLocationSize_KeyDown(object sender, KeyEventArgs e)
 		{
 			// Allows digits on the main row (48–57) and on the numpad (96–105), editing keys, the
 			// period, and any Shift combination. All other keys, Enter included, are suppressed,
@@ -1188,7 +1188,7 @@ namespace Alvelio.PropSheet {
 
 				// Records the entered value as the new previous value before writing, so a later
 				// blank restores to it.
-				this.numericX_GotFocus(sender, new EventArgs());
+				this.numericLocationSize_GotFocus(sender, new EventArgs());
 				bModifiedLocation = true;
 				SetChangedToObject();
 				ItiApp.MainFrame.m_itiDoc.m_bIsModified = true;
@@ -1196,7 +1196,7 @@ namespace Alvelio.PropSheet {
 			}
 		}
 
-		private void numericX_GotFocus(object sender, EventArgs e)
+		private void numericLocationSize_GotFocus(object sender, EventArgs e)
 		{
 			try
 			{
@@ -1236,7 +1236,7 @@ namespace Alvelio.PropSheet {
 			}
 		}
 
-		private void numericX_LostFocus(object sender, EventArgs e)
+		private void numericLocationSize_LostFocus(object sender, EventArgs e)
 		{
 			if (((Control)sender).Text == "")
 			{

@@ -863,7 +863,7 @@ namespace Alvelio.PropSheet
             ItiApp.MainFrame.UpdateToolStrip();
         }
 
-        private void numericX_KeyDown(object sender, KeyEventArgs e)
+        private void numericLocationSize_KeyDown(object sender, KeyEventArgs e)
         {
             // Lets through only digits, the decimal point, editing and navigation keys. Other keys
             // are suppressed unless Shift is the modifier.
@@ -900,7 +900,7 @@ namespace Alvelio.PropSheet
                 }
                 // Stores the entered value as the new "previous" value before applying it to the
                 // object.
-                numericX_GotFocus(sender, new EventArgs());
+                numericLocationSize_GotFocus(sender, new EventArgs());
                 bModifiedLocation = true;
                 SetChangedToObject();
                 ItiApp.MainFrame.m_itiDoc.m_bIsModified = true;
@@ -911,7 +911,7 @@ namespace Alvelio.PropSheet
         /// Remembers the value on focus so an emptied box can be restored later. -100000 marks text
         /// that did not parse, and restores as empty.
         /// </summary>
-        private void numericX_GotFocus(object sender, EventArgs e)
+        private void numericLocationSize_GotFocus(object sender, EventArgs e)
         {
             try
             {
@@ -937,7 +937,7 @@ namespace Alvelio.PropSheet
             }
         }
 
-        private void numericX_LostFocus(object sender, EventArgs e)
+        private void numericLocationSize_LostFocus(object sender, EventArgs e)
         {
             // Leaving an emptied box puts back the value remembered on focus.
             if(((Control)sender).Text == "")

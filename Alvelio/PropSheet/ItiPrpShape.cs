@@ -771,9 +771,9 @@ namespace Alvelio.PropSheet
             this.numericWidth.Size = new System.Drawing.Size(49, 20);
             this.numericWidth.TabIndex = 1;
             this.numericWidth.TextChanged += new System.EventHandler(this.numericWidth_TextChanged);
-            this.numericWidth.GotFocus += new System.EventHandler(this.numericX_GotFocus);
-            this.numericWidth.KeyDown += new System.Windows.Forms.KeyEventHandler(this.numericX_KeyDown);
-            this.numericWidth.LostFocus += new System.EventHandler(this.numericX_LostFocus);
+            this.numericWidth.GotFocus += new System.EventHandler(this.numericLocationSize_GotFocus);
+            this.numericWidth.KeyDown += new System.Windows.Forms.KeyEventHandler(this.numericLocationSize_KeyDown);
+            this.numericWidth.LostFocus += new System.EventHandler(this.numericLocationSize_LostFocus);
             // 
             // numericHeight
             // 
@@ -782,9 +782,9 @@ namespace Alvelio.PropSheet
             this.numericHeight.Size = new System.Drawing.Size(49, 20);
             this.numericHeight.TabIndex = 4;
             this.numericHeight.TextChanged += new System.EventHandler(this.numericHeight_TextChanged);
-            this.numericHeight.GotFocus += new System.EventHandler(this.numericX_GotFocus);
-            this.numericHeight.KeyDown += new System.Windows.Forms.KeyEventHandler(this.numericX_KeyDown);
-            this.numericHeight.LostFocus += new System.EventHandler(this.numericX_LostFocus);
+            this.numericHeight.GotFocus += new System.EventHandler(this.numericLocationSize_GotFocus);
+            this.numericHeight.KeyDown += new System.Windows.Forms.KeyEventHandler(this.numericLocationSize_KeyDown);
+            this.numericHeight.LostFocus += new System.EventHandler(this.numericLocationSize_LostFocus);
             // 
             // lblUnitHeight
             // 
@@ -843,9 +843,9 @@ namespace Alvelio.PropSheet
             this.numericY.Name = "numericY";
             this.numericY.Size = new System.Drawing.Size(49, 20);
             this.numericY.TabIndex = 4;
-            this.numericY.GotFocus += new System.EventHandler(this.numericX_GotFocus);
-            this.numericY.KeyDown += new System.Windows.Forms.KeyEventHandler(this.numericX_KeyDown);
-            this.numericY.LostFocus += new System.EventHandler(this.numericX_LostFocus);
+            this.numericY.GotFocus += new System.EventHandler(this.numericLocationSize_GotFocus);
+            this.numericY.KeyDown += new System.Windows.Forms.KeyEventHandler(this.numericLocationSize_KeyDown);
+            this.numericY.LostFocus += new System.EventHandler(this.numericLocationSize_LostFocus);
             // 
             // numericX
             // 
@@ -853,9 +853,9 @@ namespace Alvelio.PropSheet
             this.numericX.Name = "numericX";
             this.numericX.Size = new System.Drawing.Size(49, 20);
             this.numericX.TabIndex = 1;
-            this.numericX.GotFocus += new System.EventHandler(this.numericX_GotFocus);
-            this.numericX.KeyDown += new System.Windows.Forms.KeyEventHandler(this.numericX_KeyDown);
-            this.numericX.LostFocus += new System.EventHandler(this.numericX_LostFocus);
+            this.numericX.GotFocus += new System.EventHandler(this.numericLocationSize_GotFocus);
+            this.numericX.KeyDown += new System.Windows.Forms.KeyEventHandler(this.numericLocationSize_KeyDown);
+            this.numericX.LostFocus += new System.EventHandler(this.numericLocationSize_LostFocus);
             // 
             // lblUnitX
             // 
@@ -2625,7 +2625,7 @@ namespace Alvelio.PropSheet
             ItiApp.MainFrame.UpdateToolStrip();
         }
 
-        private void numericX_KeyDown(object sender, KeyEventArgs e)
+        private void numericLocationSize_KeyDown(object sender, KeyEventArgs e)
         {
             // Only digits, the period, Back, Delete, Left, Right, Home and End pass. KeyData
             // includes modifiers, so Ctrl with a digit is suppressed, while any key with Shift
@@ -2674,7 +2674,7 @@ namespace Alvelio.PropSheet
                 }
                 // The applied text becomes the new previous value before the objects change.
                 // LoadSizeInfo then shows the stored values after clamping and unit conversion.
-                numericX_GotFocus(sender, new EventArgs());
+                numericLocationSize_GotFocus(sender, new EventArgs());
                 bModifiedLocation = true;
                 SetChangedToObject();
                 ItiApp.MainFrame.m_itiDoc.m_bIsModified = true;
@@ -2692,7 +2692,7 @@ namespace Alvelio.PropSheet
         /// <summary>
         /// Any sender not named numericX, numericY or numericWidth is taken as the height box.
         /// </summary>
-        private void numericX_GotFocus(object sender, EventArgs e)
+        private void numericLocationSize_GotFocus(object sender, EventArgs e)
         {
             try
             {
@@ -2737,7 +2737,7 @@ namespace Alvelio.PropSheet
         /// <summary>
         /// Leaving a box only refills it when blank. Typed values reach the objects only on Enter.
         /// </summary>
-        private void numericX_LostFocus(object sender, EventArgs e)
+        private void numericLocationSize_LostFocus(object sender, EventArgs e)
         {
             if (((Control)sender).Text == "")
             {

@@ -269,7 +269,7 @@ namespace Alvelio.Tests
 				addToSelection(itiLine);
 				Assert.Equal("10", textY.Text);
 				Assert.Equal("", ((TextBox)field("numericWidth")).Text);
-				typeof(PropSheet.ItiPrpImage).GetMethod("numericX_KeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(sheet, new object[] { textY, new KeyEventArgs(Keys.Return) });
+				typeof(PropSheet.ItiPrpImage).GetMethod("numericLocationSize_KeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(sheet, new object[] { textY, new KeyEventArgs(Keys.Return) });
 				Assert.Equal(new RectangleF(10, 10, 30, 40), itiLine.Region);
 				Assert.Equal(new RectangleF(50, 10, 30, 20), itiImage.Region);
 

@@ -108,9 +108,9 @@ namespace Alvelio.PropSheet.Commons
             this.numericWidth.Size = new System.Drawing.Size(49, 20);
             this.numericWidth.TabIndex = 1;
             this.numericWidth.TextChanged += new System.EventHandler(this.numericWidth_TextChanged);
-            this.numericWidth.GotFocus += new System.EventHandler(this.numericX_GotFocus);
-            this.numericWidth.KeyDown += new System.Windows.Forms.KeyEventHandler(this.numericX_KeyDown);
-            this.numericWidth.LostFocus += new System.EventHandler(this.numericX_LostFocus);
+            this.numericWidth.GotFocus += new System.EventHandler(this.numericLocationSize_GotFocus);
+            this.numericWidth.KeyDown += new System.Windows.Forms.KeyEventHandler(this.numericLocationSize_KeyDown);
+            this.numericWidth.LostFocus += new System.EventHandler(this.numericLocationSize_LostFocus);
             // 
             // numericHeight
             // 
@@ -119,9 +119,9 @@ namespace Alvelio.PropSheet.Commons
             this.numericHeight.Size = new System.Drawing.Size(49, 20);
             this.numericHeight.TabIndex = 4;
             this.numericHeight.TextChanged += new System.EventHandler(this.numericHeight_TextChanged);
-            this.numericHeight.GotFocus += new System.EventHandler(this.numericX_GotFocus);
-            this.numericHeight.KeyDown += new System.Windows.Forms.KeyEventHandler(this.numericX_KeyDown);
-            this.numericHeight.LostFocus += new System.EventHandler(this.numericX_LostFocus);
+            this.numericHeight.GotFocus += new System.EventHandler(this.numericLocationSize_GotFocus);
+            this.numericHeight.KeyDown += new System.Windows.Forms.KeyEventHandler(this.numericLocationSize_KeyDown);
+            this.numericHeight.LostFocus += new System.EventHandler(this.numericLocationSize_LostFocus);
             // 
             // lblUnitHeight
             // 
@@ -180,9 +180,9 @@ namespace Alvelio.PropSheet.Commons
             this.numericY.Name = "numericY";
             this.numericY.Size = new System.Drawing.Size(49, 20);
             this.numericY.TabIndex = 4;
-            this.numericY.GotFocus += new System.EventHandler(this.numericX_GotFocus);
-            this.numericY.KeyDown += new System.Windows.Forms.KeyEventHandler(this.numericX_KeyDown);
-            this.numericY.LostFocus += new System.EventHandler(this.numericX_LostFocus);
+            this.numericY.GotFocus += new System.EventHandler(this.numericLocationSize_GotFocus);
+            this.numericY.KeyDown += new System.Windows.Forms.KeyEventHandler(this.numericLocationSize_KeyDown);
+            this.numericY.LostFocus += new System.EventHandler(this.numericLocationSize_LostFocus);
             // 
             // numericX
             // 
@@ -190,9 +190,9 @@ namespace Alvelio.PropSheet.Commons
             this.numericX.Name = "numericX";
             this.numericX.Size = new System.Drawing.Size(49, 20);
             this.numericX.TabIndex = 1;
-            this.numericX.GotFocus += new System.EventHandler(this.numericX_GotFocus);
-            this.numericX.KeyDown += new System.Windows.Forms.KeyEventHandler(this.numericX_KeyDown);
-            this.numericX.LostFocus += new System.EventHandler(this.numericX_LostFocus);
+            this.numericX.GotFocus += new System.EventHandler(this.numericLocationSize_GotFocus);
+            this.numericX.KeyDown += new System.Windows.Forms.KeyEventHandler(this.numericLocationSize_KeyDown);
+            this.numericX.LostFocus += new System.EventHandler(this.numericLocationSize_LostFocus);
             // 
             // lblUnitX
             // 

@@ -62,7 +62,7 @@ namespace Alvelio.PropSheet.Commons
             ItiApp.MainFrame.UpdateToolStrip();
         }
 
-        private void numericX_KeyDown(object sender, KeyEventArgs e)
+        private void numericLocationSize_KeyDown(object sender, KeyEventArgs e)
         {
             // KeyData includes modifiers, so Ctrl combinations are suppressed, while any key
             // pressed with Shift alone passes. Enter is suppressed here too, yet it is still
@@ -94,7 +94,7 @@ namespace Alvelio.PropSheet.Commons
                 {
                     // This records the applied text as the previous value, so emptying the box
                     // later restores what was just applied.
-                    numericX_GotFocus(sender, new EventArgs());
+                    numericLocationSize_GotFocus(sender, new EventArgs());
                     bModifiedLocation = true;
                     SetChangedToObject();
                     ItiApp.MainFrame.m_itiDoc.m_bIsModified = true;
@@ -107,7 +107,7 @@ namespace Alvelio.PropSheet.Commons
         /// Shared by all four boxes and dispatched by control Name. Any other name counts as height
         /// here, while the restore code falls back to width.
         /// </summary>
-        private void numericX_GotFocus(object sender, EventArgs e)
+        private void numericLocationSize_GotFocus(object sender, EventArgs e)
         {
             try
             {
@@ -135,7 +135,7 @@ namespace Alvelio.PropSheet.Commons
             }
         }
 
-        private void numericX_LostFocus(object sender, EventArgs e)
+        private void numericLocationSize_LostFocus(object sender, EventArgs e)
         {
             if (((Control)sender).Text == "")
             {

@@ -1055,7 +1055,7 @@ namespace Alvelio.Objects
 			int nDepth = 255;
 			if (m_bIsCellAndMoving || m_bCopying || m_bIsCreating
 				|| (!(rtOldRegion.Location.IsEmpty && rtOldRegion.Size.IsEmpty) && m_bIsSelecting))
-				nDepth = 200;
+				nDepth = m_nMovingClrTrans;
 
 			if (!bprint)
 			{

@@ -239,13 +239,13 @@ namespace Alvelio.Objects
 			// stored colours themselves.
 			if (!(rtOldPos.Location.IsEmpty && rtOldPos.Size.IsEmpty) && SetSelection)
 			{
-				m_colorBrush = Color.FromArgb(200, m_colorBrush.R, m_colorBrush.G, m_colorBrush.B);
-				m_colorPen = Color.FromArgb(200, m_colorPen.R, m_colorPen.G, m_colorPen.B);
+				m_colorBrush = Color.FromArgb(m_nMovingClrTrans, m_colorBrush.R, m_colorBrush.G, m_colorBrush.B);
+				m_colorPen = Color.FromArgb(m_nMovingClrTrans, m_colorPen.R, m_colorPen.G, m_colorPen.B);
 			}
 			else if (m_itiGroupParent != null && (!m_itiGroupParent.OldRegion.Location.IsEmpty || !m_itiGroupParent.OldRegion.Size.IsEmpty) && m_itiGroupParent.SetSelection)
 			{
-				m_colorBrush = Color.FromArgb(200, m_colorBrush.R, m_colorBrush.G, m_colorBrush.B);
-				m_colorPen = Color.FromArgb(200, m_colorPen.R, m_colorPen.G, m_colorPen.B);
+				m_colorBrush = Color.FromArgb(m_nMovingClrTrans, m_colorBrush.R, m_colorBrush.G, m_colorBrush.B);
+				m_colorPen = Color.FromArgb(m_nMovingClrTrans, m_colorPen.R, m_colorPen.G, m_colorPen.B);
 			}
 			else
 			{

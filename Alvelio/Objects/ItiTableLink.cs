@@ -633,7 +633,7 @@ namespace Alvelio.Objects
                 SolidBrush br;
                 if (m_bIsCreating)
                 {
-                    br = new SolidBrush(Color.FromArgb(200, 0, 255, 0));
+                    br = new SolidBrush(Color.FromArgb(m_nMovingClrTrans, 0, 255, 0));
                 }
                 else
                 {
@@ -649,15 +649,15 @@ namespace Alvelio.Objects
             int depth = 255;
             if (m_bIsCreating || m_bIsMovingCrossLine)
             {
-                depth = 200;
+                depth = m_nMovingClrTrans;
             }
             else if ((this.rtOldRegion.Location.IsEmpty == false || this.rtOldRegion.Size.IsEmpty == false) && this.SetSelection)
             {
-                depth = 200;
+                depth = m_nMovingClrTrans;
             }
             else if (this.m_itiGroupParent != null && (this.m_itiGroupParent.OldRegion.Location.IsEmpty == false || this.m_itiGroupParent.OldRegion.Size.IsEmpty == false) && this.m_itiGroupParent.SetSelection)
             {
-                depth = 200;
+                depth = m_nMovingClrTrans;
             }
             for (int i = 0; i < this.m_listLinkRect.Count; i++)
             {
